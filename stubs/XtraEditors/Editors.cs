@@ -68,7 +68,14 @@ namespace DevExpress.XtraEditors.Controls {
         public string Caption { get; set; }
     }
     public partial class EditorButtonCollection : System.Collections.ObjectModel.Collection<EditorButton> {
+        internal Action<EditorButton> ItemAdded;
+        protected override void InsertItem(int index, EditorButton item) { base.InsertItem(index, item); ItemAdded?.Invoke(item); }
         public void AddRange(EditorButton[] buttons) { foreach (EditorButton button in buttons) Add(button); }
+    }
+    public delegate void ButtonPressedEventHandler(object sender, ButtonPressedEventArgs e);
+    public partial class ButtonPressedEventArgs : EventArgs {
+        public ButtonPressedEventArgs(EditorButton button) { Button = button; }
+        public EditorButton Button { get; }
     }
     public partial class CheckedListBoxItem {
         public CheckedListBoxItem(object value) : this(value, CheckState.Unchecked) { }
@@ -94,12 +101,26 @@ namespace DevExpress.XtraEditors {
     public partial class LabelControl : Label {
         public LabelControl() { AutoSize = true; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public bool LineVisible { get; set; }
     }
     public partial class TextEdit : TextBox {
         public TextEdit() { Properties = CreateProperties(); Properties.OwnerEdit = this; }
         protected virtual RepositoryItemTextEdit CreateProperties() => new RepositoryItemTextEdit();
         public RepositoryItemTextEdit Properties { get; }
         public object EditValue { get => Text; set => Text = Convert.ToString(value); }
+    }
+    /// <summary>A text editor with a button docked inside it for each of its EditorButtons.</summary>
+    public partial class ButtonEdit : TextEdit {
+        public ButtonEdit() { Properties.Buttons.ItemAdded = AddButton; }
+        protected override RepositoryItemTextEdit CreateProperties() => new RepositoryItemButtonEdit();
+        public new RepositoryItemButtonEdit Properties => (RepositoryItemButtonEdit)base.Properties;
+        public event ButtonPressedEventHandler ButtonClick;
+        void AddButton(EditorButton editorButton) {
+            Button button = new Button { Text = editorButton.Caption ?? "...", Dock = DockStyle.Right, Width = 22, Cursor = Cursors.Default };
+            button.Click += (s, e) => OnButtonClick(new ButtonPressedEventArgs(editorButton));
+            Controls.Add(button);
+        }
+        protected virtual void OnButtonClick(ButtonPressedEventArgs e) => ButtonClick?.Invoke(this, e);
     }
     public partial class ComboBoxEdit : ComboBox {
         public ComboBoxEdit() { Properties = new RepositoryItemComboBox { OwnerEdit = this }; DropDownStyle = ComboBoxStyle.DropDownList; }
