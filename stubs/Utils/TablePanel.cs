@@ -42,6 +42,14 @@ namespace DevExpress.Utils.Layout {
             style == TablePanelEntityStyle.Absolute ? System.Windows.Forms.SizeType.Absolute :
             style == TablePanelEntityStyle.Relative ? System.Windows.Forms.SizeType.Percent : System.Windows.Forms.SizeType.AutoSize;
         public void BeginInit() { }
-        public void EndInit() { }
+        /// <summary>A row grows to fit a control that needs more than its height, or that sizes itself.</summary>
+        public void EndInit() {
+            foreach (Control control in Controls) {
+                int row = GetRow(control);
+                if (row >= 0 && row < RowStyles.Count && RowStyles[row].SizeType == System.Windows.Forms.SizeType.Absolute
+                    && (control.AutoSize || control.Height + control.Margin.Vertical > RowStyles[row].Height))
+                    RowStyles[row].SizeType = System.Windows.Forms.SizeType.AutoSize;
+            }
+        }
     }
 }
