@@ -20,7 +20,7 @@ namespace DevExpress.Docs.Demos {
 
         /// <summary>Every module the program holds: the TutorialControlBase classes of this assembly that no other module builds on.</summary>
         public static Type[] ModuleTypes { get; } = typeof(MainForm).Assembly.GetTypes()
-            .Where(type => typeof(TutorialControlBase).IsAssignableFrom(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
+            .Where(type => type.IsSubclassOf(typeof(TutorialControlBase)) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
             .Where(type => !typeof(MainForm).Assembly.GetTypes().Any(other => other.BaseType == type))
             .OrderBy(type => type.Name).ToArray();
 
