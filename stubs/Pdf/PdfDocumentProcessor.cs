@@ -156,7 +156,9 @@ namespace DevExpress.Pdf {
         /// <summary>
         /// The /P value: reserved bits set, and for each kind the full bit (high-quality print 12,
         /// extract 5, modify 4, annotations 6) only when Allowed, the partial bit (print 3,
-        /// accessibility 10, assemble 11, form filling 9) unless NotAllowed.
+        /// accessibility 10, assemble 11, form filling 9) unless NotAllowed. PDFsharp sets bit 10 in
+        /// any case when it saves (PDF 2.0 no longer uses it), so extraction NotAllowed and
+        /// Accessibility differ in the file by nothing.
         /// </summary>
         internal int Permissions {
             get {

@@ -1,5 +1,6 @@
 // Replacement for the outside layout library: the table panel, on a TableLayoutPanel.
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.ComponentModel;
 using System.Windows.Forms;
 
@@ -42,12 +43,19 @@ namespace DevExpress.Utils.Layout {
             style == TablePanelEntityStyle.Absolute ? System.Windows.Forms.SizeType.Absolute :
             style == TablePanelEntityStyle.Relative ? System.Windows.Forms.SizeType.Percent : System.Windows.Forms.SizeType.AutoSize;
         public void BeginInit() { }
-        /// <summary>A row grows to fit a control that needs more than its height, or that sizes itself.</summary>
+        /// <summary>
+        /// A row grows to fit a control that needs more than its height; when no row is relative,
+        /// an empty last row takes the space left, so the rows keep their heights.
+        /// </summary>
         public void EndInit() {
+            if (Rows.Count > 0 && Rows.All(r => r.Style != TablePanelEntityStyle.Relative)) {
+                RowStyles.Add(new RowStyle(System.Windows.Forms.SizeType.Percent, 100));
+                RowCount = RowStyles.Count;
+            }
             foreach (Control control in Controls) {
                 int row = GetRow(control);
                 if (row >= 0 && row < RowStyles.Count && RowStyles[row].SizeType == System.Windows.Forms.SizeType.Absolute
-                    && (control.AutoSize || control.Height + control.Margin.Vertical > RowStyles[row].Height))
+                    && control.Height + control.Margin.Vertical > RowStyles[row].Height)
                     RowStyles[row].SizeType = System.Windows.Forms.SizeType.AutoSize;
             }
         }
