@@ -23,7 +23,7 @@ namespace Tests {
         [InlineData(2, 2, 2, 2, 2, 5, "/AESV3", 4 | 8 | 16 | 32 | 256 | 512 | 1024 | 2048)]
         [InlineData(1, 2, 0, 1, 2, 4, "/AESV2", 4 | 2048 | 512 | 1024 | 32 | 256)]
         public void ProtectSavesACopyThatOpensWithTheUserPasswordAndCarriesTheChosenEncryption(int algorithm, int printing, int extraction, int modifying, int interactivity, int version, string cipher, int permissions) {
-            string path = Path.Combine(Path.GetTempPath(), "protected-" + algorithm + printing + ".pdf");
+            string path = Path.Combine(Path.GetTempPath(), "pdfcore-protected-" + algorithm + printing + ".pdf");
             File.Delete(path);
             using (PdfPasswordProtection module = new PdfPasswordProtection()) {
                 Field<TextBox>(module, "teOwnerPassword").Text = "owner";
@@ -47,7 +47,7 @@ namespace Tests {
 
         [Fact]
         public void BothPasswordsEmptyShowsTheMessageAndSavesNothing() {
-            string path = Path.Combine(Path.GetTempPath(), "unprotected.pdf");
+            string path = Path.Combine(Path.GetTempPath(), "pdfcore-unprotected.pdf");
             File.Delete(path);
             using (PdfPasswordProtection module = new PdfPasswordProtection()) {
                 var messages = DialogDriver.Run(() => Protect(module), path);

@@ -242,7 +242,7 @@ namespace DevExpress.Pdf {
                         if (options.ClearText && size != 0 && Center(glyph, w0 / 2, 0.3)) {
                             erased = true;
                             if (run.Length > 0)
-                                Append(kept, new CString { Value = run, CStringType = CStringType.HexString });
+                                Append(kept, new CString { Value = run, CStringType = CStringType.String });
                             run = "";
                             Append(kept, new CReal { Value = -advance / h / size * 1000 });
                         }
@@ -251,7 +251,7 @@ namespace DevExpress.Pdf {
                         textMatrix = new Matrix(1, 0, 0, 1, advance, 0).Then(textMatrix);
                     }
                     if (run.Length > 0)
-                        Append(kept, new CString { Value = run, CStringType = CStringType.HexString });
+                        Append(kept, new CString { Value = run, CStringType = CStringType.String });
                 }
                 if (!erased)
                     return true;

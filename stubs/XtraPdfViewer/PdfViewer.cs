@@ -93,7 +93,7 @@ namespace DevExpress.XtraPdfViewer {
         /// <summary>Asks for a PDF file and loads it; false when cancelled or unreadable.</summary>
         public bool LoadDocument() {
             using (OpenFileDialog dialog = new OpenFileDialog { Filter = FileFilter }) {
-                if (dialog.ShowDialog(this) != DialogResult.OK)
+                if (dialog.ShowDialog() != DialogResult.OK)
                     return false;
                 try {
                     LoadDocument(dialog.FileName);
@@ -112,7 +112,7 @@ namespace DevExpress.XtraPdfViewer {
         /// <summary>Asks for a path and saves the document there; false when cancelled.</summary>
         public bool SaveDocument() {
             using (SaveFileDialog dialog = new SaveFileDialog { Filter = FileFilter, DefaultExt = "pdf" }) {
-                if (dialog.ShowDialog(this) != DialogResult.OK)
+                if (dialog.ShowDialog() != DialogResult.OK)
                     return false;
                 SaveDocument(dialog.FileName);
                 return true;
@@ -166,7 +166,7 @@ namespace DevExpress.XtraPdfViewer {
             float distance = float.MaxValue;
             for (int number = 1; number <= PageCount; number++) {
                 RectangleF bounds = GetPageClientBounds(number);
-                if (bounds.Contains(clientPoint)) {
+                if (clientPoint.X >= bounds.Left && clientPoint.X <= bounds.Right && clientPoint.Y >= bounds.Top && clientPoint.Y <= bounds.Bottom) {
                     found = number;
                     break;
                 }
