@@ -135,6 +135,7 @@ namespace DevExpress.Docs.Demos {
             this.edtFilePath.Size = new System.Drawing.Size(318, 20);
             this.edtFilePath.TabIndex = 2;
             this.edtFilePath.ButtonClick += new DevExpress.XtraEditors.Controls.ButtonPressedEventHandler(this.edtFilePath_ButtonClick);
+            this.edtFilePath.KeyUp += new System.Windows.Forms.KeyEventHandler(this.edtFilePath_KeyUp);
             // 
             // WordRTFAccessiblePDF
             // 

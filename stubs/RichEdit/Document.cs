@@ -40,10 +40,12 @@ namespace DevExpress.XtraRichEdit.API.Native {
         internal string ProtectionPassword { get; private set; }
 
         /// <summary>The text of each body paragraph; a table gives one line per row, its cells separated by tabs.</summary>
-        internal IEnumerable<string> Paragraphs =>
+        internal IEnumerable<string> Paragraphs => Blocks.Select(block => block.Text);
+        /// <summary>Each paragraph's text with the paragraph itself (null for a table row).</summary>
+        internal IEnumerable<(string Text, XWPFParagraph Paragraph)> Blocks =>
             Package.BodyElements.SelectMany(element => element is XWPFTable table
-                ? table.Rows.Select(row => string.Join("\t", row.GetTableCells().Select(cell => cell.GetText())))
-                : new[] { (element as XWPFParagraph)?.Text ?? "" });
+                ? table.Rows.Select(row => (string.Join("\t", row.GetTableCells().Select(cell => cell.GetText())), (XWPFParagraph)null))
+                : new[] { ((element as XWPFParagraph)?.Text ?? "", element as XWPFParagraph) });
 
         internal static XWPFDocument FromParagraphs(IEnumerable<string> paragraphs) {
             XWPFDocument package = new XWPFDocument();

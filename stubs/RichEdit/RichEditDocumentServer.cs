@@ -30,6 +30,7 @@ namespace DevExpress.XtraRichEdit {
         public void LoadDocument(string fileName) {
             try {
                 Document = new Document(ReadDocument(fileName));
+                title = Path.GetFileNameWithoutExtension(fileName);
             }
             catch (Exception ex) {
                 Document = new Document(new XWPFDocument());

@@ -60,7 +60,7 @@ namespace DevExpress.XtraEditors.Repository {
 namespace DevExpress.XtraEditors.Controls {
     public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
     public enum ButtonPredefines { Glyph, Combo, Ellipsis, Close, Delete, OK, Plus, Minus, Redo, Undo, Down, Up, Left, Right, Search, Clear, DropDown }
-    public enum CheckStyles { Standard, Radio }
+    public enum CheckStyles { Standard, Radio, Default, Style3D, UseFlatAppearance, Flat, SemiFlat, FlatCorners }
     public partial class EditorButton {
         public EditorButton() : this(ButtonPredefines.Ellipsis) { }
         public EditorButton(ButtonPredefines kind) { Kind = kind; }
