@@ -3,7 +3,6 @@
 // fails with a message. RTF is read and written by RtfFormat; plain text is read here, one paragraph a line.
 using System;
 using System.IO;
-using DevExpress.XtraRichEdit.API.Native;
 using NPOI.XWPF.UserModel;
 using Document = DevExpress.XtraRichEdit.API.Native.Document;
 
@@ -47,7 +46,7 @@ namespace DevExpress.XtraRichEdit {
                 case ".rtf":
                     return Document.FromParagraphs(RtfFormat.Read(File.ReadAllText(fileName, RtfFormat.Encoding)));
                 case ".txt":
-                    return Document.FromParagraphs(File.ReadAllText(fileName).Replace("\r\n", "\n").Split('\n'));
+                    return Document.FromParagraphs(File.ReadAllLines(fileName));
                 default:
                     throw new NotSupportedException("The file \"" + fileName + "\" cannot be opened: only .docx, .rtf and .txt documents are read.");
             }

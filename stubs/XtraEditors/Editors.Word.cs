@@ -7,13 +7,18 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraEditors {
-    /// <summary>Shows the chosen colour's name; its button picks another colour in a colour dialog.</summary>
+    /// <summary>Shows the chosen colour's name, and the colour on its button, which picks another in a colour dialog.</summary>
     public partial class ColorEdit : ButtonEdit {
         Color color;
         public ColorEdit() { ReadOnly = true; }
         public Color Color {
             get => color;
-            set { color = value; Text = value.IsEmpty ? "" : value.Name; BackColor = value.IsEmpty || value.A == 0 ? SystemColors.Window : value; }
+            set {
+                color = value;
+                Text = value.IsEmpty ? "" : value.Name;
+                foreach (Control button in Controls)
+                    button.BackColor = value.IsEmpty || value.A == 0 ? SystemColors.Control : value;
+            }
         }
         public new object EditValue { get => Color; set => Color = value is Color c ? c : Color.Empty; }
         protected override void OnButtonClick(ButtonPressedEventArgs e) {
