@@ -110,7 +110,7 @@ namespace DevExpress.XtraPrinting {
         }
 
         /// <summary>
-        /// Lays a table of cells out on new pages, columns as wide as their widest text. With fitToPage the whole
+        /// Lays a table of cells out on new pages, columns as wide as their widest text (with room for a wider screen font). With fitToPage the whole
         /// table is scaled down onto one page; otherwise it runs down, then across, over as many pages as it needs.
         /// </summary>
         public void AddTable(IList<PrintCell[]> rows, bool fitToPage, bool borders) {
@@ -118,7 +118,7 @@ namespace DevExpress.XtraPrinting {
             float fontSize = 10, padding = 3;
             float[] widths = new float[columnCount];
             for (int c = 0; c < columnCount; c++)
-                widths[c] = Math.Min(ContentWidth, Math.Max(24, rows.Select(r => c < r.Length && r[c] != null ? MeasureWidth(r[c].Text, fontSize, r[c].Bold) : 0).Max() + 2 * padding));
+                widths[c] = Math.Min(ContentWidth, Math.Max(24, rows.Select(r => c < r.Length && r[c] != null ? MeasureWidth(r[c].Text, fontSize, r[c].Bold) : 0).Max() * 1.15f + 2 * padding));
             float rowHeight = fontSize * 1.6f;
             float scale = 1;
             if (fitToPage && columnCount > 0)

@@ -1,0 +1,155 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.Docs.Demos;
+using DevExpress.XtraEditors;
+using NPOI.HSSF.UserModel;
+using NPOI.POIFS.Crypt;
+using NPOI.SS.UserModel;
+using NPOI.XSSF.UserModel;
+using Xunit;
+
+namespace Tests {
+    public class SpreadsheetTests {
+        const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+        static readonly string Folder = Path.Combine(Path.GetTempPath(), "sheet-tests");
+
+        static string TempPath(string name) {
+            Directory.CreateDirectory(Folder);
+            string path = Path.Combine(Folder, name);
+            File.Delete(path);
+            return path;
+        }
+
+        static T Field<T>(object module, string name) => (T)module.GetType().GetField(name, Private).GetValue(module);
+        static void Call(object module, string name, params object[] args) => module.GetType().GetMethod(name, Private).Invoke(module, args);
+        static void Click(object module, string handler) => Call(module, handler, null, EventArgs.Empty);
+
+        static NPOI.SS.UserModel.IWorkbook Read(string path, string password = null) {
+            using (FileStream stream = File.OpenRead(path))
+                return password == null ? WorkbookFactory.Create(stream) : WorkbookFactory.Create(stream, password, true);
+        }
+
+        /// <summary>Net income of the year in ProfitAndLoss.xlsx, worked out by hand from its inputs.</summary>
+        const double NetIncomeQ1 = (52000 - 21000 - (15000 + 4000 + 2500)) * 0.75;
+
+        [Fact]
+        public void MergingOpensAppendsAndSavesBothSheetsRecalculatedAsXlsxAndXls() {
+            using (SpreadsheetDocumentMerging module = new SpreadsheetDocumentMerging()) {
+                string xlsx = TempPath("merged.xlsx"), xls = TempPath("merged.xls");
+                Assert.Empty(DialogDriver.Run(() => Click(module, "Open_Click"), DemoUtils.GetRelativePath("BreakevenAnalysis.xlsx")));
+                Assert.Empty(DialogDriver.Run(() => Click(module, "Append_Click"), DemoUtils.GetRelativePath("ProfitAndLoss.xlsx")));
+                Assert.Empty(DialogDriver.Run(() => Click(module, "SaveAs_Click"), xlsx));
+                Assert.Empty(DialogDriver.Run(() => Click(module, "SaveAs_Click"), xls));
+                foreach (string path in new[] { xlsx, xls }) {
+                    NPOI.SS.UserModel.IWorkbook saved = Read(path);
+                    Assert.Equal(new[] { "Breakeven", "Profit and Loss" }, Enumerable.Range(0, saved.NumberOfSheets).Select(saved.GetSheetName));
+                    ICell netIncome = saved.GetSheet("Profit and Loss").GetRow(10).GetCell(1);
+                    Assert.Equal("B9-B10", netIncome.CellFormula);
+                    Assert.Equal(NetIncomeQ1, netIncome.NumericCellValue);
+                    Assert.Equal(2000, saved.GetSheet("Breakeven").GetRow(4).GetCell(1).NumericCellValue);
+                }
+            }
+        }
+
+        [Fact]
+        public void ProtectionWritesWorkbookAndSheetProtectionWithTheCheckedPermissions() {
+            using (SpreadsheetDocumentProtection module = new SpreadsheetDocumentProtection()) {
+                string path = TempPath("protected.xlsx");
+                Field<TextEdit>(module, "edWorkbookPassword").Text = "book";
+                Field<CheckEdit>(module, "cbProtectWorkbookWindows").Checked = true;
+                Field<TextEdit>(module, "edWorksheetPassword").Text = "sheet";
+                CheckedListBoxControl permissions = Field<CheckedListBoxControl>(module, "edPermissions");
+                permissions.SetItemChecked(2, true);
+                permissions.SetItemChecked(13, true);
+                Assert.Empty(DialogDriver.Run(() => Click(module, "btnProtectAndSave_Click"), path));
+
+                XSSFWorkbook saved = (XSSFWorkbook)Read(path);
+                Assert.True(saved.IsStructureLocked());
+                Assert.True(saved.IsWindowsLocked());
+                int hash = CryptoFunctions.CreateXorVerifier1("book");
+                Assert.Equal(new[] { (byte)(hash >> 8), (byte)hash }, saved.GetCTWorkbook().workbookProtection.workbookPassword);
+                XSSFSheet sheet = (XSSFSheet)saved.GetSheetAt(0);
+                Assert.True(sheet.IsSheetLocked);
+                Assert.True(sheet.ValidateSheetPassword("sheet"));
+                Assert.False(sheet.ValidateSheetPassword("other"));
+                Assert.Equal(new[] { false, false, false, true, true, true, true, true, true, true, true, true, true, false, true }, Locks(sheet));
+            }
+        }
+
+        static bool[] Locks(XSSFSheet sheet) => new[] {
+            sheet.IsSelectLockedCellsLocked, sheet.IsSelectUnlockedCellsLocked, sheet.IsFormatCellsLocked, sheet.IsFormatColumnsLocked,
+            sheet.IsFormatRowsLocked, sheet.IsInsertColumnsLocked, sheet.IsInsertRowsLocked, sheet.IsInsertHyperlinksLocked,
+            sheet.IsDeleteColumnsLocked, sheet.IsDeleteRowsLocked, sheet.IsSortLocked, sheet.IsAutoFilterLocked,
+            sheet.IsPivotTablesLocked, sheet.IsObjectsLocked, sheet.IsScenariosLocked };
+
+        [Fact]
+        public void EachPermissionItemAllowsExactlyItsOwnAction() {
+            using (SpreadsheetDocumentProtection module = new SpreadsheetDocumentProtection()) {
+                CheckedListBoxControl permissions = Field<CheckedListBoxControl>(module, "edPermissions");
+                Field<CheckEdit>(module, "cbProtectWorkbook").Checked = false;
+                string path = TempPath("permission.xlsx");
+                for (int i = 0; i < permissions.Items.Count; i++) {
+                    for (int j = 0; j < permissions.Items.Count; j++)
+                        permissions.SetItemChecked(j, i == j);
+                    Call(module, "ProtectAndSaveDocument", path);
+                    bool[] locks = Locks((XSSFSheet)Read(path).GetSheetAt(0));
+                    Assert.Equal(Enumerable.Range(0, permissions.Items.Count).Select(j => j != i), locks);
+                }
+            }
+        }
+
+        [Fact]
+        public void ProtectButtonNeedsAKindOfProtectionAndXlsKeepsSheetAndWorkbookProtection() {
+            using (SpreadsheetDocumentProtection module = new SpreadsheetDocumentProtection()) {
+                CheckEdit workbook = Field<CheckEdit>(module, "cbProtectWorkbook"), worksheet = Field<CheckEdit>(module, "cbProtectWorksheet");
+                SimpleButton button = Field<SimpleButton>(module, "btnProtectAndSave");
+                workbook.Checked = false;
+                Assert.True(button.Enabled);
+                worksheet.Checked = false;
+                Assert.False(button.Enabled);
+                workbook.Checked = true;
+                Assert.True(button.Enabled);
+
+                worksheet.Checked = true;
+                Field<TextEdit>(module, "edWorksheetPassword").Text = "sheet";
+                string path = TempPath("protected.xls");
+                Call(module, "ProtectAndSaveDocument", path);
+                HSSFWorkbook saved = (HSSFWorkbook)Read(path);
+                HSSFSheet sheet = (HSSFSheet)saved.GetSheetAt(0);
+                Assert.True(sheet.Protect);
+                Assert.Equal((short)CryptoFunctions.CreateXorVerifier1("sheet"), sheet.Password);
+                Assert.True(saved.Workbook.Records.OfType<NPOI.HSSF.Record.ProtectRecord>().Single().Protect);
+            }
+        }
+
+        [Fact]
+        public void EncryptionSavesWithEachTypeAFileThatOpensOnlyWithThePassword() {
+            using (SpreadsheetDocumentEncryption module = new SpreadsheetDocumentEncryption()) {
+                ComboBoxEdit types = Field<ComboBoxEdit>(module, "edEncryptionType");
+                Field<TextEdit>(module, "edPasswordToOpen").Text = "secret";
+                foreach (string type in types.Properties.Items.Cast<string>().ToArray()) {
+                    types.SelectedItem = type;
+                    string path = TempPath("encrypted-" + type + ".xlsx");
+                    Assert.Empty(DialogDriver.Run(() => Click(module, "SaveAs_Click"), path));
+                    Assert.Equal(NetIncomeQ1, Read(path, "secret").GetSheetAt(0).GetRow(10).GetCell(1).NumericCellValue);
+                    Assert.ThrowsAny<Exception>(() => Read(path, "wrong"));
+                    Assert.ThrowsAny<Exception>(() => Read(path));
+                }
+                Assert.Equal(new[] { "AES128", "AES256" }, types.Properties.Items.Cast<string>());
+            }
+        }
+
+        [Fact]
+        public void EncryptionRefusesXlsWhichNothingHereEncrypts() {
+            using (SpreadsheetDocumentEncryption module = new SpreadsheetDocumentEncryption()) {
+                string path = TempPath("encrypted.xls");
+                string message = DialogDriver.Run(() => Click(module, "SaveAs_Click"), path).Single();
+                Assert.Contains("xlsx", message);
+                Assert.False(File.Exists(path));
+            }
+        }
+    }
+}
