@@ -1,10 +1,11 @@
 // Replacement for the outside PDF viewer library: the viewer's Save As command and its menu manager setting.
 using DevExpress.Utils.Commands;
+using DevExpress.XtraBars;
 
-namespace DevExpress.Utils.Commands {
-    /// <summary>A user action that code can run.</summary>
-    public abstract partial class Command {
-        public abstract void Execute();
+namespace DevExpress.XtraPdfViewer {
+    public partial class PdfViewer {
+        /// <summary>The bar manager whose menus the viewer would use; the stand-in viewer shows no menus of its own.</summary>
+        public BarManager MenuManager { get; set; }
     }
 }
 
