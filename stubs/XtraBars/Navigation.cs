@@ -55,7 +55,7 @@ namespace DevExpress.XtraBars.Navigation {
         public ElementStyle Style { get; set; }
         public AccordionContentContainer ContentContainer { get; set; }
         public string Text { get => text; set { text = value; if (Node != null) Node.Text = value; } }
-        public bool Visible { get => visible; set { visible = value; Owner?.RefreshElements(); } }
+        public bool Visible { get => visible; set { if (visible == value) return; visible = value; Owner?.RefreshElements(); } }
         public bool Expanded {
             get => expanded;
             set { expanded = value; if (Node != null && Node.IsExpanded != value) { if (value) Node.Expand(); else Node.Collapse(); } }
@@ -83,8 +83,9 @@ namespace DevExpress.XtraBars.Navigation {
     /// Images set as Image are shown; SVG images are not drawn here.
     /// </summary>
     public partial class AccordionControl : TreeView, ISupportInitialize {
-        bool initializing;
+        bool initializing, pressing, dragged, selectionPending;
         TreeNode pressedNode;
+        AccordionControlElement pendingSelection;
         public AccordionControl() {
             Elements = new AccordionControlElementCollection(this, null);
             ShowLines = false;
@@ -98,9 +99,13 @@ namespace DevExpress.XtraBars.Navigation {
         public bool AllowItemSelection { get; set; }
         public ScrollBarMode ScrollBarMode { get; set; }
         public object StyleController { get; set; }
+        /// <summary>Set while a press on the accordion is in progress, the selection changes when the press ends.</summary>
         public AccordionControlElement SelectedElement {
             get => SelectedNode?.Tag as AccordionControlElement;
-            set => SelectedNode = value?.Node;
+            set {
+                if (pressing) { pendingSelection = value; selectionPending = true; }
+                else SelectedNode = value?.Node;
+            }
         }
         public AccordionControlHitInfo CalcHitInfo(Point point) {
             AccordionControlHitInfo info = new AccordionControlHitInfo();
@@ -131,6 +136,7 @@ namespace DevExpress.XtraBars.Navigation {
                 element.Node = null;
                 if (!element.Visible) continue;
                 TreeNode node = new TreeNode(element.Text) { Tag = element, ToolTipText = element.SuperTip?.ToString(), ImageIndex = 0, SelectedImageIndex = 0 };
+                if (element.IsGroup) node.NodeFont = new Font(Font, FontStyle.Bold);
                 if (element.ImageOptions.Image != null) {
                     images.Images.Add(element.ImageOptions.Image);
                     node.ImageIndex = node.SelectedImageIndex = images.Images.Count - 1;
@@ -150,16 +156,32 @@ namespace DevExpress.XtraBars.Navigation {
         }
         protected override void OnMouseDown(MouseEventArgs e) {
             pressedNode = GetNodeAt(e.Location);
+            pressing = true;
+            dragged = false;
             base.OnMouseDown(e);
+            // A drag started by a MouseDown handler ends with the button's release, which the tree never sees.
+            if (dragged) EndPress(e);
+        }
+        protected override void OnQueryContinueDrag(QueryContinueDragEventArgs e) {
+            dragged = true;
+            base.OnQueryContinueDrag(e);
         }
         protected override void OnMouseUp(MouseEventArgs e) {
-            base.OnMouseUp(e);
+            if (!pressing) { base.OnMouseUp(e); return; }
+            EndPress(e);
             TreeNode node = GetNodeAt(e.Location);
             if (e.Button != MouseButtons.Left || node == null || node != pressedNode) return;
-            pressedNode = null;
             AccordionControlElement element = (AccordionControlElement)node.Tag;
             if (element.IsGroup) node.Toggle();
             element.RaiseClick();
+        }
+        void EndPress(MouseEventArgs e) {
+            pressing = false;
+            base.OnMouseUp(e);
+            if (selectionPending) {
+                selectionPending = false;
+                SelectedNode = pendingSelection?.Node;
+            }
         }
     }
 }

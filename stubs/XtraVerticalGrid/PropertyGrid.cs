@@ -84,8 +84,14 @@ namespace DevExpress.XtraVerticalGrid {
                 string fieldName = (e.ChangedItem.PropertyDescriptor as RowDescriptor)?.FieldName;
                 CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(fieldName == null ? null : GetRowByFieldName(fieldName), e.ChangedItem.Value));
             };
-            // Keys pressed in the grid's parts reach the grid's own KeyDown.
-            foreach (Control child in Controls) child.KeyDown += (s, e) => OnKeyDown(e);
+            ForwardKeys(this);
+        }
+        /// <summary>Keys pressed in the grid's parts (its rows, its text editor) reach the grid's own KeyDown.</summary>
+        void ForwardKeys(Control control) {
+            foreach (Control child in control.Controls) {
+                child.KeyDown += (s, e) => OnKeyDown(e);
+                ForwardKeys(child);
+            }
         }
         public PropertyGridOptionsView OptionsView { get; }
         public BorderStyles BorderStyle { get; set; }
@@ -161,7 +167,8 @@ namespace DevExpress.XtraVerticalGrid {
             public override PropertyDescriptorCollection GetProperties(Attribute[] attributes) =>
                 grid.GetRowDescriptors(Target, TypeDescriptor.GetProperties(Target, attributes), "");
             public override TypeConverter GetConverter() => new TypeConverter();
-            public override object GetPropertyOwner(PropertyDescriptor pd) => Target;
+            // The grid keeps what this returns as its object, so it must stay the wrapper; the rows unwrap it.
+            public override object GetPropertyOwner(PropertyDescriptor pd) => this;
         }
         static object Unwrap(object component) => component is GridObject gridObject ? gridObject.Target : component;
 
