@@ -127,7 +127,9 @@ namespace DevExpress.XtraBars.Navigation {
             ImageList images = new ImageList { ImageSize = new Size(16, 16), ColorDepth = ColorDepth.Depth32Bit };
             images.Images.Add(new Bitmap(16, 16));
             AddNodes(Nodes, Elements, images);
+            ImageList old = ImageList;
             ImageList = images.Images.Count > 1 ? images : null;
+            old?.Dispose();
             SelectedElement = selected;
             EndUpdate();
         }
