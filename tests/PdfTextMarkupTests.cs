@@ -124,6 +124,19 @@ namespace Tests {
         }
 
         [Fact]
+        public void ProgressFormCancelStopsTheModulesRetrieval() {
+            using (PdfTextMarkupAnnotations module = new PdfTextMarkupAnnotations())
+            using (PdfProgressForm form = new PdfProgressForm()) {
+                form.Show();
+                form.ProcessCommand(WaitFormCommand.CmdId, 50);
+                form.ProcessCommand(WaitFormCommand.CancelId, module);
+                Assert.False(Field<bool>(module, "_cancelAnnotationsRetrieving"));
+                form.Controls.OfType<Button>().Single().PerformClick();
+                Assert.True(Field<bool>(module, "_cancelAnnotationsRetrieving"));
+            }
+        }
+
+        [Fact]
         public void TitleIsNameThenSubjectContentsAuthorThenBounds() {
             PdfDocumentProcessor processor = new PdfDocumentProcessor();
             processor.LoadDocument(sample);
