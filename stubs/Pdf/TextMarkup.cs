@@ -27,6 +27,7 @@ namespace DevExpress.Pdf {
 
     public partial class PdfDocumentProcessor {
         const string markupSubtypes = "/Text/FreeText/Line/Square/Circle/Polygon/PolyLine/Highlight/Underline/Squiggly/StrikeOut/Stamp/Caret/Ink/FileAttachment/Sound/Redact/";
+        /// <summary>The colour a new annotation gets, by type: yellow, blue, red, green.</summary>
         static readonly double[][] markupColors = { new[] { 1.0, 1, 0 }, new[] { 0.0, 0, 1 }, new[] { 1.0, 0, 0 }, new[] { 0.0, 0.6, 0 } };
 
         string searchText;
