@@ -130,7 +130,8 @@ namespace DevExpress.XtraBars.Navigation {
             ImageList old = ImageList;
             ImageList = images.Images.Count > 1 ? images : null;
             old?.Dispose();
-            SelectedElement = selected;
+            if (ImageList == null) images.Dispose();
+            SelectedNode = selected?.Node;
             EndUpdate();
         }
         void AddNodes(TreeNodeCollection nodes, IEnumerable<AccordionControlElement> elements, ImageList images) {
