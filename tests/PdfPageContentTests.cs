@@ -16,7 +16,13 @@ using PigDocument = UglyToad.PdfPig.PdfDocument;
 namespace Tests {
     public class PdfPageContentTests : IDisposable {
         const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-        readonly PdfPageContentCreation module = new PdfPageContentCreation { Size = new Size(1000, 900) };
+        readonly PdfPageContentCreation module = new PdfPageContentCreation { Dock = DockStyle.Fill };
+        readonly Form form = new Form { ClientSize = new Size(1000, 900) };
+        public PdfPageContentTests() {
+            // Shown, so the viewer scrolls.
+            form.Controls.Add(module);
+            form.Show();
+        }
         PdfViewer Viewer => Get<PdfViewer>("pdfViewer");
         PageContentController Controller => Get<PageContentController>("controller");
         List<PageContentData> Items => (List<PageContentData>)typeof(PageContentController).GetField("items", Private).GetValue(Controller);
@@ -38,15 +44,13 @@ namespace Tests {
             Call("CreateContent", type, At(x, y));
             return Items.Last();
         }
-        static Page EditedPage(int number = 1) {
-            using (PigDocument document = PigDocument.Open(File.ReadAllBytes(EditingPath)))
-                return document.GetPage(number);
-        }
+        /// <summary>The document is left open: images are read from it lazily.</summary>
+        static Page EditedPage() => PigDocument.Open(File.ReadAllBytes(EditingPath)).GetPage(1);
         static RectangleF Rounded(PageContentData item) {
             RectangleF r = item.Rectangle.InnerRectangle;
             return RectangleF.FromLTRB((float)Math.Round(r.Left), (float)Math.Round(r.Top), (float)Math.Round(r.Right), (float)Math.Round(r.Bottom));
         }
-        public void Dispose() => module.Dispose();
+        public void Dispose() => form.Dispose();
         static DXImage Png() {
             MemoryStream stream = new MemoryStream();
             using (Bitmap bitmap = new Bitmap(8, 8))
@@ -109,7 +113,7 @@ namespace Tests {
             var filled = EditedPage().Paths.Where(p => p.IsFilled).ToList();
             Assert.Equal(139, filled[0].GetBoundingRectangle().Value.Left, 0);
             Assert.Equal(641, filled[0].GetBoundingRectangle().Value.Top, 0);
-            Assert.Equal("1,0,0", string.Join(",", filled[0].FillColor.ToRGBValues()).Trim('(', ')').Replace(" ", ""));
+            Assert.Equal((1.0, 0.0, 0.0), filled[0].FillColor.ToRGBValues());
 
             Key(Keys.Delete);
             Assert.Null(Selected);
