@@ -27,6 +27,7 @@ namespace DevExpress.Docs.Demos {
         readonly string documentPath;
         readonly string editingPath;
         readonly List<PageContentData> items = new List<PageContentData>();
+        bool shown;
 
         public PageContentController(PdfViewer viewer, string documentPath, string editingPath) {
             this.viewer = viewer;
@@ -47,10 +48,14 @@ namespace DevExpress.Docs.Demos {
                 }
                 processor.SaveDocument(editingPath);
             }
+            // A reload keeps the view where it was; a new controller's document opens at its top.
             float horizontal = viewer.HorizontalScrollPosition, vertical = viewer.VerticalScrollPosition;
             viewer.LoadDocument(editingPath);
-            viewer.HorizontalScrollPosition = horizontal;
-            viewer.VerticalScrollPosition = vertical;
+            if (shown) {
+                viewer.HorizontalScrollPosition = horizontal;
+                viewer.VerticalScrollPosition = vertical;
+            }
+            shown = true;
         }
 
         public void AddContent(PageContentData item) {
