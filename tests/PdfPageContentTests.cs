@@ -32,7 +32,7 @@ namespace Tests {
         T Get<T>(string field) => (T)typeof(PdfPageContentCreation).GetField(field, Private).GetValue(module);
         void Call(string method, params object[] args) => typeof(PdfPageContentCreation).GetMethod(method, Private).Invoke(module, args);
         void Click(string handler) => Call(handler, null, EventArgs.Empty);
-        Point At(double x, double y, int page = 1) => Point.Round(Viewer.GetClientPoint(new PdfDocumentPosition(page, new PdfPoint(x, y))));
+        Point At(double x, double y) => Point.Round(Viewer.GetClientPoint(new PdfDocumentPosition(1, new PdfPoint(x, y))));
         void Mouse(string handler, MouseButtons button, Point p) => Call(handler, Viewer, new MouseEventArgs(button, 1, p.X, p.Y, 0));
         void Drag(Point from, Point to) {
             Mouse("PdfViewerMouseDown", MouseButtons.Left, from);
@@ -42,6 +42,11 @@ namespace Tests {
         void Key(Keys key) => Call("PdfViewerKeyDown", Viewer, new KeyEventArgs(key));
         PageContentData Add(string type, double x, double y) {
             Call("CreateContent", type, At(x, y));
+            return Items.Last();
+        }
+        PageContentData Drop(string type, double x, double y) {
+            Point screen = Viewer.PointToScreen(At(x, y));
+            Call("PdfViewerDragDrop", Viewer, new DragEventArgs(new DataObject(DataFormats.Text, type), 0, screen.X, screen.Y, DragDropEffects.All, DragDropEffects.All));
             return Items.Last();
         }
         /// <summary>The document is left open: images are read from it lazily.</summary>
@@ -63,10 +68,10 @@ namespace Tests {
         public void EachKindOfContentIsWrittenWhereItWasDropped() {
             Assert.True(Viewer.PageCount >= 3);
             Click("accordionControlNewElement_Click");
-            Add("text", 50, 800);
-            PageImageContent image = (PageImageContent)Add("image", 300, 800);
-            Add("shape", 50, 500);
-            Add("path", 300, 500);
+            Drop("text", 50, 800);
+            PageImageContent image = (PageImageContent)Drop("image", 300, 800);
+            Drop("shape", 50, 500);
+            Drop("path", 300, 500);
             Assert.Contains("No Image", EditedPage().Text);
             image.Image = Png();
 
