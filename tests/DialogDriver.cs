@@ -15,6 +15,7 @@ namespace Tests {
     sealed class DialogDriver : IDisposable {
         const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
         readonly Queue<string> paths;
+        readonly HashSet<Form> answered = new HashSet<Form>();
         readonly Timer timer = new Timer { Interval = 50 };
         public List<string> Messages { get; } = new List<string>();
 
@@ -32,13 +33,19 @@ namespace Tests {
             }
         }
 
+        /// <summary>
+        /// Each answer is posted rather than given inside the tick, so that a dialog the answer opens
+        /// (a message box about the chosen folder, say) is answered by a later tick.
+        /// </summary>
         void Answer() {
             foreach (Form form in Application.OpenForms.Cast<Form>().ToArray()) {
+                if (!answered.Add(form))
+                    continue;
                 string typeName = form.GetType().FullName;
                 if (typeName == "System.Windows.Forms.MessageBox+MessageBoxForm") {
                     Messages.Add((string)form.GetType().GetField("msgbox_text", Private).GetValue(form));
                     Button[] buttons = (Button[])form.GetType().GetField("buttons", Private).GetValue(form);
-                    buttons.First(b => b != null).PerformClick();
+                    form.BeginInvoke(new Action(buttons.First(b => b != null).PerformClick));
                 }
                 else if (typeName == "System.Windows.Forms.CommonDialog+DialogForm") {
                     FileDialog dialog = (FileDialog)form.GetType().GetField("owner", Private).GetValue(form);
@@ -46,7 +53,7 @@ namespace Tests {
                     string button = path == null ? "cancelButton" : "openSaveButton";
                     if (path != null)
                         ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Private).GetValue(dialog)).Text = path;
-                    ((Button)typeof(FileDialog).GetField(button, Private).GetValue(dialog)).PerformClick();
+                    form.BeginInvoke(new Action(((Button)typeof(FileDialog).GetField(button, Private).GetValue(dialog)).PerformClick));
                 }
             }
         }
