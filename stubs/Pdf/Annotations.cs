@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using PdfSharp.Drawing;
 using PdfSharp.Pdf;
@@ -13,7 +12,8 @@ using SharpDocument = PdfSharp.Pdf.PdfDocument;
 
 namespace DevExpress.Pdf {
     public partial class PdfPageFacade {
-        readonly ConditionalWeakTable<SharpAnnotation, PdfAnnotationFacade> annotationFacades = new ConditionalWeakTable<SharpAnnotation, PdfAnnotationFacade>();
+        /// <summary>The facades handed out, by the key that finds their annotation again (see PdfAnnotationFacade).</summary>
+        readonly Dictionary<string, PdfAnnotationFacade> annotationFacades = new Dictionary<string, PdfAnnotationFacade>();
 
         /// <summary>The page's annotations in drawing order; each keeps its facade while the document is open.</summary>
         public IReadOnlyList<PdfAnnotationFacade> Annotations {
@@ -21,12 +21,16 @@ namespace DevExpress.Pdf {
                 if (!PdfSharpPage.Elements.ContainsKey("/Annots"))
                     return new PdfAnnotationFacade[0];
                 PdfAnnotations annotations = PdfSharpPage.Annotations;
-                return Enumerable.Range(0, annotations.Count).Select(i => annotationFacades.GetValue(annotations[i], CreateAnnotationFacade)).ToList();
+                return Enumerable.Range(0, annotations.Count).Select(i => GetAnnotationFacade(annotations[i], i)).ToList();
             }
         }
 
-        PdfAnnotationFacade CreateAnnotationFacade(SharpAnnotation annotation) {
-            return annotation.Elements.GetName("/Subtype") == "/Stamp" ? new PdfRubberStampAnnotationFacade(this, annotation) : new PdfAnnotationFacade(this, annotation);
+        PdfAnnotationFacade GetAnnotationFacade(SharpAnnotation annotation, int index) {
+            string name = PdfAnnotationFacade.NameOf(annotation);
+            string key = name ?? "#" + index;
+            if (!annotationFacades.TryGetValue(key, out PdfAnnotationFacade facade))
+                annotationFacades[key] = facade = annotation.Elements.GetName("/Subtype") == "/Stamp" ? new PdfRubberStampAnnotationFacade(this, name, index) : new PdfAnnotationFacade(this, name, index);
+            return facade;
         }
 
         /// <summary>Adds a stamp of its own size (its caption's) whose top left corner is the point.</summary>
@@ -44,19 +48,31 @@ namespace DevExpress.Pdf {
             annotation.Rectangle = PdfAnnotationFacade.ToSharp(rectangle);
             RubberStampAppearance.Draw(annotation, DocumentFacade.PdfSharpDocument);
             PdfSharpPage.Annotations.Add(annotation);
+            PdfRubberStampAnnotationFacade facade = (PdfRubberStampAnnotationFacade)GetAnnotationFacade(annotation, PdfSharpPage.Annotations.Count - 1);
             DocumentFacade.Changed();
-            return (PdfRubberStampAnnotationFacade)annotationFacades.GetValue(annotation, CreateAnnotationFacade);
+            return facade;
         }
     }
 
-    /// <summary>One annotation of a page, over its PDFsharp dictionary: each change is written into the document.</summary>
+    /// <summary>
+    /// One annotation of a page. The processor replaces its PDFsharp document on each change, so the facade
+    /// finds its annotation again on each use: by its /NM, or by its place on the page when it has none.
+    /// Each change is written into the document.
+    /// </summary>
     public partial class PdfAnnotationFacade {
-        internal PdfAnnotationFacade(PdfPageFacade page, SharpAnnotation annotation) { Page = page; Annotation = annotation; }
+        readonly int index;
+        internal PdfAnnotationFacade(PdfPageFacade page, string name, int index) { Page = page; Name = name; this.index = index; }
         internal PdfPageFacade Page { get; }
-        internal SharpAnnotation Annotation { get; }
+        internal SharpAnnotation Annotation {
+            get {
+                PdfAnnotations annotations = Page.PdfSharpPage.Annotations;
+                return Name == null ? annotations[index] : Enumerable.Range(0, annotations.Count).Select(i => annotations[i]).First(a => NameOf(a) == Name);
+            }
+        }
+        internal static string NameOf(SharpAnnotation annotation) => annotation.Elements.ContainsKey("/NM") ? annotation.Elements.GetString("/NM") : null;
         public int PageNumber => Page.PageNumber;
         /// <summary>The annotation's /NM; null when it has none.</summary>
-        public string Name => Annotation.Elements.ContainsKey("/NM") ? Annotation.Elements.GetString("/NM") : null;
+        public string Name { get; }
 
         public PdfRectangle Rectangle {
             get {
@@ -76,9 +92,10 @@ namespace DevExpress.Pdf {
         /// <summary>The /C colour; null when the annotation has none.</summary>
         public PdfRGBColor Color {
             get {
-                if (!Annotation.Elements.ContainsKey("/C"))
+                SharpAnnotation annotation = Annotation;
+                if (!annotation.Elements.ContainsKey("/C"))
                     return null;
-                XColor c = Annotation.Color;
+                XColor c = annotation.Color;
                 return new PdfRGBColor(c.R / 255.0, c.G / 255.0, c.B / 255.0);
             }
             set {
@@ -99,7 +116,7 @@ namespace DevExpress.Pdf {
     }
 
     public partial class PdfRubberStampAnnotationFacade : PdfAnnotationFacade {
-        internal PdfRubberStampAnnotationFacade(PdfPageFacade page, SharpAnnotation annotation) : base(page, annotation) { }
+        internal PdfRubberStampAnnotationFacade(PdfPageFacade page, string name, int index) : base(page, name, index) { }
 
         /// <summary>The stamp's /Name without its slash, e.g. "Approved", "#DReviewed", "SHSignHere".</summary>
         public string IconName {

@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.Docs.Demos;
+using DevExpress.Pdf;
+using DevExpress.XtraBars.Navigation;
+using DevExpress.XtraPdfViewer;
+using DevExpress.XtraVerticalGrid;
+using UglyToad.PdfPig.Annotations;
+using Xunit;
+
+namespace Tests {
+    public class PdfRubberStampTests {
+        const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+        static T Field<T>(object target, string name) => (T)target.GetType().GetField(name, Private).GetValue(target);
+        static void Call(object target, string name, params object[] args) => target.GetType().GetMethod(name, Private).Invoke(target, args);
+        static MouseEventArgs Left(Point p) => new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0);
+        /// <summary>Raises the viewer's OnMouseDown, OnMouseMove or OnMouseUp, as the pointer would.</summary>
+        static void Mouse(PdfViewer viewer, string method, Point p) => typeof(Control).GetMethod(method, Private).Invoke(viewer, new object[] { Left(p) });
+        static Point ClientPoint(PdfViewer viewer, int page, double x, double y) => Point.Round(viewer.GetClientPoint(new PdfDocumentPosition(page, new PdfPoint(x, y))));
+
+        /// <summary>The module shown in a form, so that the viewer lays out its pages and client points map to the screen.</summary>
+        static PdfRubberStampAnnotations Show(Form form) {
+            PdfRubberStampAnnotations module = new PdfRubberStampAnnotations { Dock = DockStyle.Fill };
+            form.ClientSize = new Size(1100, 800);
+            form.Controls.Add(module);
+            form.Show();
+            Application.DoEvents();
+            return module;
+        }
+
+        /// <summary>
+        /// Presses the left button on the element in the accordion, as a click that does not drag. The module
+        /// starts a drag there, whose loop runs until an Escape key press reaches it: posted here as the user's
+        /// key would be, through the toolkit's own queue (nothing public posts a message). The press is made
+        /// from a timer, as the toolkit's timers tick in the drag loop only when it runs inside a message loop.
+        /// </summary>
+        static string Arm(PdfRubberStampAnnotations module, AccordionControlElement element) {
+            AccordionControl accordion = Field<AccordionControl>(module, "accordionControl");
+            foreach (AccordionControlElement group in accordion.Elements)
+                group.Expanded = group.Elements.Contains(element) || group.Expanded;
+            TreeNode node = Nodes(accordion.Nodes).First(n => n.Tag == element);
+            node.EnsureVisible();
+            Rectangle bounds = node.Bounds;
+            Type msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
+            MethodInfo post = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public, null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
+            bool pressed = false;
+            using (Timer press = new Timer { Interval = 10 })
+            using (Timer escape = new Timer { Interval = 100 }) {
+                escape.Tick += (s, e) => {
+                    escape.Stop();
+                    post.Invoke(null, new object[] { accordion.Handle, Enum.ToObject(msg, 0x0100), (IntPtr)(int)Keys.Escape, IntPtr.Zero });
+                };
+                press.Tick += (s, e) => {
+                    press.Stop();
+                    escape.Start();
+                    Call(module, "AccordionControlMouseDown", accordion, Left(new Point(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2)));
+                    pressed = true;
+                };
+                press.Start();
+                while (!pressed)
+                    Application.DoEvents();
+            }
+            return Field<string>(module, "creatingAnnotationType");
+        }
+        static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) => nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
+
+        /// <summary>"page:icon" of each stamp of a saved file, each with its appearance.</summary>
+        static List<string> SavedStamps(string path) {
+            using (UglyToad.PdfPig.PdfDocument document = UglyToad.PdfPig.PdfDocument.Open(path))
+                return document.GetPages().SelectMany(page => page.ExperimentalAccess.GetAnnotations().Where(a => a.Type == AnnotationType.Stamp && a.HasNormalAppearance)
+                    .Select(a => page.Number + ":" + a.AnnotationDictionary.Data["Name"].ToString().TrimStart('/'))).ToList();
+        }
+
+        [Fact]
+        public void StampsArePresetPlacedByClickSelectedEditedDraggedAndSaved() {
+            string path = Path.Combine(Path.GetTempPath(), "stamps.pdf");
+            File.Delete(path);
+            using (Form form = new Form()) {
+                PdfRubberStampAnnotations module = Show(form);
+                PdfViewer viewer = Field<PdfViewer>(module, "pdfViewer");
+                PropertyGridControl grid = Field<PropertyGridControl>(module, "propertyGridControl");
+                Assert.Equal("Draft", Arm(module, Field<AccordionControlElement>(module, "accordionControlDraftElement")));
+                Point place = ClientPoint(viewer, 2, 100, 500);
+                Cursor.Position = viewer.PointToScreen(place);
+                Mouse(viewer, "OnMouseDown", place);
+                Mouse(viewer, "OnMouseUp", place);
+                Assert.Null(Field<string>(module, "creatingAnnotationType"));
+
+                PdfRubberStampAnnotationFacadeWrapper stamp = Assert.IsType<PdfRubberStampAnnotationFacadeWrapper>(grid.SelectedObject);
+                Assert.Equal(("Draft", 100, 500), (stamp.IconName, Math.Round(stamp.Left), Math.Round(stamp.Bottom + stamp.Height)));
+                stamp.IconName = "Final";
+
+                // Dragging the focused stamp 60 pixels to the right moves it by 60 pixels in page units.
+                double pixelsPerUnit = (ClientPoint(viewer, 2, 200, 0).X - ClientPoint(viewer, 2, 100, 0).X) / 100.0;
+                Mouse(viewer, "OnMouseDown", new Point(place.X + 5, place.Y + 5));
+                Assert.Same(stamp, grid.SelectedObject);
+                Mouse(viewer, "OnMouseMove", new Point(place.X + 65, place.Y + 5));
+                Mouse(viewer, "OnMouseUp", new Point(place.X + 65, place.Y + 5));
+                Assert.Equal(100 + 60 / pixelsPerUnit, stamp.Left, 0);
+
+                DialogDriver.Run(() => Call(module, "AccordionControlSaveElementClick", null, EventArgs.Empty), path);
+            }
+            Assert.Equal(new[] { "1:Approved", "1:#DReviewed", "2:#DReviewed", "2:Final", "3:#DReviewed", "3:SHSignHere" }, SavedStamps(path));
+        }
+    }
+}
