@@ -107,5 +107,92 @@ namespace Tests {
             }
             Assert.Equal(new[] { "1:Approved", "1:#DReviewed", "2:#DReviewed", "2:Final", "3:#DReviewed", "3:SHSignHere" }, SavedStamps(path));
         }
+        [Fact]
+        public void EachAccordionElementArmsItsStampAndOtherElementsEndCreation() {
+            Dictionary<string, string> icons = new Dictionary<string, string> {
+                ["Draft"] = "Draft", ["AsIs"] = "AsIs", ["Approved"] = "Approved", ["DConfidential"] = "#DConfidential",
+                ["NotApproved"] = "NotApproved", ["InitialHere"] = "SHInitialHere", ["SignHere"] = "SHSignHere", ["TopSecret"] = "TopSecret",
+                ["DApproved"] = "#DApproved", ["DRevised"] = "#DRevised", ["DReviewed"] = "#DReviewed", ["DReceived"] = "#DReceived",
+                ["SignHeres"] = "SHSignHere", ["WitnessHere"] = "SHWitness", ["SHAccepted"] = "SHAccepted", ["SHRejected"] = "SHRejected",
+                ["Experimental"] = "Experimental", ["Expired"] = "Expired", ["Final"] = "Final", ["Sold"] = "Sold",
+                ["Departmental"] = "Departmental", ["ForComment"] = "ForComment", ["NotForPublicRelease"] = "NotForPublicRelease",
+                ["ForPublicRelease"] = "ForPublicRelease", ["File"] = null, ["Standard"] = null,
+            };
+            using (Form form = new Form()) {
+                PdfRubberStampAnnotations module = Show(form);
+                foreach (KeyValuePair<string, string> pair in icons) {
+                    string field = pair.Key == "SignHeres" ? "accordionControlSignHereElements" : "accordionControl" + pair.Key + (pair.Key == "Standard" ? "Elements" : "Element");
+                    Assert.Equal(pair.Value, Arm(module, Field<AccordionControlElement>(module, field)));
+                }
+            }
+        }
+
+        [Fact]
+        public void StampsAreDroppedOnlyOverAPage() {
+            using (Form form = new Form()) {
+                PdfRubberStampAnnotations module = Show(form);
+                PdfViewer viewer = Field<PdfViewer>(module, "pdfViewer");
+                Point onPage = viewer.PointToScreen(ClientPoint(viewer, 1, 300, 400));
+                Point belowPage = ClientPoint(viewer, 1, 300, 0);
+                Point inGap = viewer.PointToScreen(new Point(belowPage.X, belowPage.Y + 4));
+                DragEventArgs Drag(Point screen) => new DragEventArgs(new DataObject(DataFormats.Text, "Sold"), 0, screen.X, screen.Y, DragDropEffects.All, DragDropEffects.None);
+                DragEventArgs over = Drag(onPage), off = Drag(inGap);
+                Call(module, "PdfViewerDragOver", viewer, over);
+                Call(module, "PdfViewerDragOver", viewer, off);
+                Assert.Equal((DragDropEffects.All, DragDropEffects.None), (over.Effect, off.Effect));
+
+                // Released between the pages the drop is cancelled and the stamp stays armed; over a page it goes ahead.
+                AccordionControl accordion = Field<AccordionControl>(module, "accordionControl");
+                Arm(module, Field<AccordionControlElement>(module, "accordionControlSoldElement"));
+                QueryContinueDragEventArgs release = new QueryContinueDragEventArgs(0, false, DragAction.Drop);
+                Cursor.Position = inGap;
+                Call(module, "AccordionControlQueryContinueDrag", accordion, release);
+                Assert.Equal((DragAction.Cancel, "Sold"), (release.Action, Field<string>(module, "creatingAnnotationType")));
+                release = new QueryContinueDragEventArgs(0, false, DragAction.Drop);
+                Cursor.Position = onPage;
+                Call(module, "AccordionControlQueryContinueDrag", accordion, release);
+                Assert.Equal((DragAction.Drop, null), (release.Action, Field<string>(module, "creatingAnnotationType")));
+
+                Call(module, "PdfViewerDragDrop", viewer, over);
+                PdfRubberStampAnnotationFacade stamp = viewer.GetDocumentFacade().Pages[0].Annotations.OfType<PdfRubberStampAnnotationFacade>().Last();
+                Assert.Equal(("Sold", 300, 400), (stamp.IconName, Math.Round(stamp.Rectangle.Left), Math.Round(stamp.Rectangle.Top)));
+            }
+        }
+
+        [Fact]
+        public void KeysNewAndOpenActAsTheCodeSays() {
+            using (Form form = new Form()) {
+                PdfRubberStampAnnotations module = Show(form);
+                PdfViewer viewer = Field<PdfViewer>(module, "pdfViewer");
+                PropertyGridControl grid = Field<PropertyGridControl>(module, "propertyGridControl");
+                void Key(Keys key) => Call(module, "PdfViewerKeyDown", viewer, new KeyEventArgs(key));
+
+                Arm(module, Field<AccordionControlElement>(module, "accordionControlExpiredElement"));
+                Key(Keys.Escape);
+                Assert.Null(Field<string>(module, "creatingAnnotationType"));
+
+                viewer.SelectAnnotation(3, viewer.GetDocumentFacade().Pages[2].Annotations.Last().Name);
+                Assert.Equal("SHSignHere", Assert.IsType<PdfRubberStampAnnotationFacadeWrapper>(grid.SelectedObject).IconName);
+                Key(Keys.Delete);
+                Assert.Null(grid.SelectedObject);
+
+                viewer.CurrentPageNumber = 2;
+                Key(Keys.PageDown);
+                Key(Keys.PageDown);
+                Assert.Equal(3, viewer.CurrentPageNumber);
+                Key(Keys.PageUp);
+                Key(Keys.PageUp);
+                Key(Keys.PageUp);
+                Assert.Equal(1, viewer.CurrentPageNumber);
+
+                Call(module, "accordionControlNewElement_Click", null, EventArgs.Empty);
+                Assert.Equal((1, 0), (viewer.PageCount, viewer.GetDocumentFacade().Pages[0].Annotations.Count));
+
+                string other = DemoUtils.GetRelativePath("PasswordProtection.pdf");
+                DialogDriver.Run(() => Call(module, "AccordionControlOpenElementClick", null, EventArgs.Empty), other);
+                using (UglyToad.PdfPig.PdfDocument document = UglyToad.PdfPig.PdfDocument.Open(other))
+                    Assert.Equal(document.NumberOfPages, viewer.PageCount);
+            }
+        }
     }
 }
