@@ -1,4 +1,4 @@
-// Replacement for the outside PDF viewer: annotation focus (a click on an annotation focuses it, elsewhere drops it), dragging the focused one, and the stamps drawn over the pages (that drawing is a plain stand-in for their appearance).
+// Replacement for the outside PDF viewer: annotation focus (a click on an annotation focuses it, elsewhere drops it), dragging the focused stamp, and the stamps drawn over the pages (that drawing is a plain stand-in for their appearance).
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -54,7 +54,8 @@ namespace DevExpress.XtraPdfViewer {
             if (action == PdfViewerMouseAction.Down && e.Button == MouseButtons.Left) {
                 PdfAnnotationFacade annotation = AnnotationAt(e.Location);
                 FocusAnnotation(annotation);
-                dragStart = annotation == null ? (Point?)null : e.Location;
+                // Only stamps move: a markup's rectangle goes with the text it marks.
+                dragStart = annotation is PdfRubberStampAnnotationFacade ? e.Location : (Point?)null;
                 dragOffset = SizeF.Empty;
                 handled = annotation != null;
             } else if (dragStart != null && action == PdfViewerMouseAction.Move) {
