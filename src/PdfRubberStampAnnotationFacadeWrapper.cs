@@ -35,14 +35,15 @@ namespace DevExpress.Docs.Demos {
         [Category("Appearance"), Description("From 0 (invisible) to 1 (opaque).")]
         public double Opacity { get => facade.Opacity; set => facade.Opacity = Math.Max(0, Math.Min(1, value)); }
 
+        // The bounds show to two decimals, enough for page units (1/72 inch).
         [Category("Bounds"), Description("In page units (1/72 inch) from the page's left edge.")]
-        public double Left { get => facade.Rectangle.Left; set => SetBounds(value, Bottom, Width, Height); }
+        public double Left { get => Math.Round(facade.Rectangle.Left, 2); set => SetBounds(value, Bottom, Width, Height); }
         [Category("Bounds"), Description("In page units (1/72 inch) from the page's bottom edge.")]
-        public double Bottom { get => facade.Rectangle.Bottom; set => SetBounds(Left, value, Width, Height); }
+        public double Bottom { get => Math.Round(facade.Rectangle.Bottom, 2); set => SetBounds(Left, value, Width, Height); }
         [Category("Bounds")]
-        public double Width { get => facade.Rectangle.Width; set => SetBounds(Left, Bottom, value, Height); }
+        public double Width { get => Math.Round(facade.Rectangle.Width, 2); set => SetBounds(Left, Bottom, value, Height); }
         [Category("Bounds")]
-        public double Height { get => facade.Rectangle.Height; set => SetBounds(Left, Bottom, Width, value); }
+        public double Height { get => Math.Round(facade.Rectangle.Height, 2); set => SetBounds(Left, Bottom, Width, value); }
 
         void SetBounds(double left, double bottom, double width, double height) {
             facade.Rectangle = new PdfRectangle(left, bottom, left + width, bottom + height);
