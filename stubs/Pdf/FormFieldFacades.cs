@@ -194,6 +194,8 @@ namespace DevExpress.Pdf {
     /// <summary>A push button; Image is the icon of its widgets.</summary>
     public partial class PdfButtonFormFieldFacade : PdfFormFieldFacade {
         internal PdfButtonFormFieldFacade(PdfAcroFormFacade form, PdfDictionary dictionary, string fullName) : base(form, dictionary, fullName) { }
+        /// <summary>Not a row of its own: the grid shows it under the widget's icon options.</summary>
+        [Browsable(false)]
         public Image Image {
             get => ((PdfButtonWidgetFacade)Widgets.FirstOrDefault())?.Icon;
             set { foreach (PdfButtonWidgetFacade widget in Widgets) widget.Icon = value; }

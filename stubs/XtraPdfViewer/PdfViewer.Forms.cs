@@ -46,7 +46,7 @@ namespace DevExpress.XtraPdfViewer {
         RectangleF GetWidgetClientBounds(PdfWidgetFacade widget) {
             PdfRectangle r = widget.Rectangle;
             PointF topLeft = GetClientPoint(new PdfDocumentPosition(widget.PageNumber, new PdfPoint(r.Left, r.Top)));
-            return new RectangleF(topLeft.X, topLeft.Y, (float)r.Width * Scale, (float)r.Height * Scale);
+            return new RectangleF(topLeft.X, topLeft.Y, (float)r.Width * PageScale, (float)r.Height * PageScale);
         }
 
         partial void OnFormFieldMouse(PdfViewerMouseAction action, MouseEventArgs e, ref bool handled) {
@@ -83,7 +83,9 @@ namespace DevExpress.XtraPdfViewer {
                     ChangeFormFieldValue(check, check.IsChecked, !check.IsChecked, () => check.IsChecked = !check.IsChecked);
                     break;
                 case PdfRadioGroupFormFieldFacade radio:
-                    string state = ((PdfRadioButtonWidgetFacade)widget).OnStateName.Substring(1);
+                    // Without NoToggleToOff a click on the checked button unchecks the group.
+                    var button = (PdfRadioButtonWidgetFacade)widget;
+                    string state = button.IsChecked && !radio.Flags.HasFlag(PdfFormFieldFlags.NoToggleToOff) ? null : button.OnStateName.Substring(1);
                     ChangeFormFieldValue(radio, radio.Value, state, () => radio.Value = state);
                     break;
                 case PdfListBoxFormFieldFacade list:
@@ -164,7 +166,7 @@ namespace DevExpress.XtraPdfViewer {
                         continue;
                     System.Drawing.Drawing2D.GraphicsState state = graphics.Save();
                     graphics.SetClip(bounds, System.Drawing.Drawing2D.CombineMode.Intersect);
-                    widget.Draw(new GdiFormFieldCanvas(graphics, bounds.Location, Scale), !(widget is PdfCheckBoxWidgetFacade check) || check.State != "/Off");
+                    widget.Draw(new GdiFormFieldCanvas(graphics, bounds.Location, PageScale), !(widget is PdfCheckBoxWidgetFacade check) || check.State != "/Off");
                     graphics.Restore(state);
                     if (highlightFormFields)
                         using (var pen = new Pen(widget.Field.FullName == focusedFormField ? Color.FromArgb(0, 90, 200) : Color.FromArgb(120, 160, 230)))
