@@ -78,26 +78,27 @@ namespace DevExpress.Pdf {
 
         internal static int GetInteger(PdfDictionary dictionary, string key) => GetInherited(dictionary, key) is PdfInteger i ? i.Value : 0;
 
-        /// <summary>The document-wide default appearance, with Helvetica in the default resources so that other readers find /Helv.</summary>
-        internal string DefaultAppearance {
-            get {
-                PdfDictionary form = Document.Internals.Catalog.Elements.GetDictionary("/AcroForm");
-                PdfDictionary resources = form.Elements.GetDictionary("/DR");
-                if (resources == null)
-                    form.Elements["/DR"] = resources = new PdfDictionary(Document);
-                PdfDictionary fonts = resources.Elements.GetDictionary("/Font");
-                if (fonts == null)
-                    resources.Elements["/Font"] = fonts = new PdfDictionary(Document);
-                if (!fonts.Elements.ContainsKey("/Helv")) {
-                    var helvetica = new PdfDictionary(Document);
-                    helvetica.Elements.SetName("/Type", "/Font");
-                    helvetica.Elements.SetName("/Subtype", "/Type1");
-                    helvetica.Elements.SetName("/BaseFont", "/Helvetica");
-                    helvetica.Elements.SetName("/Encoding", "/WinAnsiEncoding");
-                    fonts.Elements["/Helv"] = helvetica;
-                }
-                return form.Elements.GetString("/DA") is string da && da.Length > 0 ? da : "/Helv 0 Tf 0 g";
-            }
+        /// <summary>The document-wide default appearance (/DA of the form).</summary>
+        internal string DefaultAppearance =>
+            Document.Internals.Catalog.Elements.GetDictionary("/AcroForm")?.Elements.GetString("/DA") is string da && da.Length > 0 ? da : "/Helv 0 Tf 0 g";
+
+        /// <summary>Puts Helvetica as /Helv into the form's default resources, where other readers look up the font a /DA names.</summary>
+        internal void EnsureHelvetica() {
+            PdfDictionary form = Document.Internals.Catalog.Elements.GetDictionary("/AcroForm");
+            PdfDictionary resources = form.Elements.GetDictionary("/DR");
+            if (resources == null)
+                form.Elements["/DR"] = resources = new PdfDictionary(Document);
+            PdfDictionary fonts = resources.Elements.GetDictionary("/Font");
+            if (fonts == null)
+                resources.Elements["/Font"] = fonts = new PdfDictionary(Document);
+            if (fonts.Elements.ContainsKey("/Helv"))
+                return;
+            var helvetica = new PdfDictionary(Document);
+            helvetica.Elements.SetName("/Type", "/Font");
+            helvetica.Elements.SetName("/Subtype", "/Type1");
+            helvetica.Elements.SetName("/BaseFont", "/Helvetica");
+            helvetica.Elements.SetName("/Encoding", "/WinAnsiEncoding");
+            fonts.Elements["/Helv"] = helvetica;
         }
 
         internal static string Format(double value) => value.ToString("0.###", CultureInfo.InvariantCulture);

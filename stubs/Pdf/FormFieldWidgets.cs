@@ -81,7 +81,9 @@ namespace DevExpress.Pdf {
         void WriteDefaultAppearance(double size, PdfRGBColor color) {
             string[] da = DefaultAppearance;
             int op = Array.LastIndexOf(da, "Tf");
-            string font = op > 1 ? da[op - 2] : Field.Form.DefaultAppearance.Split(' ')[0];
+            string font = op > 1 ? da[op - 2] : "/Helv";
+            if (font == "/Helv")
+                Field.Form.EnsureHelvetica();
             string text = font + " " + PdfAcroFormFacade.Format(size) + " Tf";
             if (color != null)
                 text += " " + string.Join(" ", new[] { color.R, color.G, color.B }.Select(PdfAcroFormFacade.Format)) + " rg";

@@ -1,6 +1,7 @@
 // Replacement for the outside PDF viewer: form fields in the viewer (focus, value changes by mouse and typing, the widgets drawn over the pages).
 using System;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Pdf;
@@ -121,6 +122,7 @@ namespace DevExpress.XtraPdfViewer {
             editedWidget = widget;
             formFieldEditor = editor;
             editor.Bounds = Rectangle.Round(GetWidgetClientBounds(widget));
+            editor.Font = new Font(FontFamily.GenericSansSerif, (widget.FontSize > 0 ? (float)widget.FontSize : 12) * PageScale, GraphicsUnit.Pixel);
             editor.KeyDown += (s, e) => {
                 if (e.KeyCode == Keys.Enter && !(editor is TextBox box && box.Multiline) || e.KeyCode == Keys.Escape) {
                     e.SuppressKeyPress = true;
@@ -130,7 +132,7 @@ namespace DevExpress.XtraPdfViewer {
             editor.Leave += (s, e) => EndFormFieldEditing();
             Controls.Add(editor);
             editor.Focus();
-            if (editor is ComboBox combo && !combo.Focused)
+            if (editor is ComboBox combo)
                 combo.DroppedDown = true;
         }
 
@@ -159,19 +161,20 @@ namespace DevExpress.XtraPdfViewer {
             PdfAcroFormFacade form = FormFacade;
             if (form == null)
                 return;
-            for (int page = 1; page <= PageCount; page++)
-                foreach (PdfWidgetFacade widget in form.GetWidgets(page)) {
-                    RectangleF bounds = GetWidgetClientBounds(widget);
-                    if (!graphics.ClipBounds.IntersectsWith(bounds))
-                        continue;
-                    System.Drawing.Drawing2D.GraphicsState state = graphics.Save();
-                    graphics.SetClip(bounds, System.Drawing.Drawing2D.CombineMode.Intersect);
-                    widget.Draw(new GdiFormFieldCanvas(graphics, bounds.Location, PageScale), !(widget is PdfCheckBoxWidgetFacade check) || check.State != "/Off");
-                    graphics.Restore(state);
-                    if (highlightFormFields)
-                        using (var pen = new Pen(widget.Field.FullName == focusedFormField ? Color.FromArgb(0, 90, 200) : Color.FromArgb(120, 160, 230)))
-                            graphics.DrawRectangle(pen, bounds.X, bounds.Y, bounds.Width, bounds.Height);
-                }
+            foreach (PdfWidgetFacade widget in form.GetFields().SelectMany(f => f.Widgets)) {
+                if (widget.PageNumber == 0)
+                    continue;
+                RectangleF bounds = GetWidgetClientBounds(widget);
+                if (!graphics.ClipBounds.IntersectsWith(bounds))
+                    continue;
+                GraphicsState state = graphics.Save();
+                graphics.SetClip(bounds, CombineMode.Intersect);
+                widget.Draw(new GdiFormFieldCanvas(graphics, bounds.Location, PageScale), !(widget is PdfCheckBoxWidgetFacade check) || check.State != "/Off");
+                graphics.Restore(state);
+                if (highlightFormFields)
+                    using (var pen = new Pen(widget.Field.FullName == focusedFormField ? Color.FromArgb(0, 90, 200) : Color.FromArgb(120, 160, 230)))
+                        graphics.DrawRectangle(pen, bounds.X, bounds.Y, bounds.Width, bounds.Height);
+            }
             if (formFieldEditor != null)
                 formFieldEditor.Bounds = Rectangle.Round(GetWidgetClientBounds(editedWidget));
         }
