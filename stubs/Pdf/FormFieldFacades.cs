@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using PdfSharp.Pdf;
+using SharpDocument = PdfSharp.Pdf.PdfDocument;
 
 namespace DevExpress.Pdf {
     /// <summary>The field flags of the /Ff entry (bit positions as the PDF reference numbers them).</summary>
@@ -19,11 +20,22 @@ namespace DevExpress.Pdf {
 
     /// <summary>A terminal form field; its edits change the document, RebuildAppearance redraws its widgets.</summary>
     public partial class PdfFormFieldFacade : IEnumerable<PdfWidgetFacade> {
+        SharpDocument resolvedIn;
+        PdfDictionary dictionary;
         internal PdfFormFieldFacade(PdfAcroFormFacade form, PdfDictionary dictionary, string fullName) {
-            Form = form; Dictionary = dictionary; FullName = fullName;
+            Form = form; this.dictionary = dictionary; FullName = fullName; resolvedIn = form.Document;
         }
         internal PdfAcroFormFacade Form { get; }
-        internal PdfDictionary Dictionary { get; }
+        /// <summary>The field's dictionary, looked up again by name once the processor has replaced its document (as each redraw and save does).</summary>
+        internal PdfDictionary Dictionary {
+            get {
+                if (resolvedIn != Form.Document) {
+                    dictionary = Form.GetFormField(FullName).dictionary;
+                    resolvedIn = Form.Document;
+                }
+                return dictionary;
+            }
+        }
 
         public string FullName { get; }
         public PdfFormFieldFlags Flags => (PdfFormFieldFlags)PdfAcroFormFacade.GetInteger(Dictionary, "/Ff");
@@ -33,12 +45,15 @@ namespace DevExpress.Pdf {
             get => Dictionary.Elements.GetString("/TU");
             set => SetText("/TU", value);
         }
-        public IList<PdfWidgetFacade> Widgets {
+        public IList<PdfWidgetFacade> Widgets => WidgetDictionaries.Select((widget, index) => CreateWidget(widget, index)).ToArray();
+
+        /// <summary>The field itself when it is merged with its only widget, else its kids.</summary>
+        internal PdfDictionary[] WidgetDictionaries {
             get {
                 if (Dictionary.Elements.GetName("/Subtype") == "/Widget")
-                    return new[] { CreateWidget(Dictionary) };
+                    return new[] { Dictionary };
                 PdfArray kids = Dictionary.Elements.GetArray("/Kids");
-                return kids == null ? new PdfWidgetFacade[0] : Enumerable.Range(0, kids.Elements.Count).Select(i => CreateWidget(kids.Elements.GetDictionary(i))).ToArray();
+                return kids == null ? new PdfDictionary[0] : Enumerable.Range(0, kids.Elements.Count).Select(kids.Elements.GetDictionary).ToArray();
             }
         }
 
@@ -52,7 +67,7 @@ namespace DevExpress.Pdf {
             Form.DocumentFacade.Changed();
         }
 
-        internal virtual PdfWidgetFacade CreateWidget(PdfDictionary widget) => new PdfWidgetFacade(this, widget);
+        internal virtual PdfWidgetFacade CreateWidget(PdfDictionary widget, int index) => new PdfWidgetFacade(this, widget, index);
         /// <summary>Draws the value into the widget's inner rectangle (points, from its top left).</summary>
         internal virtual void DrawContent(FormFieldCanvas canvas, PdfWidgetFacade widget, RectangleF inner, bool on) { }
         /// <summary>The values a user picks the field's value from, for the grid's drop-down.</summary>
@@ -112,7 +127,7 @@ namespace DevExpress.Pdf {
                 Dictionary.Elements.SetName("/V", value ? ((PdfCheckBoxWidgetFacade)Widgets[0]).OnStateName : "/Off");
             }
         }
-        internal override PdfWidgetFacade CreateWidget(PdfDictionary widget) => new PdfCheckBoxWidgetFacade(this, widget);
+        internal override PdfWidgetFacade CreateWidget(PdfDictionary widget, int index) => new PdfCheckBoxWidgetFacade(this, widget, index);
         internal override void DrawContent(FormFieldCanvas canvas, PdfWidgetFacade widget, RectangleF inner, bool on) {
             if (on)
                 ((PdfCheckBoxWidgetFacade)widget).DrawMark(canvas, inner);
@@ -133,7 +148,7 @@ namespace DevExpress.Pdf {
             }
         }
         internal override string[] ValueChoices => Widgets.Select(w => ((PdfCheckBoxWidgetFacade)w).OnStateName.Substring(1)).Distinct().ToArray();
-        internal override PdfWidgetFacade CreateWidget(PdfDictionary widget) => new PdfRadioButtonWidgetFacade(this, widget);
+        internal override PdfWidgetFacade CreateWidget(PdfDictionary widget, int index) => new PdfRadioButtonWidgetFacade(this, widget, index);
         internal override void DrawContent(FormFieldCanvas canvas, PdfWidgetFacade widget, RectangleF inner, bool on) {
             if (on)
                 ((PdfCheckBoxWidgetFacade)widget).DrawMark(canvas, inner);
@@ -200,7 +215,7 @@ namespace DevExpress.Pdf {
             get => ((PdfButtonWidgetFacade)Widgets.FirstOrDefault())?.Icon;
             set { foreach (PdfButtonWidgetFacade widget in Widgets) widget.Icon = value; }
         }
-        internal override PdfWidgetFacade CreateWidget(PdfDictionary widget) => new PdfButtonWidgetFacade(this, widget);
+        internal override PdfWidgetFacade CreateWidget(PdfDictionary widget, int index) => new PdfButtonWidgetFacade(this, widget, index);
         internal override void DrawContent(FormFieldCanvas canvas, PdfWidgetFacade widget, RectangleF inner, bool on) =>
             ((PdfButtonWidgetFacade)widget).DrawFace(canvas, inner);
     }

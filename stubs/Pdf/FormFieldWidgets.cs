@@ -19,13 +19,38 @@ namespace DevExpress.Pdf {
     public enum PdfIconScalingCircumstances { Always, BiggerThanAnnotationRectangle, SmallerThanAnnotationRectangle, Never }
     public enum PdfIconScalingType { Proportional, Anamorphic }
 
+    // Value equality: a property grid takes an edit as done only when the value read back equals the one set.
+    public partial class PdfRectangle {
+        public override bool Equals(object obj) => obj is PdfRectangle r && r.Left == Left && r.Bottom == Bottom && r.Right == Right && r.Top == Top;
+        public override int GetHashCode() => (Left, Bottom, Right, Top).GetHashCode();
+    }
+
+    public partial class PdfRGBColor {
+        public override bool Equals(object obj) => obj is PdfRGBColor c && c.R == R && c.G == G && c.B == B;
+        public override int GetHashCode() => (R, G, B).GetHashCode();
+    }
+
     /// <summary>One widget (the on-page part) of a field; setters write the widget dictionary.</summary>
     public partial class PdfWidgetFacade {
         static readonly PropertyInfo formObjectProperty = typeof(XForm).GetProperty("PdfForm", BindingFlags.Instance | BindingFlags.NonPublic);
 
-        internal PdfWidgetFacade(PdfFormFieldFacade field, PdfDictionary dictionary) { Field = field; Dictionary = dictionary; }
+        readonly int index;
+        SharpDocument resolvedIn;
+        PdfDictionary dictionary;
+        internal PdfWidgetFacade(PdfFormFieldFacade field, PdfDictionary dictionary, int index) {
+            Field = field; this.dictionary = dictionary; this.index = index; resolvedIn = field.Form.Document;
+        }
         internal PdfFormFieldFacade Field { get; }
-        internal PdfDictionary Dictionary { get; }
+        /// <summary>The widget's dictionary, looked up again (the field's index-th widget) in a replaced document.</summary>
+        internal PdfDictionary Dictionary {
+            get {
+                if (resolvedIn != Document) {
+                    dictionary = Field.WidgetDictionaries[index];
+                    resolvedIn = Document;
+                }
+                return dictionary;
+            }
+        }
         internal SharpDocument Document => Field.Form.Document;
 
         public int PageNumber => Field.Form.GetPageNumber(Dictionary);
@@ -177,7 +202,7 @@ namespace DevExpress.Pdf {
     /// <summary>A check box widget; also the base of radio buttons.</summary>
     public partial class PdfCheckBoxWidgetFacade : PdfWidgetFacade {
         static readonly string marks = "4l8unH";
-        internal PdfCheckBoxWidgetFacade(PdfFormFieldFacade field, PdfDictionary dictionary) : base(field, dictionary) { }
+        internal PdfCheckBoxWidgetFacade(PdfFormFieldFacade field, PdfDictionary dictionary, int index) : base(field, dictionary, index) { }
 
         /// <summary>The mark's style (/MK /CA, a ZapfDingbats character); null when the widget names none.</summary>
         public PdfAcroFormButtonStyle? ButtonStyle {
@@ -224,14 +249,14 @@ namespace DevExpress.Pdf {
     }
 
     public partial class PdfRadioButtonWidgetFacade : PdfCheckBoxWidgetFacade {
-        internal PdfRadioButtonWidgetFacade(PdfFormFieldFacade field, PdfDictionary dictionary) : base(field, dictionary) { }
+        internal PdfRadioButtonWidgetFacade(PdfFormFieldFacade field, PdfDictionary dictionary, int index) : base(field, dictionary, index) { }
         public bool IsChecked => State != "/Off" && State == OnStateName;
     }
 
     /// <summary>A push button widget: its caption (/MK /CA) and icon (/MK /I, fitted as /MK /IF says).</summary>
     public partial class PdfButtonWidgetFacade : PdfWidgetFacade {
         static readonly ConditionalWeakTable<PdfDictionary, Image> decodedIcons = new ConditionalWeakTable<PdfDictionary, Image>();
-        internal PdfButtonWidgetFacade(PdfFormFieldFacade field, PdfDictionary dictionary) : base(field, dictionary) { }
+        internal PdfButtonWidgetFacade(PdfFormFieldFacade field, PdfDictionary dictionary, int index) : base(field, dictionary, index) { }
 
         public string Caption {
             get => GetAppearanceCharacteristics(false)?.Elements.GetString("/CA");
@@ -242,8 +267,7 @@ namespace DevExpress.Pdf {
         /// <summary>The icon: a form XObject drawing the image at its pixel size; read back from its JPEG image.</summary>
         internal Image Icon {
             get {
-                PdfDictionary images = GetAppearanceCharacteristics(false)?.Elements.GetDictionary("/I")?.Elements.GetDictionary("/Resources")?.Elements.GetDictionary("/XObject");
-                PdfDictionary image = images?.Elements.Keys.Select(images.Elements.GetDictionary).FirstOrDefault(d => d?.Elements.GetName("/Filter") == "/DCTDecode");
+                PdfDictionary image = IconImage;
                 return image == null ? null : decodedIcons.GetValue(image, d => Image.FromStream(new MemoryStream(d.Stream.Value)));
             }
             set {
@@ -257,6 +281,15 @@ namespace DevExpress.Pdf {
                 PdfDictionary mk = GetAppearanceCharacteristics(true);
                 mk.Elements["/I"] = FormObject(form).Reference;
                 mk.Elements.SetInteger("/TP", string.IsNullOrEmpty(Caption) ? 1 : 2);
+                // Reading the icon back gives the image set, not a copy decoded from the document.
+                decodedIcons.Add(IconImage, value);
+            }
+        }
+
+        PdfDictionary IconImage {
+            get {
+                PdfDictionary images = GetAppearanceCharacteristics(false)?.Elements.GetDictionary("/I")?.Elements.GetDictionary("/Resources")?.Elements.GetDictionary("/XObject");
+                return images?.Elements.Keys.Select(images.Elements.GetDictionary).FirstOrDefault(d => d?.Elements.GetName("/Filter") == "/DCTDecode");
             }
         }
 
