@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using PdfSharp.Pdf;
-using SharpDocument = PdfSharp.Pdf.PdfDocument;
 using PdfSharp.Pdf.Advanced;
+using SharpDocument = PdfSharp.Pdf.PdfDocument;
 
 namespace DevExpress.Pdf {
     public partial class PdfDocumentFacade {
@@ -64,7 +64,7 @@ namespace DevExpress.Pdf {
             return 0;
         }
 
-        /// <summary>The widgets of every field on a page, in the page's annotation order.</summary>
+        /// <summary>The widgets, of every field, that lie on a page.</summary>
         internal IEnumerable<PdfWidgetFacade> GetWidgets(int pageNumber) =>
             GetFields().SelectMany(f => f.Widgets).Where(w => w.PageNumber == pageNumber);
 
