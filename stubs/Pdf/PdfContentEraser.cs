@@ -23,8 +23,9 @@ namespace DevExpress.Pdf {
             PdfArray annotations = page.Elements.GetArray("/Annots");
             if (options.ClearAnnotations && annotations != null)
                 for (int i = annotations.Elements.Count - 1; i >= 0; i--) {
-                    PdfArray rect = (annotations.Elements[i] is PdfSharp.Pdf.Advanced.PdfReference reference ? reference.Value : annotations.Elements[i]) is PdfDictionary annotation ? annotation.Elements.GetArray("/Rect") : null;
-                    if (rect != null && InRegion((rect.Elements.GetReal(0) + rect.Elements.GetReal(2)) / 2, (rect.Elements.GetReal(1) + rect.Elements.GetReal(3)) / 2))
+                    // /Rect is an array, or a rectangle object once PDFsharp's annotation API has read it.
+                    PdfSharp.Pdf.PdfRectangle rect = (annotations.Elements[i] is PdfSharp.Pdf.Advanced.PdfReference reference ? reference.Value : annotations.Elements[i]) is PdfDictionary annotation && annotation.Elements.ContainsKey("/Rect") ? annotation.Elements.GetRectangle("/Rect") : null;
+                    if (rect != null && InRegion((rect.X1 + rect.X2) / 2, (rect.Y1 + rect.Y2) / 2))
                         annotations.Elements.RemoveAt(i);
                 }
         }
