@@ -238,6 +238,7 @@ namespace DevExpress.Docs.Demos
             this.edFilePath.Size = new System.Drawing.Size(330, 20);
             this.edFilePath.TabIndex = 2;
             this.edFilePath.ButtonClick += new DevExpress.XtraEditors.Controls.ButtonPressedEventHandler(this.edFilePath_ButtonClick);
+            this.edFilePath.KeyUp += new System.Windows.Forms.KeyEventHandler(this.edFilePath_KeyUp);
             // 
             // SpreadsheetDocumentConversion
             // 

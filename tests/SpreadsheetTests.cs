@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -9,6 +11,7 @@ using NPOI.HSSF.UserModel;
 using NPOI.POIFS.Crypt;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
+using UglyToad.PdfPig;
 using Xunit;
 
 namespace Tests {
@@ -149,6 +152,102 @@ namespace Tests {
                 string message = DialogDriver.Run(() => Click(module, "SaveAs_Click"), path).Single();
                 Assert.Contains("xlsx", message);
                 Assert.False(File.Exists(path));
+            }
+        }
+
+        static IEnumerable<SimpleButton> Buttons(Control control) =>
+            control.Controls.OfType<SimpleButton>().Concat(control.Controls.Cast<Control>().SelectMany(Buttons));
+
+        static double BreakevenUnits(string path) => Read(path).GetSheetAt(0).GetRow(4).GetCell(1).NumericCellValue;
+        static readonly string Units = 2000.ToString("#,##0", CultureInfo.CurrentCulture);
+
+        [Fact]
+        public void ConversionWritesEachFormatIntoTheSaveToFolder() {
+            using (SpreadsheetDocumentConversion module = new SpreadsheetDocumentConversion()) {
+                string folder = Path.Combine(Folder, "converted");
+                Directory.CreateDirectory(folder);
+                Field<ButtonEdit>(module, "edSaveTo").Text = folder;
+                Dictionary<string, List<string>> messages = Buttons(module).ToDictionary(b => b.Text.ToLower(), b => DialogDriver.Run(() => Call(module, "ConvertTo_Click", b, EventArgs.Empty)));
+                Assert.Equal(12, messages.Count);
+                Assert.Contains("xlsb", messages["xlsb"].Single());
+                Assert.False(File.Exists(Path.Combine(folder, "BreakevenAnalysis.xlsb")));
+                string Output(string extension) => Path.Combine(folder, "BreakevenAnalysis." + extension);
+                foreach (string extension in new[] { "xlsx", "xlsm", "xltx", "xltm", "xls", "xlt" }) {
+                    Assert.Empty(messages[extension]);
+                    Assert.Equal(2000, BreakevenUnits(Output(extension)));
+                }
+                Assert.Contains("application/vnd.ms-excel.template.macroEnabled.main+xml", new StreamReader(new ICSharpCode.SharpZipLib.Zip.ZipFile(Output("xltm")).GetInputStream(new ICSharpCode.SharpZipLib.Zip.ZipFile(Output("xltm")).GetEntry("[Content_Types].xml"))).ReadToEnd());
+                System.Xml.XmlDocument xml = new System.Xml.XmlDocument();
+                xml.Load(Output("xml"));
+                Assert.Contains(xml.GetElementsByTagName("Data", "urn:schemas-microsoft-com:office:spreadsheet").Cast<System.Xml.XmlElement>(), d => d.InnerText == "2000" && d.GetAttribute("ss:Type") == "Number");
+                string separator = CultureInfo.CurrentCulture.TextInfo.ListSeparator;
+                Assert.Contains("Breakeven units" + separator + Quoted(Units, separator), File.ReadAllLines(Output("csv")));
+                Assert.Contains("Breakeven units\t" + Units, File.ReadAllLines(Output("txt")));
+                Assert.Contains("<td>Breakeven units</td><td align=\"right\">" + Units + "</td>", File.ReadAllText(Output("html")));
+                using (PdfDocument pdf = PdfDocument.Open(Output("pdf")))
+                    Assert.Contains("Breakeven units", pdf.GetPage(1).Text);
+            }
+        }
+
+        static string Quoted(string value, string separator) => value.Contains(separator) ? "\"" + value + "\"" : value;
+
+        [Fact]
+        public void CsvUsesTheCultureListSeparatorAndEnterLoadsTypedPaths() {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                using (SpreadsheetDocumentConversion module = new SpreadsheetDocumentConversion()) {
+                    string folder = Path.Combine(Folder, "culture");
+                    Directory.CreateDirectory(folder);
+                    ButtonEdit path = Field<ButtonEdit>(module, "edFilePath");
+                    Field<ButtonEdit>(module, "edSaveTo").Text = folder;
+                    SimpleButton csv = Buttons(module).Single(b => b.Text == "CSV"), xlsx = Buttons(module).Single(b => b.Text == "XLSX");
+                    Call(module, "ConvertTo_Click", csv, EventArgs.Empty);
+                    string csvPath = Path.Combine(folder, "BreakevenAnalysis.csv");
+                    Assert.Contains("Breakeven units;2.000", File.ReadAllLines(csvPath));
+
+                    path.Text = csvPath;
+                    Call(module, "edFilePath_KeyUp", path, new KeyEventArgs(Keys.Enter));
+                    Call(module, "ConvertTo_Click", xlsx, EventArgs.Empty);
+                    Assert.Equal(2000, BreakevenUnits(Path.Combine(folder, "BreakevenAnalysis.xlsx")));
+
+                    string xlsb = Path.Combine(folder, "Book.xlsb");
+                    File.WriteAllBytes(xlsb, new byte[] { 1 });
+                    path.Text = xlsb;
+                    Assert.Contains("cannot be opened", DialogDriver.Run(() => Call(module, "edFilePath_KeyUp", path, new KeyEventArgs(Keys.Enter))).Single());
+
+                    path.Text = Path.Combine(folder, "missing");
+                    DialogDriver.Run(() => Call(module, "edFilePath_KeyUp", path, new KeyEventArgs(Keys.Enter)), DemoUtils.GetRelativePath("ProfitAndLoss.xlsx"));
+                    Assert.Equal(DemoUtils.GetRelativePath("ProfitAndLoss.xlsx"), path.Text);
+                }
+            }
+            finally {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void AccessiblePdfWritesATaggedPdfClaimingEachStandard() {
+            using (SpreadsheetAccessiblePDF module = new SpreadsheetAccessiblePDF()) {
+                string folder = Path.Combine(Folder, "accessible");
+                Directory.CreateDirectory(folder);
+                Field<ButtonEdit>(module, "edSaveTo").Text = folder;
+                string output = Path.Combine(folder, "BreakevenAnalysis.pdf");
+                Dictionary<string, string> claims = new Dictionary<string, string> {
+                    ["PDF/A-1a"] = "<pdfaid:part>1</pdfaid:part>", ["PDF/A-2a"] = "<pdfaid:part>2</pdfaid:part>",
+                    ["PDF/A-3a"] = "<pdfaid:part>3</pdfaid:part>", ["PDF/UA"] = "<pdfuaid:part>1</pdfuaid:part>"
+                };
+                foreach (SimpleButton button in Buttons(module)) {
+                    Assert.Empty(DialogDriver.Run(() => Call(module, "ConvertTo_Click", button, EventArgs.Empty)));
+                    string raw = File.ReadAllText(output, System.Text.Encoding.GetEncoding("ISO-8859-1"));
+                    Assert.Contains(claims[button.Text], raw);
+                    Assert.Equal(button.Text != "PDF/UA", raw.Contains("<pdfaid:conformance>A</pdfaid:conformance>"));
+                    Assert.Contains("/StructTreeRoot", raw);
+                    Assert.Contains("/MarkInfo", raw);
+                    using (PdfDocument pdf = PdfDocument.Open(output))
+                        Assert.Contains("Breakeven units", pdf.GetPage(1).Text);
+                }
+                Assert.Equal(claims.Keys.OrderBy(k => k), Buttons(module).Select(b => b.Text).OrderBy(k => k));
             }
         }
     }
