@@ -136,19 +136,19 @@ namespace DevExpress.Spreadsheet {
                     xml.WriteAttributeString("xmlns", "ss", null, ns);
                     for (int s = 0; s < book.NumberOfSheets; s++) {
                         xml.WriteStartElement("", "Worksheet", ns);
-                        xml.WriteAttributeString("Name", ns, book.GetSheetName(s));
+                        xml.WriteAttributeString("ss", "Name", ns, book.GetSheetName(s));
                         xml.WriteStartElement("", "Table", ns);
                         int r = 0;
                         foreach (List<ICell> cells in text.Rows(book.GetSheetAt(s))) {
                             xml.WriteStartElement("", "Row", ns);
-                            xml.WriteAttributeString("Index", ns, (++r).ToString(CultureInfo.InvariantCulture));
+                            xml.WriteAttributeString("ss", "Index", ns, (++r).ToString(CultureInfo.InvariantCulture));
                             foreach (ICell cell in cells.Where(c => c != null && c.CellType != CellType.Blank)) {
                                 CellValue value = cell.CellType == CellType.Formula ? evaluator.Evaluate(cell) : null;
                                 CellType type = value?.CellType ?? cell.CellType;
                                 xml.WriteStartElement("", "Cell", ns);
-                                xml.WriteAttributeString("Index", ns, (cell.ColumnIndex + 1).ToString(CultureInfo.InvariantCulture));
+                                xml.WriteAttributeString("ss", "Index", ns, (cell.ColumnIndex + 1).ToString(CultureInfo.InvariantCulture));
                                 xml.WriteStartElement("", "Data", ns);
-                                xml.WriteAttributeString("Type", ns, type == CellType.Numeric ? "Number" : type == CellType.Boolean ? "Boolean" : "String");
+                                xml.WriteAttributeString("ss", "Type", ns, type == CellType.Numeric ? "Number" : type == CellType.Boolean ? "Boolean" : "String");
                                 if (type == CellType.Numeric)
                                     xml.WriteString((value?.NumberValue ?? cell.NumericCellValue).ToString("R", CultureInfo.InvariantCulture));
                                 else if (type == CellType.Boolean)
