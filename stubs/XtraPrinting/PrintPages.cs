@@ -163,6 +163,7 @@ namespace DevExpress.XtraPrinting {
         public void Draw(Graphics graphics, int pageIndex) {
             graphics.FillRectangle(Brushes.White, 0, 0, PageWidth, PageHeight);
             graphics.DrawRectangle(Pens.Gray, 0, 0, PageWidth, PageHeight);
+            DrawBackground(graphics);
             using (Pen border = new Pen(Color.LightGray, 0.5f))
                 foreach (PageItem item in Pages[pageIndex].Items)
                     using (StringFormat format = new StringFormat(StringFormat.GenericTypographic) { FormatFlags = StringFormatFlags.NoWrap | StringFormatFlags.NoClip, Alignment = item.AlignRight ? StringAlignment.Far : StringAlignment.Near, LineAlignment = StringAlignment.Center, Trimming = StringTrimming.None }) {
@@ -178,6 +179,9 @@ namespace DevExpress.XtraPrinting {
                             graphics.DrawString(item.Text, font, Brushes.Black, item.Bounds, format);
                     }
         }
+
+        /// <summary>What a document draws on each page under its text (a watermark), one unit per point; another part of this class may implement it.</summary>
+        partial void DrawBackground(Graphics graphics);
 
         static RectangleF CellBounds(PageItem item) {
             float padding = item.FontSize * 0.3f;
