@@ -25,13 +25,13 @@ namespace DevExpress.Docs.Demos {
 				// PDF rectangles count Y upward from the page bottom, so Top is flipped against
 				// the crop box height; a 792-high page with Top 700 gives Y 92.
 				graphics.DrawString("No Image", new Font("Microsoft Sans Serif", 12), new SolidBrush(Color.Red),
-					new RectangleF(Rectangle.Left, (float)(pageCropBox.Height - Rectangle.Top), Rectangle.InnerRectangle.Width, Rectangle.InnerRectangle.Height), new PdfStringFormat() {
+					new RectangleF(Rectangle.Left, pageCropBox.Height - Rectangle.Top, Rectangle.InnerRectangle.Width, Rectangle.InnerRectangle.Height), new PdfStringFormat() {
 						Alignment = PdfStringAlignment.Center,
 						LineAlignment = PdfStringAlignment.Center
 					});
 				return;
 			}
-			graphics.DrawImage(Image, new RectangleF(Rectangle.Left, (float)(pageCropBox.Height - Rectangle.Top), Rectangle.InnerRectangle.Width, Rectangle.InnerRectangle.Height));
+			graphics.DrawImage(Image, new RectangleF(Rectangle.Left, pageCropBox.Height - Rectangle.Top, Rectangle.InnerRectangle.Width, Rectangle.InnerRectangle.Height));
 		}
 	}
 

@@ -19,7 +19,8 @@ namespace DevExpress.Pdf {
         public double Right { get; }
         public double Top { get; }
         public double Width => Right - Left;
-        public double Height => Top - Bottom;
+        /// <summary>Single precision, as the page-content items take it for their drawing rectangles.</summary>
+        public float Height => (float)(Top - Bottom);
         public PdfPoint TopLeft => new PdfPoint(Left, Top);
         public PdfPoint BottomRight => new PdfPoint(Right, Bottom);
         internal bool Contains(double x, double y) => x >= Left && x <= Right && y >= Bottom && y <= Top;

@@ -44,7 +44,11 @@ namespace DevExpress.XtraSplashScreen {
             if (manager == null) return;
             manager.form.Close();
             manager.form.Dispose();
-            if (manager.disabledForm != null) manager.disabledForm.Enabled = true;
+            if (manager.disabledForm != null) {
+                manager.disabledForm.Enabled = true;
+                // The wait form had the focus: it goes back to the window the wait form covered.
+                manager.disabledForm.Activate();
+            }
         }
         public void SetWaitFormCaption(string caption) { form.SetCaption(caption); form.Update(); }
         public void SendCommand(Enum cmd, object arg) {
