@@ -67,6 +67,12 @@ namespace Tests {
             }
             return Field<string>(module, "creatingAnnotationType");
         }
+        /// <summary>Moves the pointer and waits until the X server reports it there.</summary>
+        static void MoveCursor(Point screen) {
+            Cursor.Position = screen;
+            for (DateTime end = DateTime.Now.AddSeconds(5); Cursor.Position != screen && DateTime.Now < end; )
+                Application.DoEvents();
+        }
         static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) => nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
 
         /// <summary>"page:icon" of each stamp of a saved file, each with its appearance.</summary>
@@ -86,7 +92,7 @@ namespace Tests {
                 PropertyGridControl grid = Field<PropertyGridControl>(module, "propertyGridControl");
                 Assert.Equal("Draft", Arm(module, Field<AccordionControlElement>(module, "accordionControlDraftElement")));
                 Point place = ClientPoint(viewer, 2, 100, 500);
-                Cursor.Position = viewer.PointToScreen(place);
+                MoveCursor(viewer.PointToScreen(place));
                 Mouse(viewer, "OnMouseDown", place);
                 Mouse(viewer, "OnMouseUp", place);
                 Assert.Null(Field<string>(module, "creatingAnnotationType"));
@@ -145,11 +151,11 @@ namespace Tests {
                 AccordionControl accordion = Field<AccordionControl>(module, "accordionControl");
                 Arm(module, Field<AccordionControlElement>(module, "accordionControlSoldElement"));
                 QueryContinueDragEventArgs release = new QueryContinueDragEventArgs(0, false, DragAction.Drop);
-                Cursor.Position = inGap;
+                MoveCursor(inGap);
                 Call(module, "AccordionControlQueryContinueDrag", accordion, release);
                 Assert.Equal((DragAction.Cancel, "Sold"), (release.Action, Field<string>(module, "creatingAnnotationType")));
                 release = new QueryContinueDragEventArgs(0, false, DragAction.Drop);
-                Cursor.Position = onPage;
+                MoveCursor(onPage);
                 Call(module, "AccordionControlQueryContinueDrag", accordion, release);
                 Assert.Equal((DragAction.Drop, null), (release.Action, Field<string>(module, "creatingAnnotationType")));
 
