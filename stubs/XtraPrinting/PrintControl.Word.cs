@@ -4,11 +4,9 @@ using System.Drawing;
 
 namespace DevExpress.XtraPrinting {
     public partial class PrintPages {
-        /// <summary>
-        /// Drawn on each page under its text, one unit per point: a document's watermark. Draw is to call it after
-        /// filling the page white (a one-line call the print-preview files do not have yet).
-        /// </summary>
+        /// <summary>Drawn on each page under its text, one unit per point: the watermark of the document that made the pages.</summary>
         public Action<Graphics> DrawPageBackground { get; set; }
+        partial void DrawBackground(Graphics graphics) => DrawPageBackground?.Invoke(graphics);
     }
 }
 

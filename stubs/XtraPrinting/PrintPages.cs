@@ -110,7 +110,7 @@ namespace DevExpress.XtraPrinting {
         }
 
         /// <summary>
-        /// Lays a table of cells out on new pages, columns as wide as their widest text. With fitToPage the whole
+        /// Lays a table of cells out on new pages, columns as wide as their widest text (with room for a wider screen font). With fitToPage the whole
         /// table is scaled down onto one page; otherwise it runs down, then across, over as many pages as it needs.
         /// </summary>
         public void AddTable(IList<PrintCell[]> rows, bool fitToPage, bool borders) {
@@ -118,7 +118,7 @@ namespace DevExpress.XtraPrinting {
             float fontSize = 10, padding = 3;
             float[] widths = new float[columnCount];
             for (int c = 0; c < columnCount; c++)
-                widths[c] = Math.Min(ContentWidth, Math.Max(24, rows.Select(r => c < r.Length && r[c] != null ? MeasureWidth(r[c].Text, fontSize, r[c].Bold) : 0).Max() + 2 * padding));
+                widths[c] = Math.Min(ContentWidth, Math.Max(24, rows.Select(r => c < r.Length && r[c] != null ? MeasureWidth(r[c].Text, fontSize, r[c].Bold) : 0).Max() * 1.15f + 2 * padding));
             float rowHeight = fontSize * 1.6f;
             float scale = 1;
             if (fitToPage && columnCount > 0)
@@ -163,6 +163,7 @@ namespace DevExpress.XtraPrinting {
         public void Draw(Graphics graphics, int pageIndex) {
             graphics.FillRectangle(Brushes.White, 0, 0, PageWidth, PageHeight);
             graphics.DrawRectangle(Pens.Gray, 0, 0, PageWidth, PageHeight);
+            DrawBackground(graphics);
             using (Pen border = new Pen(Color.LightGray, 0.5f))
                 foreach (PageItem item in Pages[pageIndex].Items)
                     using (StringFormat format = new StringFormat(StringFormat.GenericTypographic) { FormatFlags = StringFormatFlags.NoWrap | StringFormatFlags.NoClip, Alignment = item.AlignRight ? StringAlignment.Far : StringAlignment.Near, LineAlignment = StringAlignment.Center, Trimming = StringTrimming.None }) {
@@ -178,6 +179,9 @@ namespace DevExpress.XtraPrinting {
                             graphics.DrawString(item.Text, font, Brushes.Black, item.Bounds, format);
                     }
         }
+
+        /// <summary>What a document draws on each page under its text (a watermark), one unit per point; another part of this class may implement it.</summary>
+        partial void DrawBackground(Graphics graphics);
 
         static RectangleF CellBounds(PageItem item) {
             float padding = item.FontSize * 0.3f;
