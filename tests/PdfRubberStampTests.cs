@@ -26,7 +26,10 @@ namespace Tests {
         /// <summary>The module shown in a form, so that the viewer lays out its pages and client points map to the screen.</summary>
         static PdfRubberStampAnnotations Show(Form form) {
             PdfRubberStampAnnotations module = new PdfRubberStampAnnotations { Dock = DockStyle.Fill };
-            form.ClientSize = new Size(1100, 800);
+            // Inside the 640x480 screen xvfb-run gives, so that the pointer can be put on any point of the viewer.
+            form.StartPosition = FormStartPosition.Manual;
+            form.Location = Point.Empty;
+            form.ClientSize = new Size(630, 470);
             form.Controls.Add(module);
             form.Show();
             Application.DoEvents();
@@ -101,13 +104,13 @@ namespace Tests {
                 Assert.Equal(("Draft", 100, 500), (stamp.IconName, Math.Round(stamp.Left), Math.Round(stamp.Bottom + stamp.Height)));
                 stamp.IconName = "Final";
 
-                // Dragging the focused stamp 60 pixels to the right moves it by 60 pixels in page units.
+                // Dragging the focused stamp 60 pixels to the right moves it by 60 pixels in page units, to a pixel.
                 double pixelsPerUnit = (ClientPoint(viewer, 2, 200, 0).X - ClientPoint(viewer, 2, 100, 0).X) / 100.0;
                 Mouse(viewer, "OnMouseDown", new Point(place.X + 5, place.Y + 5));
                 Assert.Same(stamp, grid.SelectedObject);
                 Mouse(viewer, "OnMouseMove", new Point(place.X + 65, place.Y + 5));
                 Mouse(viewer, "OnMouseUp", new Point(place.X + 65, place.Y + 5));
-                Assert.Equal(100 + 60 / pixelsPerUnit, stamp.Left, 0);
+                Assert.Equal(100 + 60 / pixelsPerUnit, stamp.Left, 1 / pixelsPerUnit);
 
                 DialogDriver.Run(() => Call(module, "AccordionControlSaveElementClick", null, EventArgs.Empty), path);
             }

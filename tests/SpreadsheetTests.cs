@@ -240,12 +240,16 @@ namespace Tests {
                 foreach (SimpleButton button in Buttons(module)) {
                     Assert.Empty(DialogDriver.Run(() => Call(module, "ConvertTo_Click", button, EventArgs.Empty)));
                     string raw = File.ReadAllText(output, System.Text.Encoding.GetEncoding("ISO-8859-1"));
-                    Assert.Contains(claims[button.Text], raw);
-                    Assert.Equal(button.Text != "PDF/UA", raw.Contains("<pdfaid:conformance>A</pdfaid:conformance>"));
                     Assert.Contains("/StructTreeRoot", raw);
                     Assert.Contains("/MarkInfo", raw);
-                    using (PdfDocument pdf = PdfDocument.Open(output))
+                    using (PdfDocument pdf = PdfDocument.Open(output)) {
                         Assert.Contains("Breakeven units", pdf.GetPage(1).Text);
+                        // The metadata the document's catalog names, as a reader sees it.
+                        Assert.True(pdf.TryGetXmpMetadata(out var metadata));
+                        string xmp = System.Text.Encoding.UTF8.GetString(metadata.GetXmlBytes().ToArray());
+                        Assert.Contains(claims[button.Text], xmp);
+                        Assert.Equal(button.Text != "PDF/UA", xmp.Contains("<pdfaid:conformance>A</pdfaid:conformance>"));
+                    }
                 }
                 Assert.Equal(claims.Keys.OrderBy(k => k), Buttons(module).Select(b => b.Text).OrderBy(k => k));
             }

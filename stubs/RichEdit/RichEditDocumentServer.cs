@@ -66,7 +66,7 @@ namespace DevExpress.XtraRichEdit {
                 if (string.IsNullOrEmpty(Document.Encryption.Password))
                     file.Write(package, 0, package.Length);
                 else
-                    OoxmlEncryption.Write(package, Document.Encryption, file);
+                    DevExpress.Office.OoxmlEncryption.Write(package, Document.Encryption.Password, Document.Encryption.Type == API.Native.EncryptionType.Strong ? 256 : 0, file);
             }
         }
         public void Dispose() { }

@@ -210,7 +210,7 @@ namespace DevExpress.XtraPrinting {
             structure.End();
             MemoryStream written = new MemoryStream();
             document.Save(written, false);
-            ClaimConformance(written, options).Save(stream, false);
+            ClaimConformance(written.ToArray(), options, stream);
         }
 
         static void WritePage(PrintPage page, XGraphics graphics, StructureBuilder structure) {
@@ -252,22 +252,37 @@ namespace DevExpress.XtraPrinting {
                 structure.End();
         }
 
-        /// <summary>Rewrites the XMP metadata of the written PDF so that it names the PDF/A part and PDF/UA claimed.</summary>
-        static PdfDocument ClaimConformance(MemoryStream written, PdfExportOptions options) {
-            written.Position = 0;
-            PdfDocument document = PdfReader.Open(written, PdfDocumentOpenMode.Modify);
-            PdfDictionary metadata = document.Internals.Catalog.Elements.GetDictionary("/Metadata");
-            if (metadata == null) {
-                metadata = new PdfMetadata(document);
-                document.Internals.Catalog.Elements.SetReference("/Metadata", metadata);
-            }
-            string xmp = Encoding.UTF8.GetString(metadata.Stream.Value);
+        /// <summary>
+        /// Copies the written PDF to the stream with an incremental update that replaces its XMP metadata by one naming
+        /// the PDF/A part and PDF/UA claimed (PDFsharp writes its own metadata anew on every save, so a reopened and
+        /// saved document would lose the claims).
+        /// </summary>
+        static void ClaimConformance(byte[] pdf, PdfExportOptions options, Stream stream) {
+            Encoding latin1 = Encoding.GetEncoding("ISO-8859-1");
+            string text = latin1.GetString(pdf);
+            int start = text.IndexOf("<?xpacket begin", StringComparison.Ordinal);
+            int end = text.IndexOf("?>", text.IndexOf("<?xpacket end", start, StringComparison.Ordinal), StringComparison.Ordinal) + 2;
+            string xmp = Encoding.UTF8.GetString(pdf, start, end - start);
             string part = options.PdfACompatibility == PdfACompatibility.PdfA2a ? "2" : options.PdfACompatibility == PdfACompatibility.PdfA3a ? "3" : "1";
             xmp = xmp.Replace("<pdfaid:part>1</pdfaid:part>", "<pdfaid:part>" + part + "</pdfaid:part>");
             if (options.PdfUACompatibility == PdfUACompatibility.PdfUA1)
                 xmp = xmp.Replace("</rdf:RDF>", "  <rdf:Description rdf:about=\"\" xmlns:pdfuaid=\"http://www.aiim.org/pdfua/ns/id/\">\n        <pdfuaid:part>1</pdfuaid:part>\n      </rdf:Description>\n    </rdf:RDF>");
-            metadata.Stream.Value = Encoding.UTF8.GetBytes(xmp);
-            return document;
+            byte[] metadata = Encoding.UTF8.GetBytes(xmp);
+            string number = System.Text.RegularExpressions.Regex.Match(text, @"/Metadata (\d+) 0 R").Groups[1].Value;
+            int trailer = text.LastIndexOf("trailer", StringComparison.Ordinal), startxref = text.LastIndexOf("startxref", StringComparison.Ordinal);
+            string dictionary = text.Substring(trailer + 7, startxref - trailer - 7);
+            dictionary = dictionary.Substring(0, dictionary.LastIndexOf(">>", StringComparison.Ordinal)).Trim();
+            string previous = text.Substring(startxref + 9).Trim().Split('\n')[0].Trim();
+
+            stream.Write(pdf, 0, pdf.Length);
+            long offset = pdf.Length + 1;
+            byte[] head = latin1.GetBytes("\n" + number + " 0 obj\n<</Type/Metadata/Subtype/XML/Length " + metadata.Length + ">>\nstream\n");
+            stream.Write(head, 0, head.Length);
+            stream.Write(metadata, 0, metadata.Length);
+            long xref = pdf.Length + head.Length + metadata.Length + "\nendstream\nendobj\n".Length;
+            byte[] tail = latin1.GetBytes("\nendstream\nendobj\nxref\n0 1\n0000000000 65535 f \n" + number + " 1\n" + offset.ToString("D10") + " 00000 n \n" +
+                "trailer\n" + dictionary + "/Prev " + previous + ">>\nstartxref\n" + xref + "\n%%EOF\n");
+            stream.Write(tail, 0, tail.Length);
         }
     }
 

@@ -1,20 +1,19 @@
-// Replacement for the outside word-processing library: password encryption of a saved .docx (ECMA-376 agile and standard encryption).
+// Replacement for the outside document libraries: password encryption of a saved OOXML package, .docx or .xlsx (ECMA-376 agile and standard encryption).
 using System;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
-using DevExpress.XtraRichEdit.API.Native;
 using NPOI.POIFS.Crypt;
 using NPOI.POIFS.Crypt.Standard;
 using NPOI.POIFS.FileSystem;
 using NPOI.Util;
 
-namespace DevExpress.XtraRichEdit {
+namespace DevExpress.Office {
     /// <summary>
     /// Writes the package into a compound file as its EncryptionInfo and EncryptedPackage streams. NPOI reads both kinds
     /// but its encryptors give no data stream in this version, so the streams are written here: the standard kind from
-    /// the key, header and verifier NPOI makes, the agile kind (AES-256, SHA-512) in full.
+    /// the key, header and verifier NPOI makes, the agile kind (AES-128 or AES-256, SHA-512) in full.
     /// </summary>
     static class OoxmlEncryption {
         const int SpinCount = 100000, SegmentSize = 4096;
@@ -22,13 +21,14 @@ namespace DevExpress.XtraRichEdit {
             verifierHashBlock = { 0xd7, 0xaa, 0x0f, 0x6d, 0x30, 0x61, 0x34, 0x4e }, keyValueBlock = { 0x14, 0x6e, 0x0b, 0xe7, 0xab, 0xac, 0xd0, 0xd6 },
             hmacKeyBlock = { 0x5f, 0xb2, 0xad, 0x01, 0x0c, 0xb9, 0xe1, 0xf6 }, hmacValueBlock = { 0xa0, 0x67, 0x7f, 0x02, 0xb2, 0x2c, 0x84, 0x33 };
 
-        internal static void Write(byte[] package, DocumentEncryption encryption, Stream output) {
+        /// <summary>Agile encryption with a key of agileKeyBits (128 or 256); standard encryption when that is 0.</summary>
+        internal static void Write(byte[] package, string password, int agileKeyBits, Stream output) {
             POIFSFileSystem fileSystem = new POIFSFileSystem();
             DataSpaceMapUtils.AddDefaultDataSpace(fileSystem.Root);
-            if (encryption.Type == EncryptionType.Strong)
-                WriteAgile(package, encryption.Password, fileSystem.Root);
+            if (agileKeyBits > 0)
+                WriteAgile(package, password, agileKeyBits, fileSystem.Root);
             else
-                WriteStandard(package, encryption.Password, fileSystem.Root);
+                WriteStandard(package, password, fileSystem.Root);
             fileSystem.WriteFileSystem(output);
         }
 
@@ -57,8 +57,8 @@ namespace DevExpress.XtraRichEdit {
         /// A random key encrypts the package in 4096-byte segments (AES-CBC, each with its own IV); the key is stored
         /// encrypted with keys derived from the password, with a verifier and an HMAC of the encrypted package.
         /// </summary>
-        static void WriteAgile(byte[] package, string password, DirectoryNode root) {
-            byte[] keySalt = Random(16), passwordSalt = Random(16), key = Random(32), verifier = Random(16), hmacKey = Random(64);
+        static void WriteAgile(byte[] package, string password, int keyBits, DirectoryNode root) {
+            byte[] keySalt = Random(16), passwordSalt = Random(16), key = Random(keyBits / 8), verifier = Random(16), hmacKey = Random(64);
             MemoryStream encrypted = new MemoryStream();
             encrypted.Write(Length(package), 0, 8);
             for (int offset = 0, segment = 0; offset < package.Length; offset += SegmentSize, segment++) {
@@ -72,9 +72,9 @@ namespace DevExpress.XtraRichEdit {
             byte[] hash = Sha512(passwordSalt.Concat(Encoding.Unicode.GetBytes(password)).ToArray());
             for (int i = 0; i < SpinCount; i++)
                 hash = Sha512(BitConverter.GetBytes(i).Concat(hash).ToArray());
-            byte[] PasswordKey(byte[] block) => Sha512(hash.Concat(block).ToArray()).Take(32).ToArray();
+            byte[] PasswordKey(byte[] block) => Sha512(hash.Concat(block).ToArray()).Take(keyBits / 8).ToArray();
 
-            string parameters = "saltSize=\"16\" blockSize=\"16\" keyBits=\"256\" hashSize=\"64\" cipherAlgorithm=\"AES\" cipherChaining=\"ChainingModeCBC\" hashAlgorithm=\"SHA512\"";
+            string parameters = $"saltSize=\"16\" blockSize=\"16\" keyBits=\"{keyBits}\" hashSize=\"64\" cipherAlgorithm=\"AES\" cipherChaining=\"ChainingModeCBC\" hashAlgorithm=\"SHA512\"";
             string xml = "<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"yes\"?>\r\n" +
                 "<encryption xmlns=\"http://schemas.microsoft.com/office/2006/encryption\" xmlns:p=\"http://schemas.microsoft.com/office/2006/keyEncryptor/password\">" +
                 $"<keyData {parameters} saltValue=\"{B64(keySalt)}\"/>" +
