@@ -169,13 +169,18 @@ namespace Tests {
                 Field<ButtonEdit>(module, "edSaveTo").Text = folder;
                 Dictionary<string, List<string>> messages = Buttons(module).ToDictionary(b => b.Text.ToLower(), b => DialogDriver.Run(() => Call(module, "ConvertTo_Click", b, EventArgs.Empty)));
                 Assert.Equal(12, messages.Count);
-                Assert.Contains("xlsb", messages["xlsb"].Single());
-                Assert.False(File.Exists(Path.Combine(folder, "BreakevenAnalysis.xlsb")));
                 string Output(string extension) => Path.Combine(folder, "BreakevenAnalysis." + extension);
-                foreach (string extension in new[] { "xlsx", "xlsm", "xltx", "xltm", "xls", "xlt" }) {
+                foreach (string extension in new[] { "xlsx", "xlsm", "xltx", "xltm", "xls", "xlt", "xlsb" })
                     Assert.Empty(messages[extension]);
+                foreach (string extension in new[] { "xlsx", "xlsm", "xltx", "xltm", "xls", "xlt" })
                     Assert.Equal(2000, BreakevenUnits(Output(extension)));
-                }
+                DevExpress.Spreadsheet.Workbook fromXlsb = new DevExpress.Spreadsheet.Workbook();
+                fromXlsb.LoadDocument(Output("xlsb"));
+                fromXlsb.SaveDocument(Output("xlsb.xlsx"));
+                NPOI.SS.UserModel.IWorkbook xlsb = Read(Output("xlsb.xlsx")), xlsx = Read(Output("xlsx"));
+                Assert.Equal(2000, BreakevenUnits(Output("xlsb.xlsx")));
+                Assert.Equal("Breakeven units", xlsb.GetSheetAt(0).GetRow(4).GetCell(0).StringCellValue);
+                Assert.Equal(xlsx.GetSheetName(0), xlsb.GetSheetName(0));
                 Assert.Contains("application/vnd.ms-excel.template.macroEnabled.main+xml", new StreamReader(new ICSharpCode.SharpZipLib.Zip.ZipFile(Output("xltm")).GetInputStream(new ICSharpCode.SharpZipLib.Zip.ZipFile(Output("xltm")).GetEntry("[Content_Types].xml"))).ReadToEnd());
                 System.Xml.XmlDocument xml = new System.Xml.XmlDocument();
                 xml.Load(Output("xml"));
@@ -211,9 +216,9 @@ namespace Tests {
                     Call(module, "ConvertTo_Click", xlsx, EventArgs.Empty);
                     Assert.Equal(2000, BreakevenUnits(Path.Combine(folder, "BreakevenAnalysis.xlsx")));
 
-                    string xlsb = Path.Combine(folder, "Book.xlsb");
-                    File.WriteAllBytes(xlsb, new byte[] { 1 });
-                    path.Text = xlsb;
+                    string unknown = Path.Combine(folder, "Book.dat");
+                    File.WriteAllBytes(unknown, new byte[] { 1 });
+                    path.Text = unknown;
                     Assert.Contains("cannot be opened", DialogDriver.Run(() => Call(module, "edFilePath_KeyUp", path, new KeyEventArgs(Keys.Enter))).Single());
 
                     path.Text = Path.Combine(folder, "missing");

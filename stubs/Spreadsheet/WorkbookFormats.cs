@@ -1,8 +1,7 @@
 // Replacement for the outside spreadsheet library: the formats NPOI does not handle, read and written here from the cells.
 // CSV (the culture's list separator) and tab-delimited text are read and written; XML Spreadsheet 2003 and HTML
 // are written with the values as shown (no formulas); PDF goes through the print stand-in's pages to PDFsharp.
-// The Excel Binary Workbook format (.xlsb) is neither read nor written: no served package handles it, so saving
-// or opening one gives an error message.
+// The Excel Binary Workbook format (.xlsb) goes to the plain stand-in in XlsbFormat.cs: cell values and sheet names only.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -40,8 +39,10 @@ namespace DevExpress.Spreadsheet {
     public partial class Workbook {
         public WorkbookOptions Options { get; } = new WorkbookOptions();
 
-        /// <summary>Reads CSV (separated by the current culture's list separator) or tab-delimited text into one sheet.</summary>
+        /// <summary>Reads .xlsb through its stand-in, or CSV (separated by the current culture's list separator) or tab-delimited text into one sheet.</summary>
         Book LoadOther(Stream stream, DocumentFormat format, string fileName) {
+            if (format == DocumentFormat.Xlsb)
+                return XlsbFormat.Read(stream);
             if (format != DocumentFormat.Csv && format != DocumentFormat.Text)
                 throw new NotSupportedException("The file '" + Path.GetFileName(fileName) + "' is in a format that cannot be opened here.");
             CultureInfo culture = CultureInfo.CurrentCulture;
@@ -104,7 +105,7 @@ namespace DevExpress.Spreadsheet {
                 case DocumentFormat.Csv: return Delimited(Options.Export.Csv.Culture, Options.Export.Csv.Culture.TextInfo.ListSeparator);
                 case DocumentFormat.Text: return Delimited(Options.Export.Txt.Culture, "\t");
                 case DocumentFormat.XmlSpreadsheet2003: return XmlSpreadsheet();
-                case DocumentFormat.Xlsb: throw new NotSupportedException("The Excel Binary Workbook format (.xlsb) cannot be written here: choose xlsx, xlsm or xls.");
+                case DocumentFormat.Xlsb: return XlsbFormat.Write(book);
                 default: throw new NotSupportedException("The file name gives no format to save in.");
             }
         }
