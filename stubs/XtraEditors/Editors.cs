@@ -128,7 +128,8 @@ namespace DevExpress.XtraEditors {
         public object EditValue { get => SelectedItem; set => SelectedItem = value; }
     }
     public partial class CheckEdit : CheckBox {
-        public CheckEdit() { Properties = new RepositoryItemCheckEdit { OwnerEdit = this }; }
+        /// <summary>Sized to its caption, which the toolkit's check box would otherwise wrap out of sight.</summary>
+        public CheckEdit() { Properties = new RepositoryItemCheckEdit { OwnerEdit = this }; AutoSize = true; }
         public RepositoryItemCheckEdit Properties { get; }
         public object EditValue { get => Checked; set => Checked = value is bool b && b; }
         protected override void OnCheckedChanged(EventArgs e) {
