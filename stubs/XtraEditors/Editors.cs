@@ -60,7 +60,7 @@ namespace DevExpress.XtraEditors.Repository {
 namespace DevExpress.XtraEditors.Controls {
     public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
     public enum ButtonPredefines { Glyph, Combo, Ellipsis, Close, Delete, OK, Plus, Minus, Redo, Undo, Down, Up, Left, Right, Search, Clear, DropDown }
-    public enum CheckStyles { Standard, Radio }
+    public enum CheckStyles { Standard, Radio, Default, Style3D, UseFlatAppearance, Flat, SemiFlat, FlatCorners }
     public partial class EditorButton {
         public EditorButton() : this(ButtonPredefines.Ellipsis) { }
         public EditorButton(ButtonPredefines kind) { Kind = kind; }
@@ -128,7 +128,8 @@ namespace DevExpress.XtraEditors {
         public object EditValue { get => SelectedItem; set => SelectedItem = value; }
     }
     public partial class CheckEdit : CheckBox {
-        public CheckEdit() { Properties = new RepositoryItemCheckEdit { OwnerEdit = this }; }
+        /// <summary>Sized to its caption, which the toolkit's check box would otherwise wrap out of sight.</summary>
+        public CheckEdit() { Properties = new RepositoryItemCheckEdit { OwnerEdit = this }; AutoSize = true; }
         public RepositoryItemCheckEdit Properties { get; }
         public object EditValue { get => Checked; set => Checked = value is bool b && b; }
         protected override void OnCheckedChanged(EventArgs e) {
