@@ -184,7 +184,10 @@ namespace DevExpress.XtraPdfViewer {
             return new PdfDocumentPosition(found, new PdfPoint(crop.Left + (x - page.Left) / PageScale, crop.Top - (y - page.Top) / PageScale));
         }
 
+        /// <summary>The client point of a page position; an empty point when no such page is open (a module may paint while it reloads).</summary>
         public PointF GetClientPoint(PdfDocumentPosition position) {
+            if (position.PageNumber < 1 || position.PageNumber > PageCount)
+                return PointF.Empty;
             RectangleF page = GetPageClientBounds(position.PageNumber);
             PdfRectangle crop = drawings[position.PageNumber - 1].CropBox;
             return new PointF(page.Left + (float)(position.Point.X - crop.Left) * PageScale, page.Top + (float)(crop.Top - position.Point.Y) * PageScale);
