@@ -4,7 +4,8 @@
 // - A facade works on the PDFsharp document of a PdfDocumentProcessor (Processor; the viewer holds
 //   one, see PdfViewer). PdfPageFacade.PdfSharpPage is the PDFsharp page, PageNumber counts from 1.
 // - After an edit call Changed() (the processor's RaiseDocumentChanged): the viewer re-reads the
-//   pages for its drawing and repaints.
+//   pages for its drawing and repaints, which replaces the PDFsharp document (see
+//   PdfDocumentProcessor): PdfSharpPage and the like are looked up anew on each use.
 // - Stamps, forms: add AddRubberStampAnnotation, Annotations, AcroForm ... in your own partial file
 //   of PdfDocumentFacade / PdfPageFacade. The facades of one open document are kept (same objects on
 //   every Pages[i] call) until another document is loaded, so you may keep state in them.
