@@ -9,6 +9,7 @@ namespace Tests {
         public void MainWindowListsEveryModuleAndShowsTheChosenOneDocked() {
             using (MainForm form = new MainForm()) {
                 ListBox list = form.Controls.OfType<ListBox>().Single();
+                Assert.Equal(15, MainForm.ModuleTypes.Length);
                 Assert.Equal(MainForm.ModuleTypes.Select(type => type.Name), list.Items.Cast<string>());
                 Assert.DoesNotContain(MainForm.ModuleTypes, type => MainForm.ModuleTypes.Any(other => other.BaseType == type));
                 foreach (System.Type type in MainForm.ModuleTypes) {
