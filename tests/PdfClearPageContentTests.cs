@@ -10,6 +10,7 @@ using DevExpress.XtraPdfViewer;
 using UglyToad.PdfPig.Content;
 using Xunit;
 using PigDocument = UglyToad.PdfPig.PdfDocument;
+using static Tests.ModuleAccess;
 
 namespace Tests {
     public class PdfClearPageContentTests {
@@ -17,7 +18,6 @@ namespace Tests {
         // On page 1 of PageContent.pdf: both paragraphs of the top column, the figure, its caption and the note.
         static readonly PdfRectangle region = new PdfRectangle(50, 590, 545, 745);
 
-        static T Field<T>(object module, string name) => (T)module.GetType().GetField(name, Private).GetValue(module);
         static void Call(object module, string handler, EventArgs e = null) => module.GetType().GetMethod(handler, Private).Invoke(module, new object[] { null, e ?? EventArgs.Empty });
 
         static PdfClearPageContent CreateModule() => new PdfClearPageContent { Size = new Size(1000, 900) };

@@ -6,11 +6,11 @@ using DevExpress.Docs.Demos;
 using PdfSharp.Pdf.IO;
 using Xunit;
 using SharpDocument = PdfSharp.Pdf.PdfDocument;
+using static Tests.ModuleAccess;
 
 namespace Tests {
     public class PdfPasswordProtectionTests {
         const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
-        static T Field<T>(object module, string name) => (T)module.GetType().GetField(name, Private).GetValue(module);
         static void Protect(object module) => module.GetType().GetMethod("OnProtectButtonClick", Private).Invoke(module, new object[] { null, EventArgs.Empty });
 
         /// <summary>

@@ -12,12 +12,11 @@ using DevExpress.XtraPdfViewer;
 using DevExpress.XtraVerticalGrid;
 using UglyToad.PdfPig.Annotations;
 using Xunit;
+using static Tests.ModuleAccess;
 
 namespace Tests {
     public class PdfRubberStampTests {
         const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
-        static T Field<T>(object target, string name) => (T)target.GetType().GetField(name, Private).GetValue(target);
-        static void Call(object target, string name, params object[] args) => target.GetType().GetMethod(name, Private).Invoke(target, args);
         static MouseEventArgs Left(Point p) => new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0);
         /// <summary>Raises the viewer's OnMouseDown, OnMouseMove or OnMouseUp, as the pointer would.</summary>
         static void Mouse(PdfViewer viewer, string method, Point p) => typeof(Control).GetMethod(method, Private).Invoke(viewer, new object[] { Left(p) });

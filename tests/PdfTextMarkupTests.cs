@@ -13,10 +13,10 @@ using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraVerticalGrid;
 using UglyToad.PdfPig.Annotations;
 using Xunit;
+using static Tests.ModuleAccess;
 
 namespace Tests {
     public class PdfTextMarkupTests {
-        const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
         static readonly string sample = DemoUtils.GetRelativePath("TextMarkup.pdf");
 
         /// <summary>The module on a shown form, as the main window shows it (the tree raises focus changes only then).</summary>
@@ -28,8 +28,6 @@ namespace Tests {
             module.Disposed += (s, e) => form.Dispose();
             return module;
         }
-        static T Field<T>(object module, string name) => (T)module.GetType().GetField(name, Private).GetValue(module);
-        static void Call(object module, string handler, params object[] args) => module.GetType().GetMethod(handler, Private).Invoke(module, args);
         static List<TreeListNode> AnnotationNodes(TreeList tree) => tree.Nodes.Cast<TreeListNode>().SelectMany(page => page.Nodes.Cast<TreeListNode>()).ToList();
         static string TempPdf() => Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".pdf");
 

@@ -13,10 +13,10 @@ using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
 using UglyToad.PdfPig;
 using Xunit;
+using static Tests.ModuleAccess;
 
 namespace Tests {
     public class SpreadsheetTests {
-        const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
         static readonly string Folder = Path.Combine(Path.GetTempPath(), "sheet-tests");
 
         static string TempPath(string name) {
@@ -26,8 +26,6 @@ namespace Tests {
             return path;
         }
 
-        static T Field<T>(object module, string name) => (T)module.GetType().GetField(name, Private).GetValue(module);
-        static void Call(object module, string name, params object[] args) => module.GetType().GetMethod(name, Private).Invoke(module, args);
         static void Click(object module, string handler) => Call(module, handler, null, EventArgs.Empty);
 
         static NPOI.SS.UserModel.IWorkbook Read(string path, string password = null) {

@@ -13,17 +13,15 @@ using NPOI.POIFS.FileSystem;
 using NPOI.XWPF.UserModel;
 using Xunit;
 using PdfDocument = UglyToad.PdfPig.PdfDocument;
+using static Tests.ModuleAccess;
 
 namespace Tests {
     public class WordTests : IDisposable {
-        const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
         readonly string folder = Path.Combine(Path.GetTempPath(), "word-tests-" + Guid.NewGuid().ToString("N"));
 
         public WordTests() { Directory.CreateDirectory(folder); }
         public void Dispose() => Directory.Delete(folder, true);
 
-        static T Field<T>(object module, string name) => (T)module.GetType().GetField(name, Private).GetValue(module);
-        static void Call(object module, string name, params object[] args) => module.GetType().GetMethod(name, Private).Invoke(module, args);
         static string PdfText(string path) { using (PdfDocument pdf = PdfDocument.Open(path)) return string.Concat(pdf.GetPages().Select(p => p.Text)); }
 
         /// <summary>The PDF/A and PDF/UA claims themselves are written by the print-preview export (tested there).</summary>
