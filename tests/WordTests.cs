@@ -152,9 +152,12 @@ namespace Tests {
                 Field<CheckEdit>(module, "chckedtSemitransparent").Checked = true;
                 Field<ComboBoxEdit>(module, "cmbboxFontSize").SelectedItem = 72;
                 Field<ColorEdit>(module, "clredtTextColor").EditValue = System.Drawing.Color.Red;
+                Field<FontEdit>(module, "fntedtFontName").EditValue = "DejaVu Serif";
                 Call(module, "OnButtonSetTextWatermarkClick", null, EventArgs.Empty);
                 DialogDriver.Run(() => Call(module, "OnButtonExportToPdfClick", null, EventArgs.Empty), pdf);
                 Assert.StartsWith("DRAFT", PdfText(pdf));
+                using (PdfDocument document = PdfDocument.Open(pdf))
+                    Assert.EndsWith("+DejaVu Serif", document.GetPage(1).Letters[0].FontName);
                 Assert.Contains("Quarterly Sales Report", PdfText(pdf));
                 server.SaveDocument(docx, DocumentFormat.OpenXml);
                 string header = HeaderXml(docx);

@@ -86,10 +86,10 @@ namespace DevExpress.Pdf {
             RaiseDocumentChanged();
         }
 
-        /// <summary>Lets PDFsharp find fonts on a machine where it finds none by itself.</summary>
+        /// <summary>Lets PDFsharp find the installed fonts, which it finds none of by itself.</summary>
         internal static void EnsureFontResolver() {
             if (GlobalFontSettings.FontResolver == null)
-                GlobalFontSettings.FontResolver = new PdfSharp.Snippets.Font.FailsafeFontResolver();
+                GlobalFontSettings.FontResolver = new SystemFontResolver();
         }
 
         public void Dispose() {

@@ -10,7 +10,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using PdfSharp.Drawing;
-using PdfSharp.Fonts;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 using PdfSharp.UniversalAccessibility;
@@ -54,9 +53,7 @@ namespace DevExpress.XtraPrinting {
         int groups;
 
         static PrintPages() {
-            // Another part of the program may have installed its own resolver already.
-            if (GlobalFontSettings.FontResolver == null)
-                GlobalFontSettings.FontResolver = new PdfSharp.Snippets.Font.FailsafeFontResolver();
+            DevExpress.Pdf.PdfDocumentProcessor.EnsureFontResolver();
             measure = XGraphics.CreateMeasureContext(new XSize(PageWidth, PageHeight), XGraphicsUnit.Point, XPageDirection.Downwards);
         }
 
