@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using DevExpress.Pdf;
+using DevExpress.XtraEditors;
 using DevExpress.XtraPdfViewer;
 
 namespace DevExpress.Docs.Demos {
@@ -19,15 +20,18 @@ namespace DevExpress.Docs.Demos {
         public bool LoadDemoDocument(string name) => LoadDocument(DemoUtils.GetRelativePath(name));
 
         /// <summary>Asks for a PDF file and loads it; false when cancelled or unreadable.</summary>
-        public bool LoadDocumentWithDialog() => openDialog.ShowDialog() == DialogResult.OK && LoadDocument(openDialog.FileName);
+        public bool LoadDocumentWithDialog() => openDialog.ShowDialog() == DialogResult.OK && LoadDocument(openDialog.FileName, true);
 
-        bool LoadDocument(string path) {
+        /// <summary>A file the user chose and that cannot be read is told of, as the viewer's own open does.</summary>
+        bool LoadDocument(string path, bool tell = false) {
             try {
                 processor.LoadDocument(path);
                 viewer.LoadDocument(path);
                 return true;
             }
-            catch (Exception) {
+            catch (Exception e) {
+                if (tell)
+                    XtraMessageBox.Show(viewer, "The file cannot be opened: " + e.Message, "Open", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return false;
             }
         }

@@ -49,6 +49,8 @@ namespace Tests {
                 widget.BorderColor = new PdfRGBColor(1, 0, 0);
                 widget.Rectangle = new PdfRectangle(240, 690, 500, 730);
                 Call(module, "PropertyGridControlValueChanged", widgetGrid, null);
+                ModuleAccess.Type(widgetGrid, "FontColor", "30; 60; 200");
+                ModuleAccess.Type(widgetGrid, "FontSize", "12.3456");
                 DialogDriver.Run(() => Call(module, "saveAsBtn_Click", null, EventArgs.Empty), path);
             }
             using (var document = UglyToad.PdfPig.PdfDocument.Open(path)) {
@@ -61,7 +63,10 @@ namespace Tests {
             var saved = sharp.Pages[0].Annotations.Elements.Select((_, i) => sharp.Pages[0].Annotations.Elements.GetDictionary(i)).Single(d => d.Elements.GetString("/T") == "Name");
             var appearance = saved.Elements.GetDictionary("/AP").Elements.GetDictionary("/N");
             Assert.Equal(new[] { 0.0, 0, 260, 40 }, Enumerable.Range(0, 4).Select(appearance.Elements.GetArray("/BBox").Elements.GetReal));
-            Assert.Contains("1 0 0 RG", System.Text.Encoding.ASCII.GetString(appearance.Stream.UnfilteredValue));
+            string content = System.Text.Encoding.ASCII.GetString(appearance.Stream.UnfilteredValue);
+            Assert.Contains("1 0 0 RG", content);
+            Assert.Contains("0.118 0.235 0.784 rg", content);
+            Assert.Equal("/Helv 12.3456 Tf 0.118 0.235 0.784 rg", saved.Elements.GetString("/DA"));
         }
 
         [Fact]

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Design;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -56,13 +58,9 @@ namespace Tests {
             return RectangleF.FromLTRB((float)Math.Round(r.Left), (float)Math.Round(r.Top), (float)Math.Round(r.Right), (float)Math.Round(r.Bottom));
         }
         public void Dispose() => form.Dispose();
-        static DXImage Png() {
-            MemoryStream stream = new MemoryStream();
-            using (Bitmap bitmap = new Bitmap(8, 8))
-                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
-            stream.Position = 0;
-            return DXImage.FromStream(stream);
-        }
+        /// <summary>Picks the file for the item's Image in the grid's image editor; the texts of the messages shown.</summary>
+        static List<string> Pick(PageImageContent item, string path) => DialogDriver.Run(() =>
+            item.Image = (DXImage)((UITypeEditor)TypeDescriptor.GetEditor(typeof(DXImage), typeof(UITypeEditor))).EditValue(null, null, item.Image), path);
 
         [Fact]
         public void EachKindOfContentIsWrittenWhereItWasDropped() {
@@ -73,7 +71,12 @@ namespace Tests {
             Drop("shape", 50, 500);
             Drop("path", 300, 500);
             Assert.Contains("No Image", EditedPage().Text);
-            image.Image = Png();
+            string text = Path.GetTempFileName(), png = text + ".png";
+            File.WriteAllText(text, "text");
+            // A 4x4 PNG of 2-bit palette colours.
+            File.WriteAllBytes(png, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAQAAAAEAgMAAADUn3btAAAACVBMVEUAAP//AAAA/wBmtfVOAAAAEElEQVQI12MQZUhlCGUIBQAD6AElKpiW8wAAAABJRU5ErkJggg=="));
+            Assert.StartsWith("The file is not a picture", Assert.Single(Pick(image, text)));
+            Assert.Empty(Pick(image, png));
 
             Page page = EditedPage();
             Word word = page.GetWords().Single();

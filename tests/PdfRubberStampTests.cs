@@ -102,6 +102,8 @@ namespace Tests {
                 PdfRubberStampAnnotationFacadeWrapper stamp = Assert.IsType<PdfRubberStampAnnotationFacadeWrapper>(grid.SelectedObject);
                 Assert.Equal(("Draft", 100, 500), (stamp.IconName, Math.Round(stamp.Left), Math.Round(stamp.Bottom + stamp.Height)));
                 stamp.IconName = "Final";
+                Type(grid, "Color", "30, 60, 200");
+                Assert.Equal(Color.FromArgb(30, 60, 200), stamp.Color);
 
                 // Dragging the focused stamp 60 pixels to the right moves it by 60 pixels in page units, to a pixel.
                 double pixelsPerUnit = (ClientPoint(viewer, 2, 200, 0).X - ClientPoint(viewer, 2, 100, 0).X) / 100.0;
@@ -181,8 +183,9 @@ namespace Tests {
 
                 viewer.SelectAnnotation(3, viewer.GetDocumentFacade().Pages[2].Annotations.Last().Name);
                 Assert.Equal("SHSignHere", Assert.IsType<PdfRubberStampAnnotationFacadeWrapper>(grid.SelectedObject).IconName);
-                Key(Keys.Delete);
+                typeof(Control).GetMethod("OnKeyDown", Private).Invoke(viewer, new object[] { new KeyEventArgs(Keys.Delete) });
                 Assert.Null(grid.SelectedObject);
+                Assert.Equal("#DReviewed", Assert.Single(viewer.GetDocumentFacade().Pages[2].Annotations.OfType<PdfRubberStampAnnotationFacade>()).IconName);
 
                 viewer.CurrentPageNumber = 2;
                 Key(Keys.PageDown);
@@ -196,6 +199,10 @@ namespace Tests {
                 Call(module, "accordionControlNewElement_Click", null, EventArgs.Empty);
                 Assert.Equal((1, 0), (viewer.PageCount, viewer.GetDocumentFacade().Pages[0].Annotations.Count));
 
+                string text = Path.Combine(Path.GetTempPath(), "text.pdf");
+                File.WriteAllText(text, "text");
+                Assert.StartsWith("The file cannot be opened", Assert.Single(DialogDriver.Run(() => Call(module, "AccordionControlOpenElementClick", null, EventArgs.Empty), text)));
+                Assert.Equal(1, viewer.PageCount);
                 string other = DemoUtils.GetRelativePath("PasswordProtection.pdf");
                 DialogDriver.Run(() => Call(module, "AccordionControlOpenElementClick", null, EventArgs.Empty), other);
                 using (UglyToad.PdfPig.PdfDocument document = UglyToad.PdfPig.PdfDocument.Open(other))

@@ -1,9 +1,13 @@
-// Replacement for the outside drawing library: DXImage, an image kept as its file's bytes (PNG, JPEG or BMP) for drawing into PDF pages.
+// Replacement for the outside drawing library: DXImage, an image kept as its file's bytes (PNG, JPEG or BMP; as a PNG when PDFsharp does not take the file) for drawing into PDF pages.
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Drawing.Design;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using PdfSharp.Drawing;
 
 namespace DevExpress.Drawing {
     [Editor(typeof(DXImageEditor), typeof(UITypeEditor))]
@@ -25,8 +29,26 @@ namespace DevExpress.Drawing {
             using (OpenFileDialog dialog = new OpenFileDialog { Filter = "Images|*.png;*.jpg;*.jpeg;*.bmp" }) {
                 if (dialog.ShowDialog() != DialogResult.OK)
                     return value;
-                using (Stream stream = File.OpenRead(dialog.FileName))
-                    return DXImage.FromStream(stream);
+                byte[] data = File.ReadAllBytes(dialog.FileName);
+                try {
+                    XImage.FromStream(new MemoryStream(data)).Dispose();
+                }
+                catch (InvalidOperationException) {
+                    // A picture PDFsharp does not take as it is (a 2-bit palette PNG, say) goes to it as a 32-bit PNG.
+                    try {
+                        using (Image image = Image.FromStream(new MemoryStream(data)))
+                        using (Bitmap bitmap = new Bitmap(image))
+                        using (MemoryStream png = new MemoryStream()) {
+                            bitmap.Save(png, ImageFormat.Png);
+                            data = png.ToArray();
+                        }
+                    }
+                    catch (ArgumentException) {
+                        XtraMessageBox.Show("The file is not a picture: " + dialog.FileName, "Image", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        return value;
+                    }
+                }
+                return DXImage.FromStream(new MemoryStream(data));
             }
         }
     }

@@ -91,17 +91,23 @@ namespace DevExpress.Pdf {
         }
         /// <summary>The /C colour; null when the annotation has none.</summary>
         public PdfRGBColor Color {
-            get {
-                SharpAnnotation annotation = Annotation;
-                if (!annotation.Elements.ContainsKey("/C"))
-                    return null;
-                XColor c = annotation.Color;
-                return new PdfRGBColor(c.R / 255.0, c.G / 255.0, c.B / 255.0);
-            }
+            get => ColorOf(Annotation);
             set {
-                Annotation.Color = XColor.FromArgb((int)Math.Round(value.R * 255), (int)Math.Round(value.G * 255), (int)Math.Round(value.B * 255));
+                Annotation.Color = ToXColor(value);
                 Changed(true);
             }
+        }
+        /// <summary>The /C numbers as they stand; PDFsharp's XColor would cut each down to a whole byte.</summary>
+        internal static PdfRGBColor ColorOf(SharpAnnotation annotation) {
+            PdfArray c = annotation.Elements.GetArray("/C");
+            return c == null ? null : new PdfRGBColor(c.Elements.GetReal(0), c.Elements.GetReal(1), c.Elements.GetReal(2));
+        }
+        internal static XColor ToXColor(PdfRGBColor c) => XColor.FromArgb((int)Math.Round(c.R * 255), (int)Math.Round(c.G * 255), (int)Math.Round(c.B * 255));
+
+        /// <summary>Takes the annotation off its page.</summary>
+        internal void Delete() {
+            Page.PdfSharpPage.Annotations.Remove(Annotation);
+            Page.DocumentFacade.Changed();
         }
 
         /// <summary>Redraws the appearance where it shows what changed, then lets the viewers redraw.</summary>
@@ -176,7 +182,7 @@ namespace DevExpress.Pdf {
             PdfSharp.Pdf.PdfRectangle rectangle = annotation.Rectangle;
             double width = rectangle.Width, height = rectangle.Height;
             string caption = Caption(annotation.Elements.GetName("/Name").TrimStart('/'));
-            XColor color = annotation.Elements.ContainsKey("/C") ? annotation.Color : DefaultColor(null);
+            XColor color = annotation.Elements.ContainsKey("/C") ? PdfAnnotationFacade.ToXColor(PdfAnnotationFacade.ColorOf(annotation)) : DefaultColor(null);
             XSize text = Measure(caption, FontSize);
             double fontSize = FontSize * Math.Min((width - 2 * Padding) / text.Width, (height - Padding) / text.Height);
             XForm form = new XForm(document, new XRect(0, 0, width, height));

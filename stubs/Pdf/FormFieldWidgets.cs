@@ -25,9 +25,10 @@ namespace DevExpress.Pdf {
         public override int GetHashCode() => (Left, Bottom, Right, Top).GetHashCode();
     }
 
+    // Colours are alike to a byte (as typed and shown), so the three decimals a file keeps give the colour set.
     public partial class PdfRGBColor {
-        public override bool Equals(object obj) => obj is PdfRGBColor c && c.R == R && c.G == G && c.B == B;
-        public override int GetHashCode() => (R, G, B).GetHashCode();
+        public override bool Equals(object obj) => obj is PdfRGBColor c && PdfWidgetFacade.ToColor(c) == PdfWidgetFacade.ToColor(this);
+        public override int GetHashCode() => PdfWidgetFacade.ToColor(this).GetHashCode();
     }
 
     /// <summary>One widget (the on-page part) of a field; setters write the widget dictionary.</summary>
@@ -110,7 +111,8 @@ namespace DevExpress.Pdf {
             string font = op > 1 ? da[op - 2] : "/Helv";
             if (font == "/Helv")
                 Field.Form.EnsureHelvetica();
-            string text = font + " " + PdfAcroFormFacade.Format(size) + " Tf";
+            // The size keeps every digit typed, so that it reads back as set.
+            string text = font + " " + size.ToString("0.##########", CultureInfo.InvariantCulture) + " Tf";
             if (color != null)
                 text += " " + string.Join(" ", new[] { color.R, color.G, color.B }.Select(PdfAcroFormFacade.Format)) + " rg";
             Dictionary.Elements.SetString("/DA", text);

@@ -1,4 +1,4 @@
-// Replacement for the outside PDF viewer: annotation focus (a click on an annotation focuses it, elsewhere drops it), dragging the focused stamp, and the stamps drawn over the pages (that drawing is a plain stand-in for their appearance).
+// Replacement for the outside PDF viewer: annotation focus (a click on an annotation focuses it, elsewhere drops it; Delete takes it off its page), dragging the focused stamp, and the stamps drawn over the pages (that drawing is a plain stand-in for their appearance).
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -74,6 +74,12 @@ namespace DevExpress.XtraPdfViewer {
             }
         }
 
+        /// <summary>Delete takes the focused annotation off its page; a read-only viewer keeps it.</summary>
+        partial void OnAnnotationKeyDown(KeyEventArgs e, ref bool handled) {
+            if (e.KeyCode == Keys.Delete && focusedAnnotation != null && !ReadOnly)
+                focusedAnnotation.Delete();
+        }
+
         /// <summary>A load or close drops the focus, and so does an edit that takes the focused annotation out.</summary>
         partial void OnAnnotationDocumentChanged(bool reloaded) {
             if (focusedAnnotation != null && (reloaded || !focusedAnnotation.Page.Annotations.Contains(focusedAnnotation)))
@@ -103,7 +109,7 @@ namespace DevExpress.XtraPdfViewer {
         /// <summary>Draws the stamp as its appearance looks: the caption, fitted, in a frame of its colour and opacity.</summary>
         void DrawStamp(Graphics graphics, PdfRubberStampAnnotationFacade stamp, RectangleF bounds) {
             PdfRGBColor c = stamp.Color ?? new PdfRGBColor(0.75, 0.11, 0.11);
-            Color color = Color.FromArgb((int)(Math.Max(0, Math.Min(1, stamp.Opacity)) * 255), (int)(c.R * 255), (int)(c.G * 255), (int)(c.B * 255));
+            Color color = Color.FromArgb((int)(Math.Max(0, Math.Min(1, stamp.Opacity)) * 255), PdfWidgetFacade.ToColor(c));
             using (Pen pen = new Pen(color, 2 * PageScale))
                 graphics.DrawRectangle(pen, bounds.X + PageScale, bounds.Y + PageScale, bounds.Width - 2 * PageScale, bounds.Height - 2 * PageScale);
             string caption = RubberStampAppearance.Caption(stamp.IconName);
