@@ -114,6 +114,60 @@ namespace Tests {
             }
         }
 
+        /// <summary>Writes a PDF of the objects (1 the catalog, 2 the pages) with its cross-reference table; "%s" stands for a stream's length.</summary>
+        static string WritePdf(string name, params string[] objects) {
+            string path = Path.Combine(Path.GetTempPath(), "pdfcore-" + name + ".pdf"), pdf = "%PDF-1.4\n", xref = "";
+            for (int i = 0; i < objects.Length; i++) {
+                xref += pdf.Length.ToString("D10") + " 00000 n \n";
+                int stream = objects[i].IndexOf("stream\n");
+                pdf += $"{i + 1} 0 obj\n{objects[i].Replace("%s", stream < 0 ? "" : (objects[i].Length - stream - 17).ToString())}\nendobj\n";
+            }
+            File.WriteAllText(path, pdf + $"xref\n0 {objects.Length + 1}\n0000000000 65535 f \n{xref}trailer\n<</Size {objects.Length + 1}/Root 1 0 R>>\nstartxref\n{pdf.Length}\n%%EOF", System.Text.Encoding.GetEncoding(28591));
+            return path;
+        }
+
+        static Page[] OpenAndClear(string source, string name, bool keepImages, params double[] drag) {
+            string path;
+            using (PdfClearPageContent module = CreateModule()) {
+                DialogDriver.Run(() => Call(module, "OnButtonOpenClick"), source);
+                Field<CheckBox>(module, "checkImagesOpt").Checked = keepImages;
+                Drag(module, drag[0], drag[1], drag[2], drag[3]);
+                path = Clear(module, name);
+            }
+            using (PigDocument cleared = PigDocument.Open(File.ReadAllBytes(path)))
+                return cleared.GetPages().ToArray();
+        }
+
+        const string Font = "/Font<</F1<</Type/Font/Subtype/Type1/BaseFont/Helvetica>>>>";
+
+        [Fact]
+        public void InlineImagesOutsideTheRegionStayByteForByteAndWhatFollowsThem() {
+            const string image = "BI /W 2 /H 2 /CS /G /BPC 8 ID \u0000\u00ff(E EI Q\n";
+            string source = WritePdf("inline-source", "<</Type/Catalog/Pages 2 0 R>>", "<</Type/Pages/Kids[3 0 R]/Count 1>>",
+                "<</Type/Page/Parent 2 0 R/MediaBox[0 0 300 300]/Contents 4 0 R/Resources<<" + Font + ">>>>",
+                "<</Length %s>>stream\nq 40 0 0 40 20 220 cm " + image + "q 40 0 0 40 200 50 cm " + image + "BT /F1 12 Tf 20 100 Td (Kept) Tj 180 0 Td (Gone) Tj ET\nendstream");
+            Page after = OpenAndClear(source, "inline", false, 150, 20, 290, 150)[0];
+            Assert.Equal("Kept", Text(after));
+            using (PigDocument original = PigDocument.Open(source))
+                Assert.Equal(original.GetPage(1).GetImages().First().RawBytes.ToArray(), after.GetImages().Single().RawBytes.ToArray());
+            Assert.Equal(220, after.GetImages().Single().BoundingBox.Bottom, 3);
+            Assert.Equal(2, OpenAndClear(source, "inline-kept", true, 150, 20, 290, 150)[0].GetImages().Count());
+        }
+
+        [Fact]
+        public void AFormIsClearedUnderItsMatrixOnThisPageOnly() {
+            string page = "<</Type/Page/Parent 2 0 R/MediaBox[0 0 300 300]/Contents 5 0 R/Resources<</XObject<</Fm1 6 0 R>>>>>>";
+            string source = WritePdf("form-source", "<</Type/Catalog/Pages 2 0 R>>", "<</Type/Pages/Kids[3 0 R 4 0 R]/Count 2>>", page, page,
+                "<</Length %s>>stream\nq 1 0 0 1 0 -50 cm /Fm1 Do Q\nendstream",
+                "<</Type/XObject/Subtype/Form/BBox[0 0 200 200]/Matrix[1 0 0 1 100 100]/Resources<<" + Font + ">>/Length %s>>stream\n" +
+                "0 0 40 40 re f 120 0 40 40 re f BT /F1 12 Tf 0 150 Td (Left) Tj 120 0 Td (Right) Tj ET\nendstream");
+            Page[] after = OpenAndClear(source, "form", false, 200, 1, 299, 299);
+            Assert.Equal("Left", Text(after[0]));
+            Assert.Equal(100, after[0].Paths.Single(p => p.IsFilled).GetBoundingRectangle().Value.Left, 3);
+            Assert.Equal("LeftRight", Text(after[1]));
+            Assert.Equal(2, after[1].Paths.Count(p => p.IsFilled));
+        }
+
         [Fact]
         public void AnotherDocumentOpensAndSavesAs() {
             string path = Path.Combine(Path.GetTempPath(), "pdfcore-saved-as.pdf");

@@ -1,7 +1,10 @@
 // Replacement for the outside PDF library: clearing text, images, path graphics and annotations out of regions of a page, on PDFsharp.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.Content;
 using PdfSharp.Pdf.Content.Objects;
@@ -11,15 +14,18 @@ namespace DevExpress.Pdf {
     /// <summary>
     /// Rewrites a page's content stream without what lies in the regions: a glyph, an image or a
     /// painted path goes when the middle of its bounds (in page units) is in a region. A taken-out
-    /// glyph leaves its advance as a TJ offset, so the glyphs after it keep their places. Form
-    /// XObjects, shadings and inline images are left as they are. An annotation goes when the middle
-    /// of its /Rect is in a region.
+    /// glyph leaves its advance as a TJ offset, so the glyphs after it keep their places. An inline
+    /// image is kept byte for byte or taken out whole. A form XObject's content is cleared the same
+    /// way, on a copy for this page; shadings are left as they are. An annotation goes when the
+    /// middle of its /Rect is in a region.
     /// </summary>
     internal static partial class PdfContentEraser {
         public static void Clear(SharpPage page, IList<PdfRectangle> regions, PdfClearContentOptions options) {
             bool InRegion(double x, double y) => regions.Any(r => r.Contains(x, y));
-            if (options.ClearText || options.ClearImages || options.ClearGraphics)
-                page.Contents.ReplaceContent(new Eraser(page, InRegion, options).Run(ContentReader.ReadContent(page)));
+            if (options.ClearText || options.ClearImages || options.ClearGraphics) {
+                byte[] content = new Eraser(page.Resources, InRegion, options).Run(page.Contents.CreateSingleContent().Stream.Value);
+                page.Contents.ReplaceContent(new CSequence()).Stream.Value = content;
+            }
             PdfArray annotations = page.Elements.GetArray("/Annots");
             if (options.ClearAnnotations && annotations != null)
                 for (int i = annotations.Elements.Count - 1; i >= 0; i--) {
@@ -90,9 +96,12 @@ namespace DevExpress.Pdf {
 
         static PdfItem Resolve(PdfItem item) => item is PdfSharp.Pdf.Advanced.PdfReference reference ? reference.Value : item;
         static double Number(CObject value) => value is CInteger i ? i.Value : value is CReal r ? r.Value : 0;
+        static readonly Encoding Latin1 = Encoding.GetEncoding(28591);
+        /// <summary>Strings and comments (skipped, so nothing in them is taken for an image), and inline images from BI to EI.</summary>
+        static readonly Regex InlineImages = new Regex(@"\((?:\\.|\([^()]*\)|[^\\()])*\)|%[^\r\n]*|<[^<>]*>|(?<!\S)BI(?![^\s/]).*?\bID\s.*?\sEI(?!\S)", RegexOptions.Singleline);
 
         sealed class Eraser {
-            readonly SharpPage page;
+            readonly PdfDictionary resources;
             readonly Func<double, double, bool> inRegion;
             readonly PdfClearContentOptions options;
             readonly Dictionary<string, FontWidths> fonts = new Dictionary<string, FontWidths>();
@@ -102,16 +111,25 @@ namespace DevExpress.Pdf {
             readonly List<double> pathPoints = new List<double>();
             State state = new State { Ctm = Matrix.Identity, Scaling = 1 };
             Matrix textMatrix = Matrix.Identity, lineMatrix = Matrix.Identity;
-            bool clipping;
+            readonly MemoryStream output = new MemoryStream();
+            readonly Queue<string> images = new Queue<string>();
+            bool clipping, changed;
 
-            public Eraser(SharpPage page, Func<double, double, bool> inRegion, PdfClearContentOptions options) {
-                this.page = page;
+            public Eraser(PdfDictionary resources, Func<double, double, bool> inRegion, PdfClearContentOptions options) {
+                this.resources = resources;
                 this.inRegion = inRegion;
                 this.options = options;
             }
 
-            public CSequence Run(CSequence content) {
-                foreach (COperator op in content.OfType<COperator>()) {
+            /// <summary>The content without what is cleared; each inline image is read as an empty one and written back from the original bytes.</summary>
+            public byte[] Run(byte[] content) {
+                string text = InlineImages.Replace(Latin1.GetString(content), m => {
+                    if (!m.Value.StartsWith("BI"))
+                        return m.Value;
+                    images.Enqueue(m.Value);
+                    return "BI ID \nEI\n";
+                });
+                foreach (COperator op in ContentReader.ReadContent(Latin1.GetBytes(text)).OfType<COperator>()) {
                     if (!Step(op))
                         continue;
                     if (path.Count > 0)
@@ -121,7 +139,15 @@ namespace DevExpress.Pdf {
                 }
                 foreach (COperator op in path)
                     result.Add(op);
-                return result;
+                Write("");
+                return output.ToArray();
+            }
+
+            /// <summary>Writes out the operators so far, then the text.</summary>
+            void Write(string text) {
+                byte[] bytes = result.ToContent().Concat(Latin1.GetBytes(text)).ToArray();
+                output.Write(bytes, 0, bytes.Length);
+                result.Clear();
             }
 
             /// <summary>Follows one operator; false when it is taken out or replaced in the result.</summary>
@@ -140,7 +166,7 @@ namespace DevExpress.Pdf {
                     case "Tf":
                         string name = ((CName)x[0]).Name;
                         if (!fonts.TryGetValue(name, out state.Font))
-                            fonts[name] = state.Font = new FontWidths(page.Resources.Elements.GetDictionary("/Font")?.Elements.GetDictionary(name));
+                            fonts[name] = state.Font = new FontWidths(resources.Elements.GetDictionary("/Font")?.Elements.GetDictionary(name));
                         state.FontSize = Number(x[1]);
                         break;
                     case "Td": MoveLine(Number(x[0]), Number(x[1])); break;
@@ -173,8 +199,22 @@ namespace DevExpress.Pdf {
                     case "S": case "s": case "f": case "F": case "f*": case "B": case "B*": case "b": case "b*": case "n":
                         PaintPath(op);
                         return false;
+                    case "BI":
+                        string image = images.Dequeue();
+                        if (options.ClearImages && Center(state.Ctm, 0.5, 0.5))
+                            changed = true;
+                        else
+                            Write(image + "\n");
+                        return false;
                     case "Do":
-                        return !(options.ClearImages && IsImage(((CName)x[0]).Name) && Center(state.Ctm, 0.5, 0.5));
+                        PdfDictionary xobjects = resources.Elements.GetDictionary("/XObject"), xobject = xobjects?.Elements.GetDictionary(((CName)x[0]).Name);
+                        if (xobject?.Elements.GetName("/Subtype") == "/Form")
+                            ClearForm(xobjects, xobject, (CName)x[0]);
+                        else if (options.ClearImages && xobject?.Elements.GetName("/Subtype") == "/Image" && Center(state.Ctm, 0.5, 0.5)) {
+                            changed = true;
+                            return false;
+                        }
+                        break;
                 }
                 return true;
             }
@@ -197,7 +237,7 @@ namespace DevExpress.Pdf {
                 bool erase = false;
                 if (options.ClearGraphics && paint.Name != "n" && pathPoints.Count > 0) {
                     IEnumerable<double> xs = pathPoints.Where((v, i) => i % 2 == 0), ys = pathPoints.Where((v, i) => i % 2 == 1);
-                    erase = inRegion((xs.Min() + xs.Max()) / 2, (ys.Min() + ys.Max()) / 2);
+                    changed |= erase = inRegion((xs.Min() + xs.Max()) / 2, (ys.Min() + ys.Max()) / 2);
                 }
                 if (!erase || clipping) {
                     foreach (COperator op in path)
@@ -209,9 +249,27 @@ namespace DevExpress.Pdf {
                 clipping = false;
             }
 
-            bool IsImage(string name) {
-                PdfDictionary xobject = page.Resources.Elements.GetDictionary("/XObject")?.Elements.GetDictionary(name);
-                return xobject?.Elements.GetName("/Subtype") == "/Image";
+            /// <summary>
+            /// Clears the form's content under its /Matrix and the current state; when anything is
+            /// taken out, the Do draws a changed copy, under a new name, so other users of the form keep it.
+            /// </summary>
+            void ClearForm(PdfDictionary xobjects, PdfDictionary form, CName name) {
+                PdfArray m = form.Elements.GetArray("/Matrix");
+                Eraser inner = new Eraser(form.Elements.GetDictionary("/Resources") ?? resources, inRegion, options) { state = state };
+                if (m != null)
+                    inner.state.Ctm = new Matrix(m.Elements.GetReal(0), m.Elements.GetReal(1), m.Elements.GetReal(2), m.Elements.GetReal(3), m.Elements.GetReal(4), m.Elements.GetReal(5)).Then(state.Ctm);
+                byte[] content = inner.Run(form.Stream.UnfilteredValue);
+                if (!inner.changed)
+                    return;
+                changed = true;
+                PdfDictionary copy = form.Clone();
+                copy.Elements.Remove("/Filter");
+                copy.Elements.Remove("/DecodeParms");
+                copy.Stream.Value = content;
+                form.Owner.Internals.AddObject(copy);
+                while (xobjects.Elements.ContainsKey(name.Name))
+                    name.Name += "c";
+                xobjects.Elements[name.Name] = copy.Reference;
             }
 
             /// <summary>
@@ -256,6 +314,7 @@ namespace DevExpress.Pdf {
                 }
                 if (!erased)
                     return true;
+                changed = true;
                 if (prefix == "\"") {
                     result.Add(Operator("Tw", new CReal { Value = state.WordSpacing }));
                     result.Add(Operator("Tc", new CReal { Value = state.CharSpacing }));
