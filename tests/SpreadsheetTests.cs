@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.Docs.Demos;
 using DevExpress.XtraEditors;
+using ExcelDataReader;
 using NPOI.HSSF.UserModel;
 using NPOI.POIFS.Crypt;
 using NPOI.SS.UserModel;
@@ -116,10 +117,17 @@ namespace Tests {
 
                 worksheet.Checked = true;
                 Field<TextEdit>(module, "edWorksheetPassword").Text = "sheet";
+                CheckedListBoxControl permissions = Field<CheckedListBoxControl>(module, "edPermissions");
+                for (int i = 0; i < permissions.Items.Count; i++)
+                    permissions.SetItemChecked(i, i == 2 || i == 10);
                 string path = TempPath("protected.xls");
                 Call(module, "ProtectAndSaveDocument", path);
                 HSSFWorkbook saved = (HSSFWorkbook)Read(path);
                 HSSFSheet sheet = (HSSFSheet)saved.GetSheetAt(0);
+                // FEATHEADR of the sheet protection (isf 2) allows exactly format cells (bit 2) and sort (bit 11).
+                byte[] feature = sheet.Sheet.Records.OfType<NPOI.HSSF.Record.Record>().Single(r => r.Sid == 0x867).Serialize();
+                Assert.Equal(new byte[] { 2, 0, 1 }, feature.Skip(16).Take(3));
+                Assert.Equal(1 << 2 | 1 << 11, BitConverter.ToInt32(feature, 23));
                 Assert.True(sheet.Protect);
                 Assert.Equal((short)CryptoFunctions.CreateXorVerifier1("sheet"), sheet.Password);
                 Assert.True(saved.Workbook.Records.OfType<NPOI.HSSF.Record.ProtectRecord>().Single().Protect);
@@ -144,12 +152,33 @@ namespace Tests {
         }
 
         [Fact]
-        public void EncryptionRefusesXlsWhichNothingHereEncrypts() {
+        public void EncryptionWritesXlsAndXlsbThatOpenOnlyWithThePassword() {
             using (SpreadsheetDocumentEncryption module = new SpreadsheetDocumentEncryption()) {
-                string path = TempPath("encrypted.xls");
-                string message = DialogDriver.Run(() => Click(module, "SaveAs_Click"), path).Single();
-                Assert.Contains("xlsx", message);
-                Assert.False(File.Exists(path));
+                Field<TextEdit>(module, "edPasswordToOpen").Text = "secret";
+                string xls = TempPath("encrypted.xls"), xlsb = TempPath("encrypted.xlsb"), decrypted = TempPath("decrypted.xlsb");
+                Assert.Empty(DialogDriver.Run(() => Click(module, "SaveAs_Click"), xls));
+                Assert.Empty(DialogDriver.Run(() => Click(module, "SaveAs_Click"), xlsb));
+                IExcelDataReader Open(string password) => ExcelReaderFactory.CreateBinaryReader(File.OpenRead(xls), new ExcelReaderConfiguration { Password = password });
+                Assert.ThrowsAny<Exception>(() => Open("wrong"));
+                using (IExcelDataReader reader = Open("secret")) {
+                    for (int r = 0; r <= 10; r++)
+                        reader.Read();
+                    Assert.Equal(NetIncomeQ1, reader.GetDouble(1));
+                }
+                var files = new NPOI.POIFS.FileSystem.POIFSFileSystem(File.OpenRead(xlsb));
+                Decryptor decryptor = new EncryptionInfo(files).Decryptor;
+                Assert.False(decryptor.VerifyPassword("wrong"));
+                Assert.True(decryptor.VerifyPassword("secret"));
+                // NPOI's decryptor garbles the package's last partial AES block (the zip's end record), so its parts are read in order.
+                using (var zip = new ICSharpCode.SharpZipLib.Zip.ZipInputStream(decryptor.GetDataStream(files)))
+                using (var package = new System.IO.Compression.ZipArchive(File.Create(decrypted), System.IO.Compression.ZipArchiveMode.Create))
+                    for (var entry = zip.GetNextEntry(); entry != null; entry = zip.GetNextEntry())
+                        using (Stream part = package.CreateEntry(entry.Name).Open())
+                            zip.CopyTo(part);
+                DevExpress.Spreadsheet.Workbook workbook = new DevExpress.Spreadsheet.Workbook();
+                workbook.LoadDocument(decrypted);
+                workbook.SaveDocument(decrypted + ".xlsx");
+                Assert.Equal(NetIncomeQ1, Read(decrypted + ".xlsx").GetSheetAt(0).GetRow(10).GetCell(1).NumericCellValue);
             }
         }
 

@@ -1,4 +1,4 @@
-// Replacement for the outside document libraries: password encryption of a saved OOXML package, .docx or .xlsx (ECMA-376 agile and standard encryption).
+// Replacement for the outside document libraries: password encryption of a saved OOXML package, .docx, .xlsx or .xlsb (ECMA-376 agile and standard encryption).
 using System;
 using System.IO;
 using System.Linq;
