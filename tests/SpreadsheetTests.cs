@@ -221,6 +221,50 @@ namespace Tests {
             }
         }
 
+        /// <summary>An XML Spreadsheet 2003 file as Excel writes one: named number formats, an R1C1 formula, typed values.</summary>
+        static string OwnXml(string name) {
+            string path = TempPath(name + ".xml");
+            File.WriteAllText(path, "<Workbook xmlns=\"urn:schemas-microsoft-com:office:spreadsheet\" xmlns:ss=\"urn:schemas-microsoft-com:office:spreadsheet\">" +
+                "<Styles><Style ss:ID=\"p\"><NumberFormat ss:Format=\"Percent\"/></Style><Style ss:ID=\"d\"><NumberFormat ss:Format=\"Short Date\"/></Style></Styles>" +
+                "<Worksheet ss:Name=\"Orders\"><Table><Row ss:Index=\"2\"><Cell ss:Index=\"2\"><Data ss:Type=\"Number\">4</Data></Cell><Cell><Data ss:Type=\"Number\">3</Data></Cell>" +
+                "<Cell ss:Formula=\"=RC[-2]*R2C3\"/><Cell ss:StyleID=\"p\"><Data ss:Type=\"Number\">0.125</Data></Cell>" +
+                "<Cell ss:StyleID=\"d\"><Data ss:Type=\"DateTime\">2024-03-15T00:00:00.000</Data></Cell><Cell><Data ss:Type=\"Boolean\">1</Data></Cell></Row></Table></Worksheet></Workbook>");
+            return path;
+        }
+
+        [Fact]
+        public void MergingAppendsAnXmlSpreadsheetWithItsTypesNumberFormatsAndFormulas() {
+            using (SpreadsheetDocumentMerging module = new SpreadsheetDocumentMerging()) {
+                string saved = TempPath("appended.xlsx");
+                Assert.Empty(DialogDriver.Run(() => Click(module, "Append_Click"), OwnXml("Imported")));
+                Assert.Empty(DialogDriver.Run(() => Click(module, "SaveAs_Click"), saved));
+                IRow row = Read(saved).GetSheet("Orders").GetRow(1);
+                Assert.Equal("B2*$C$2", row.GetCell(3).CellFormula);
+                Assert.Equal(12, row.GetCell(3).NumericCellValue);
+                Assert.Equal(new[] { "0.00%", "m/d/yy" }, new[] { 4, 5 }.Select(c => row.GetCell(c).CellStyle.GetDataFormatString()));
+                Assert.Equal(new DateTime(2024, 3, 15), row.GetCell(5).DateCellValue);
+                Assert.True(row.GetCell(6).BooleanCellValue);
+            }
+        }
+
+        [Fact]
+        public void ConversionToXmlSpreadsheetKeepsFormulasNumberFormatsAndDates() {
+            using (SpreadsheetDocumentConversion module = new SpreadsheetDocumentConversion()) {
+                string folder = Path.Combine(Folder, "xml");
+                Directory.CreateDirectory(folder);
+                ButtonEdit path = Field<ButtonEdit>(module, "edFilePath");
+                path.Text = OwnXml("Orders");
+                Field<ButtonEdit>(module, "edSaveTo").Text = folder;
+                Call(module, "edFilePath_KeyUp", path, new KeyEventArgs(Keys.Enter));
+                Assert.Empty(DialogDriver.Run(() => Call(module, "ConvertTo_Click", Buttons(module).Single(b => b.Text == "XML"), EventArgs.Empty)));
+                string written = File.ReadAllText(Path.Combine(folder, "Orders.xml"));
+                Assert.Contains("ss:Formula=\"=RC[-2]*R2C3\"", written);
+                Assert.Contains("<Data ss:Type=\"Number\">12</Data>", written);
+                Assert.Contains("<NumberFormat ss:Format=\"0.00%\" />", written);
+                Assert.Contains("<Data ss:Type=\"DateTime\">2024-03-15T00:00:00.000</Data>", written);
+            }
+        }
+
         static string Quoted(string value, string separator) => value.Contains(separator) ? "\"" + value + "\"" : value;
 
         [Fact]

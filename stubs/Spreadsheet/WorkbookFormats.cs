@@ -1,6 +1,7 @@
 // Replacement for the outside spreadsheet library: the formats NPOI does not handle, read and written here from the cells.
-// CSV (the culture's list separator) and tab-delimited text are read and written; XML Spreadsheet 2003 and HTML
-// are written with the values as shown (no formulas); PDF goes through the print stand-in's pages to PDFsharp.
+// CSV (the culture's list separator) and tab-delimited text are read and written; XML Spreadsheet 2003 is read and
+// written with typed values, formulas and number formats; HTML is written with the values as shown (no formulas);
+// PDF goes through the print stand-in's pages to PDFsharp.
 // The Excel Binary Workbook format (.xlsb) goes to the plain stand-in in XlsbFormat.cs: cell values and sheet names only.
 using System;
 using System.Collections.Generic;
@@ -9,9 +10,11 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml;
 using DevExpress.XtraPrinting;
 using NPOI.SS.UserModel;
+using NPOI.SS.Util;
 using NPOI.XSSF.UserModel;
 using Book = NPOI.SS.UserModel.IWorkbook;
 
@@ -39,10 +42,12 @@ namespace DevExpress.Spreadsheet {
     public partial class Workbook {
         public WorkbookOptions Options { get; } = new WorkbookOptions();
 
-        /// <summary>Reads .xlsb through its stand-in, or CSV (separated by the current culture's list separator) or tab-delimited text into one sheet.</summary>
+        /// <summary>Reads .xlsb through its stand-in, XML Spreadsheet 2003, or CSV (separated by the current culture's list separator) or tab-delimited text into one sheet.</summary>
         Book LoadOther(Stream stream, DocumentFormat format, string fileName) {
             if (format == DocumentFormat.Xlsb)
                 return XlsbFormat.Read(stream);
+            if (format == DocumentFormat.XmlSpreadsheet2003)
+                return ReadXmlSpreadsheet(stream);
             if (format != DocumentFormat.Csv && format != DocumentFormat.Text)
                 throw new NotSupportedException("The file '" + Path.GetFileName(fileName) + "' is in a format that cannot be opened here.");
             CultureInfo culture = CultureInfo.CurrentCulture;
@@ -124,9 +129,10 @@ namespace DevExpress.Spreadsheet {
             return new UTF8Encoding(true).GetBytes(result.ToString());
         }
 
-        /// <summary>Every sheet as an XML Spreadsheet 2003 worksheet: numbers and booleans typed, everything else as shown.</summary>
+        /// <summary>Every sheet as an XML Spreadsheet 2003 worksheet: values typed (numbers in a date format as DateTime),
+        /// formulas in R1C1 form beside their values, and a style with its number format for each cell style that has one.</summary>
         byte[] XmlSpreadsheet() {
-            const string ns = "urn:schemas-microsoft-com:office:spreadsheet";
+            const string ns = XmlSpreadsheetNamespace;
             CellText text = new CellText(book, CultureInfo.InvariantCulture);
             IFormulaEvaluator evaluator = book.GetCreationHelper().CreateFormulaEvaluator();
             using (MemoryStream stream = new MemoryStream()) {
@@ -135,6 +141,17 @@ namespace DevExpress.Spreadsheet {
                     xml.WriteProcessingInstruction("mso-application", "progid=\"Excel.Sheet\"");
                     xml.WriteStartElement("", "Workbook", ns);
                     xml.WriteAttributeString("xmlns", "ss", null, ns);
+                    xml.WriteStartElement("", "Styles", ns);
+                    for (int i = 0; i < book.NumCellStyles; i++)
+                        if (book.GetCellStyleAt(i).GetDataFormatString() != "General") {
+                            xml.WriteStartElement("", "Style", ns);
+                            xml.WriteAttributeString("ss", "ID", ns, "s" + i);
+                            xml.WriteStartElement("", "NumberFormat", ns);
+                            xml.WriteAttributeString("ss", "Format", ns, book.GetCellStyleAt(i).GetDataFormatString());
+                            xml.WriteEndElement();
+                            xml.WriteEndElement();
+                        }
+                    xml.WriteEndElement();
                     for (int s = 0; s < book.NumberOfSheets; s++) {
                         xml.WriteStartElement("", "Worksheet", ns);
                         xml.WriteAttributeString("ss", "Name", ns, book.GetSheetName(s));
@@ -146,16 +163,27 @@ namespace DevExpress.Spreadsheet {
                             foreach (ICell cell in cells.Where(c => c != null && c.CellType != CellType.Blank)) {
                                 CellValue value = cell.CellType == CellType.Formula ? evaluator.Evaluate(cell) : null;
                                 CellType type = value?.CellType ?? cell.CellType;
+                                string format = cell.CellStyle.GetDataFormatString();
+                                bool date = type == CellType.Numeric && DateUtil.IsADateFormat(cell.CellStyle.DataFormat, format);
                                 xml.WriteStartElement("", "Cell", ns);
                                 xml.WriteAttributeString("ss", "Index", ns, (cell.ColumnIndex + 1).ToString(CultureInfo.InvariantCulture));
+                                if (format != "General")
+                                    xml.WriteAttributeString("ss", "StyleID", ns, "s" + cell.CellStyle.Index);
+                                if (cell.CellType == CellType.Formula)
+                                    xml.WriteAttributeString("ss", "Formula", ns, "=" + ToR1C1(cell.CellFormula, cell.RowIndex, cell.ColumnIndex));
                                 xml.WriteStartElement("", "Data", ns);
-                                xml.WriteAttributeString("ss", "Type", ns, type == CellType.Numeric ? "Number" : type == CellType.Boolean ? "Boolean" : "String");
-                                if (type == CellType.Numeric)
-                                    xml.WriteString((value?.NumberValue ?? cell.NumericCellValue).ToString("R", CultureInfo.InvariantCulture));
+                                xml.WriteAttributeString("ss", "Type", ns, date ? "DateTime" : type == CellType.Numeric ? "Number" : type == CellType.Boolean ? "Boolean" : type == CellType.Error ? "Error" : "String");
+                                double number = type == CellType.Numeric ? value?.NumberValue ?? cell.NumericCellValue : 0;
+                                if (date)
+                                    xml.WriteString(DateUtil.GetJavaDate(number).ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
+                                else if (type == CellType.Numeric)
+                                    xml.WriteString(number.ToString("R", CultureInfo.InvariantCulture));
                                 else if (type == CellType.Boolean)
                                     xml.WriteString((value?.BooleanValue ?? cell.BooleanCellValue) ? "1" : "0");
+                                else if (type == CellType.Error)
+                                    xml.WriteString(FormulaError.ForInt((int?)value?.ErrorValue ?? cell.ErrorCellValue).String);
                                 else
-                                    xml.WriteString(text.Format(cell));
+                                    xml.WriteString(value?.StringValue ?? cell.StringCellValue);
                                 xml.WriteEndElement();
                                 xml.WriteEndElement();
                             }
@@ -169,6 +197,71 @@ namespace DevExpress.Spreadsheet {
                 return stream.ToArray();
             }
         }
+
+        const string XmlSpreadsheetNamespace = "urn:schemas-microsoft-com:office:spreadsheet";
+
+        /// <summary>An XML Spreadsheet 2003 file's worksheets: typed values, R1C1 formulas and the styles' number formats
+        /// (named ones as Excel writes them, or format codes).</summary>
+        static Book ReadXmlSpreadsheet(Stream stream) {
+            const string ns = XmlSpreadsheetNamespace;
+            Dictionary<string, string> named = new Dictionary<string, string> { ["General Number"] = "General", ["Fixed"] = "0.00", ["Standard"] = "#,##0.00",
+                ["Percent"] = "0.00%", ["Scientific"] = "0.00E+00", ["Short Date"] = "m/d/yy", ["General Date"] = "m/d/yy h:mm", ["Short Time"] = "h:mm" };
+            XmlDocument document = new XmlDocument();
+            document.Load(stream);
+            XmlNamespaceManager names = new XmlNamespaceManager(document.NameTable);
+            names.AddNamespace("ss", ns);
+            XSSFWorkbook loaded = new XSSFWorkbook();
+            Dictionary<string, ICellStyle> styles = new Dictionary<string, ICellStyle>();
+            foreach (XmlElement style in document.SelectNodes("/ss:Workbook/ss:Styles/ss:Style[ss:NumberFormat/@ss:Format]", names)) {
+                string format = ((XmlElement)style.SelectSingleNode("ss:NumberFormat", names)).GetAttribute("Format", ns);
+                styles[style.GetAttribute("ID", ns)] = loaded.CreateCellStyle();
+                styles[style.GetAttribute("ID", ns)].DataFormat = loaded.CreateDataFormat().GetFormat(named.TryGetValue(format, out string code) ? code : format);
+            }
+            int Index(XmlElement element, int previous) => element.HasAttribute("Index", ns) ? int.Parse(element.GetAttribute("Index", ns), CultureInfo.InvariantCulture) - 1 : previous + 1;
+            foreach (XmlElement worksheet in document.SelectNodes("/ss:Workbook/ss:Worksheet", names)) {
+                ISheet sheet = loaded.CreateSheet(worksheet.GetAttribute("Name", ns));
+                int r = -1;
+                foreach (XmlElement rowElement in worksheet.SelectNodes("ss:Table/ss:Row", names)) {
+                    IRow row = sheet.CreateRow(r = Index(rowElement, r));
+                    int c = -1;
+                    foreach (XmlElement cellElement in rowElement.SelectNodes("ss:Cell", names)) {
+                        ICell cell = row.CreateCell(c = Index(cellElement, c));
+                        if (styles.TryGetValue(cellElement.GetAttribute("StyleID", ns), out ICellStyle style))
+                            cell.CellStyle = style;
+                        if (cellElement.HasAttribute("Formula", ns))
+                            cell.SetCellFormula(ToA1(cellElement.GetAttribute("Formula", ns).TrimStart('='), r, c));
+                        XmlElement data = (XmlElement)cellElement.SelectSingleNode("ss:Data", names);
+                        string value = data?.InnerText;
+                        switch (data?.GetAttribute("Type", ns)) {
+                            case "Number": cell.SetCellValue(double.Parse(value, CultureInfo.InvariantCulture)); break;
+                            case "DateTime": cell.SetCellValue(DateUtil.GetExcelDate(DateTime.Parse(value, CultureInfo.InvariantCulture))); break;
+                            case "Boolean": cell.SetCellValue(value == "1"); break;
+                            case "Error": cell.SetCellErrorValue(FormulaError.ForString(value).Code); break;
+                            case "String": cell.SetCellValue(value); break;
+                        }
+                    }
+                }
+            }
+            return loaded;
+        }
+
+        // A1 references (not inside quoted text or sheet names, nor function or sheet names) and R1C1 references.
+        static readonly Regex A1Reference = new Regex(@"('[^']*'|""[^""]*"")|(?<![\w.])(\$?)([A-Z]{1,3})(\$?)(\d+)(?![\w(!])"),
+            R1C1Reference = new Regex(@"('[^']*'|""[^""]*"")|(?<![\w.])R(\[-?\d+\]|\d*)C(\[-?\d+\]|\d*)(?![\w(!\[])");
+
+        /// <summary>The formula with each A1 reference of the cell at row, column in R1C1 form: R2C3 absolute, R[-1]C[2] relative.</summary>
+        static string ToR1C1(string formula, int row, int column) => A1Reference.Replace(formula, m => {
+            string Place(bool absolute, int index, int origin) => absolute ? (index + 1).ToString(CultureInfo.InvariantCulture) : index == origin ? "" : "[" + (index - origin) + "]";
+            return m.Groups[1].Success ? m.Value : "R" + Place(m.Groups[4].Length > 0, int.Parse(m.Groups[5].Value) - 1, row)
+                + "C" + Place(m.Groups[2].Length > 0, CellReference.ConvertColStringToIndex(m.Groups[3].Value), column);
+        });
+
+        /// <summary>The formula with each R1C1 reference of the cell at row, column in A1 form.</summary>
+        static string ToA1(string formula, int row, int column) => R1C1Reference.Replace(formula, m => {
+            string Place(string part, int origin, Func<int, string> name) => part.Length == 0 ? name(origin)
+                : part[0] == '[' ? name(origin + int.Parse(part.Trim('[', ']'), CultureInfo.InvariantCulture)) : "$" + name(int.Parse(part, CultureInfo.InvariantCulture) - 1);
+            return m.Groups[1].Success ? m.Value : Place(m.Groups[3].Value, column, CellReference.ConvertNumToColString) + Place(m.Groups[2].Value, row, i => (i + 1).ToString(CultureInfo.InvariantCulture));
+        });
 
         /// <summary>The workbook's pages (every sheet, values as shown) written to PDF with the options' conformance.</summary>
         public void ExportToPdf(string fileName, PdfExportOptions options) {
