@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.Docs.Demos;
 using DevExpress.XtraEditors;
+using ExcelDataReader;
 using NPOI.HSSF.UserModel;
 using NPOI.POIFS.Crypt;
 using NPOI.SS.UserModel;
@@ -116,10 +117,17 @@ namespace Tests {
 
                 worksheet.Checked = true;
                 Field<TextEdit>(module, "edWorksheetPassword").Text = "sheet";
+                CheckedListBoxControl permissions = Field<CheckedListBoxControl>(module, "edPermissions");
+                for (int i = 0; i < permissions.Items.Count; i++)
+                    permissions.SetItemChecked(i, i == 2 || i == 10);
                 string path = TempPath("protected.xls");
                 Call(module, "ProtectAndSaveDocument", path);
                 HSSFWorkbook saved = (HSSFWorkbook)Read(path);
                 HSSFSheet sheet = (HSSFSheet)saved.GetSheetAt(0);
+                // FEATHEADR of the sheet protection (isf 2) allows exactly format cells (bit 2) and sort (bit 11).
+                byte[] feature = sheet.Sheet.Records.OfType<NPOI.HSSF.Record.Record>().Single(r => r.Sid == 0x867).Serialize();
+                Assert.Equal(new byte[] { 2, 0, 1 }, feature.Skip(16).Take(3));
+                Assert.Equal(1 << 2 | 1 << 11, BitConverter.ToInt32(feature, 23));
                 Assert.True(sheet.Protect);
                 Assert.Equal((short)CryptoFunctions.CreateXorVerifier1("sheet"), sheet.Password);
                 Assert.True(saved.Workbook.Records.OfType<NPOI.HSSF.Record.ProtectRecord>().Single().Protect);
@@ -144,12 +152,33 @@ namespace Tests {
         }
 
         [Fact]
-        public void EncryptionRefusesXlsWhichNothingHereEncrypts() {
+        public void EncryptionWritesXlsAndXlsbThatOpenOnlyWithThePassword() {
             using (SpreadsheetDocumentEncryption module = new SpreadsheetDocumentEncryption()) {
-                string path = TempPath("encrypted.xls");
-                string message = DialogDriver.Run(() => Click(module, "SaveAs_Click"), path).Single();
-                Assert.Contains("xlsx", message);
-                Assert.False(File.Exists(path));
+                Field<TextEdit>(module, "edPasswordToOpen").Text = "secret";
+                string xls = TempPath("encrypted.xls"), xlsb = TempPath("encrypted.xlsb"), decrypted = TempPath("decrypted.xlsb");
+                Assert.Empty(DialogDriver.Run(() => Click(module, "SaveAs_Click"), xls));
+                Assert.Empty(DialogDriver.Run(() => Click(module, "SaveAs_Click"), xlsb));
+                IExcelDataReader Open(string password) => ExcelReaderFactory.CreateBinaryReader(File.OpenRead(xls), new ExcelReaderConfiguration { Password = password });
+                Assert.ThrowsAny<Exception>(() => Open("wrong"));
+                using (IExcelDataReader reader = Open("secret")) {
+                    for (int r = 0; r <= 10; r++)
+                        reader.Read();
+                    Assert.Equal(NetIncomeQ1, reader.GetDouble(1));
+                }
+                var files = new NPOI.POIFS.FileSystem.POIFSFileSystem(File.OpenRead(xlsb));
+                Decryptor decryptor = new EncryptionInfo(files).Decryptor;
+                Assert.False(decryptor.VerifyPassword("wrong"));
+                Assert.True(decryptor.VerifyPassword("secret"));
+                // NPOI's decryptor garbles the package's last partial AES block (the zip's end record), so its parts are read in order.
+                using (var zip = new ICSharpCode.SharpZipLib.Zip.ZipInputStream(decryptor.GetDataStream(files)))
+                using (var package = new System.IO.Compression.ZipArchive(File.Create(decrypted), System.IO.Compression.ZipArchiveMode.Create))
+                    for (var entry = zip.GetNextEntry(); entry != null; entry = zip.GetNextEntry())
+                        using (Stream part = package.CreateEntry(entry.Name).Open())
+                            zip.CopyTo(part);
+                DevExpress.Spreadsheet.Workbook workbook = new DevExpress.Spreadsheet.Workbook();
+                workbook.LoadDocument(decrypted);
+                workbook.SaveDocument(decrypted + ".xlsx");
+                Assert.Equal(NetIncomeQ1, Read(decrypted + ".xlsx").GetSheetAt(0).GetRow(10).GetCell(1).NumericCellValue);
             }
         }
 
@@ -189,6 +218,50 @@ namespace Tests {
                 Assert.Contains("<td>Breakeven units</td><td align=\"right\">" + Units + "</td>", File.ReadAllText(Output("html")));
                 using (PdfDocument pdf = PdfDocument.Open(Output("pdf")))
                     Assert.Contains("Breakeven units", pdf.GetPage(1).Text);
+            }
+        }
+
+        /// <summary>An XML Spreadsheet 2003 file as Excel writes one: named number formats, an R1C1 formula, typed values.</summary>
+        static string OwnXml(string name) {
+            string path = TempPath(name + ".xml");
+            File.WriteAllText(path, "<Workbook xmlns=\"urn:schemas-microsoft-com:office:spreadsheet\" xmlns:ss=\"urn:schemas-microsoft-com:office:spreadsheet\">" +
+                "<Styles><Style ss:ID=\"p\"><NumberFormat ss:Format=\"Percent\"/></Style><Style ss:ID=\"d\"><NumberFormat ss:Format=\"Short Date\"/></Style></Styles>" +
+                "<Worksheet ss:Name=\"Orders\"><Table><Row ss:Index=\"2\"><Cell ss:Index=\"2\"><Data ss:Type=\"Number\">4</Data></Cell><Cell><Data ss:Type=\"Number\">3</Data></Cell>" +
+                "<Cell ss:Formula=\"=RC[-2]*R2C3\"/><Cell ss:StyleID=\"p\"><Data ss:Type=\"Number\">0.125</Data></Cell>" +
+                "<Cell ss:StyleID=\"d\"><Data ss:Type=\"DateTime\">2024-03-15T00:00:00.000</Data></Cell><Cell><Data ss:Type=\"Boolean\">1</Data></Cell></Row></Table></Worksheet></Workbook>");
+            return path;
+        }
+
+        [Fact]
+        public void MergingAppendsAnXmlSpreadsheetWithItsTypesNumberFormatsAndFormulas() {
+            using (SpreadsheetDocumentMerging module = new SpreadsheetDocumentMerging()) {
+                string saved = TempPath("appended.xlsx");
+                Assert.Empty(DialogDriver.Run(() => Click(module, "Append_Click"), OwnXml("Imported")));
+                Assert.Empty(DialogDriver.Run(() => Click(module, "SaveAs_Click"), saved));
+                IRow row = Read(saved).GetSheet("Orders").GetRow(1);
+                Assert.Equal("B2*$C$2", row.GetCell(3).CellFormula);
+                Assert.Equal(12, row.GetCell(3).NumericCellValue);
+                Assert.Equal(new[] { "0.00%", "m/d/yy" }, new[] { 4, 5 }.Select(c => row.GetCell(c).CellStyle.GetDataFormatString()));
+                Assert.Equal(new DateTime(2024, 3, 15), row.GetCell(5).DateCellValue);
+                Assert.True(row.GetCell(6).BooleanCellValue);
+            }
+        }
+
+        [Fact]
+        public void ConversionToXmlSpreadsheetKeepsFormulasNumberFormatsAndDates() {
+            using (SpreadsheetDocumentConversion module = new SpreadsheetDocumentConversion()) {
+                string folder = Path.Combine(Folder, "xml");
+                Directory.CreateDirectory(folder);
+                ButtonEdit path = Field<ButtonEdit>(module, "edFilePath");
+                path.Text = OwnXml("Orders");
+                Field<ButtonEdit>(module, "edSaveTo").Text = folder;
+                Call(module, "edFilePath_KeyUp", path, new KeyEventArgs(Keys.Enter));
+                Assert.Empty(DialogDriver.Run(() => Call(module, "ConvertTo_Click", Buttons(module).Single(b => b.Text == "XML"), EventArgs.Empty)));
+                string written = File.ReadAllText(Path.Combine(folder, "Orders.xml"));
+                Assert.Contains("ss:Formula=\"=RC[-2]*R2C3\"", written);
+                Assert.Contains("<Data ss:Type=\"Number\">12</Data>", written);
+                Assert.Contains("<NumberFormat ss:Format=\"0.00%\" />", written);
+                Assert.Contains("<Data ss:Type=\"DateTime\">2024-03-15T00:00:00.000</Data>", written);
             }
         }
 
