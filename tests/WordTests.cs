@@ -64,6 +64,63 @@ namespace Tests {
                 Assert.Equal("", string.Concat(server.CreatePages().Pages.SelectMany(p => p.Items).Select(i => i.Text)));
             }
         }
+        /// <summary>One file of each other format the open dialog offers, read by Enter in the path box: a heading, two paragraphs and a table.</summary>
+        [Fact]
+        public void HtmlMhtWordXmlOdtEpubAndDocAreReadWithHeadingParagraphsAndTable() {
+            string F(string name) => Path.Combine(folder, name);
+            string W(string text) => "<w:p><w:r><w:t>" + text + "</w:t></w:r></w:p>";
+            string T(string text) => "<table:table-cell><text:p>" + text + "</text:p></table:table-cell>";
+            const string html = "<h1>Title</h1><p>One</p>Two<table><tr><td>A</td><th>B</th></tr></table>";
+            File.WriteAllText(F("S.html"), "<html><head><title>Hidden</title></head><body>" + html + "</body></html>");
+            File.WriteAllText(F("S.mht"), "Content-Type: multipart/related; boundary=\"b\"\r\n\r\n--b\r\nContent-Type: text/html; charset=\"utf-8\"\r\n" +
+                "Content-Transfer-Encoding: quoted-printable\r\n\r\n" + html.Replace("One", "O=\r\nn=65") + "\r\n--b--\r\n");
+            File.WriteAllText(F("S.xml"), "<w:wordDocument xmlns:w=\"http://schemas.microsoft.com/office/word/2003/wordml\"><w:body><w:p><w:pPr><w:pStyle w:val=\"Heading1\"/></w:pPr><w:r><w:t>Title</w:t></w:r></w:p>" +
+                W("One") + W("Two") + "<w:tbl><w:tr><w:tc>" + W("A") + "</w:tc><w:tc>" + W("B") + "</w:tc></w:tr></w:tbl></w:body></w:wordDocument>");
+            Zip(F("S.odt"), "content.xml", "<office:document-content xmlns:office=\"urn:oasis:names:tc:opendocument:xmlns:office:1.0\" xmlns:text=\"urn:oasis:names:tc:opendocument:xmlns:text:1.0\" " +
+                "xmlns:table=\"urn:oasis:names:tc:opendocument:xmlns:table:1.0\"><office:body><office:text><text:h>Title</text:h><text:p>One</text:p><text:list><text:list-item><text:p>Two</text:p></text:list-item></text:list>" +
+                "<table:table><table:table-row>" + T("A") + T("B") + "</table:table-row></table:table></office:text></office:body></office:document-content>");
+            Zip(F("S.epub"), "META-INF/container.xml", "<container xmlns=\"urn:oasis:names:tc:opendocument:xmlns:container\"><rootfiles><rootfile full-path=\"OEBPS/p.opf\"/></rootfiles></container>",
+                "OEBPS/p.opf", "<package xmlns=\"http://www.idpf.org/2007/opf\"><manifest><item id=\"b\" href=\"b.xhtml\"/><item id=\"a\" href=\"a.xhtml\"/></manifest><spine><itemref idref=\"a\"/><itemref idref=\"b\"/></spine></package>",
+                "OEBPS/a.xhtml", "<html><body><h1>Title</h1><p>One</p></body></html>", "OEBPS/b.xhtml", "<html><body><p>Two</p><table><tr><td>A</td><td>B</td></tr></table></body></html>");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Sample.doc"), F("S.doc"));
+            using (WordRTFAccessiblePDF module = new WordRTFAccessiblePDF()) {
+                ButtonEdit path = Field<ButtonEdit>(module, "edtFilePath");
+                foreach (string file in new[] { "S.html", "S.mht", "S.xml", "S.odt", "S.epub", "S.doc" }) {
+                    path.Text = F(file);
+                    Assert.Empty(DialogDriver.Run(() => Call(module, "edtFilePath_KeyUp", path, new KeyEventArgs(Keys.Return))));
+                    Assert.Equal("H1 Title|P One|P Two|TD A|TD B", string.Join("|", Field<RichEditDocumentServer>(module, "documentServer").CreatePages().Pages[0].Items.Select(i => i.Role + " " + i.Text)));
+                }
+            }
+        }
+        static void Zip(string path, params string[] entries) {
+            using (ZipOutputStream zip = new ZipOutputStream(File.Create(path)))
+                for (int i = 0; i < entries.Length; i += 2) {
+                    zip.PutNextEntry(new ZipEntry(entries[i]));
+                    byte[] bytes = Encoding.UTF8.GetBytes(entries[i + 1]);
+                    zip.Write(bytes, 0, bytes.Length);
+                }
+        }
+
+        [Fact]
+        public void DocxTableIsExportedAsTableRowsOfTaggedCells() {
+            XWPFDocument document = new XWPFDocument();
+            XWPFTable table = document.CreateTable(2, 2);
+            string[] cells = { "Destination", "Time", "Isle", "08:15" };
+            for (int i = 0; i < cells.Length; i++)
+                table.GetRow(i / 2).GetCell(i % 2).SetText(cells[i]);
+            string docx = Path.Combine(folder, "Ferry.docx"), pdf = Path.Combine(folder, "Ferry.pdf");
+            using (FileStream stream = File.Create(docx))
+                document.Write(stream);
+            using (WordRTFAccessiblePDF module = new WordRTFAccessiblePDF()) {
+                Field<ButtonEdit>(module, "edtSaveTo").Text = folder;
+                Paragraphs(module, docx);
+                Call(module, "btnExport_Click", Field<SimpleButton>(module, "btnUA"), EventArgs.Empty);
+            }
+            using (PdfDocument read = PdfDocument.Open(pdf))
+                Assert.Equal(cells, read.GetPage(1).GetWords().Select(w => w.Text));
+            string raw = File.ReadAllText(pdf, Encoding.GetEncoding("ISO-8859-1"));
+            Assert.Equal(new[] { 1, 2, 4 }, new[] { "Table", "TR", "TD" }.Select(tag => System.Text.RegularExpressions.Regex.Matches(raw, @"/S\s*/" + tag + @"\b").Count));
+        }
         /// <summary>Loads the file by Enter in the module's path box and reads the paragraphs back from a saved docx.</summary>
         string[] Paragraphs(WordRTFAccessiblePDF module, string file) {
             ButtonEdit path = Field<ButtonEdit>(module, "edtFilePath");

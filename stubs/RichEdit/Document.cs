@@ -41,11 +41,11 @@ namespace DevExpress.XtraRichEdit.API.Native {
 
         /// <summary>The text of each body paragraph; a table gives one line per row, its cells separated by tabs.</summary>
         internal IEnumerable<string> Paragraphs => Blocks.Select(block => block.Text);
-        /// <summary>Each paragraph's text with the paragraph itself (null for a table row).</summary>
-        internal IEnumerable<(string Text, XWPFParagraph Paragraph)> Blocks =>
+        /// <summary>Each paragraph's text with the paragraph itself (null for a table row), and a table row's cell texts (null for a paragraph).</summary>
+        internal IEnumerable<(string Text, XWPFParagraph Paragraph, string[] Cells)> Blocks =>
             Package.BodyElements.SelectMany(element => element is XWPFTable table
-                ? table.Rows.Select(row => (string.Join("\t", row.GetTableCells().Select(cell => cell.GetText())), (XWPFParagraph)null))
-                : new[] { ((element as XWPFParagraph)?.Text ?? "", element as XWPFParagraph) });
+                ? table.Rows.Select(row => row.GetTableCells().Select(cell => cell.GetText()).ToArray()).Select(cells => (string.Join("\t", cells), (XWPFParagraph)null, cells))
+                : new[] { ((element as XWPFParagraph)?.Text ?? "", element as XWPFParagraph, (string[])null) });
 
         internal static XWPFDocument FromParagraphs(IEnumerable<string> paragraphs) {
             XWPFDocument package = new XWPFDocument();

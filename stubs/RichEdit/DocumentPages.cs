@@ -14,13 +14,13 @@ namespace DevExpress.XtraRichEdit {
     public partial class RichEditDocumentServer : IPrintablePages {
         string title = "Document";
 
-        /// <summary>One paragraph a block, in its first run's size; a bold paragraph of 14 points or more is a heading.</summary>
+        /// <summary>One paragraph a block, in its first run's size; a bold paragraph of 14 points or more is a heading; a table row keeps its cells.</summary>
         public PrintPages CreatePages() {
             PrintPages pages = PrintPages.FromParagraphs(Document.Blocks.Select(block => {
                 NPOI.XWPF.UserModel.XWPFRun run = block.Paragraph?.Runs.FirstOrDefault();
                 float size = run != null && run.FontSize > 0 ? (float)run.FontSize : 11;
                 bool bold = run != null && run.IsBold;
-                return new PrintParagraph { Text = block.Text, FontSize = size, Bold = bold, Role = bold && size >= 14 ? "H1" : "P" };
+                return new PrintParagraph { Text = block.Text, Cells = block.Cells, FontSize = size, Bold = bold, Role = bold && size >= 14 ? "H1" : "P" };
             }), title);
             if (Document.WatermarkManager.IsSet)
                 pages.DrawPageBackground = graphics => Document.WatermarkManager.Draw(graphics, PrintPages.PageWidth, PrintPages.PageHeight);

@@ -1,6 +1,7 @@
 // Replacement for the outside word-processing library: the document server, handing docx on to NPOI's XWPF.
-// Word 97-2003 (.doc) is neither read nor written: no served package writes that format, so saving as .doc
-// fails with a message. RTF is read and written by RtfFormat; plain text is read here, one paragraph a line.
+// Word 97-2003 (.doc) is read by DocumentFormats but not written: no served package writes that format, so saving as .doc
+// fails with a message. RTF is read and written by RtfFormat; plain text is read here, one paragraph a line; HTML, MHT,
+// Word 2003 XML, ODT and EPUB are read by DocumentFormats.
 using System;
 using System.IO;
 using NPOI.XWPF.UserModel;
@@ -25,7 +26,7 @@ namespace DevExpress.XtraRichEdit {
         /// <summary>Raised when a load fails; the document is then empty.</summary>
         public event RichEditUnhandledExceptionEventHandler UnhandledException;
 
-        /// <summary>Loads a .docx, .rtf or .txt file, chosen by its extension.</summary>
+        /// <summary>Loads a .docx, .rtf, .txt, .html, .mht, .xml (Word 2003), .odt, .epub or .doc file, chosen by its extension.</summary>
         public void LoadDocument(string fileName) {
             try {
                 Document = new Document(ReadDocument(fileName));
@@ -40,15 +41,24 @@ namespace DevExpress.XtraRichEdit {
             }
         }
         static XWPFDocument ReadDocument(string fileName) {
-            switch (Path.GetExtension(fileName).ToLowerInvariant()) {
+            string extension = Path.GetExtension(fileName).ToLowerInvariant();
+            switch (extension) {
                 case ".docx":
                     return new XWPFDocument(new MemoryStream(File.ReadAllBytes(fileName)));
                 case ".rtf":
                     return Document.FromParagraphs(RtfFormat.Read(File.ReadAllText(fileName, RtfFormat.Encoding)));
                 case ".txt":
                     return Document.FromParagraphs(File.ReadAllLines(fileName));
-                default:
-                    throw new NotSupportedException("The file \"" + fileName + "\" cannot be opened: only .docx, .rtf and .txt documents are read.");
+            }
+            if (!DocumentFormats.Readers.TryGetValue(extension, out Action<string, XWPFDocument> read))
+                throw new NotSupportedException("The file \"" + fileName + "\" cannot be opened: only .docx, .rtf, .txt, .html, .mht, .xml, .odt, .epub and .doc documents are read.");
+            try {
+                XWPFDocument package = new XWPFDocument();
+                read(fileName, package);
+                return package;
+            }
+            catch (Exception ex) {
+                throw new InvalidDataException("The file \"" + fileName + "\" cannot be opened: " + ex.Message, ex);
             }
         }
 

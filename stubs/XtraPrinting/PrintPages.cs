@@ -27,6 +27,8 @@ namespace DevExpress.XtraPrinting {
         public float FontSize { get; set; } = 11;
         public bool Bold { get; set; }
         public string Role { get; set; } = "P";
+        /// <summary>A table row's cell texts, laid out side by side in one line, each tagged TD; null for a paragraph.</summary>
+        public string[] Cells { get; set; }
     }
 
     /// <summary>One piece of text on a page, in points from the page's top left. Items sharing a Group form one
@@ -72,7 +74,7 @@ namespace DevExpress.XtraPrinting {
         public static float MeasureWidth(string text, float fontSize, bool bold) => (float)measure.MeasureString(text, Font(fontSize, bold)).Width;
         static XFont Font(float size, bool bold) => new XFont("DejaVu Sans", size, bold ? XFontStyleEx.Bold : XFontStyleEx.Regular);
 
-        /// <summary>Lays the paragraphs out line by line, wrapped at word breaks, over as many pages as they need.</summary>
+        /// <summary>Lays the paragraphs out line by line, wrapped at word breaks, over as many pages as they need; a row's cells share its line, shrunk to fit.</summary>
         public static PrintPages FromParagraphs(IEnumerable<PrintParagraph> paragraphs, string title) {
             PrintPages pages = new PrintPages { Title = title };
             PrintPage page = pages.AddPage();
@@ -80,15 +82,22 @@ namespace DevExpress.XtraPrinting {
             foreach (PrintParagraph paragraph in paragraphs) {
                 int group = ++pages.groups;
                 float lineHeight = paragraph.FontSize * 1.3f;
-                foreach (string line in Wrap(paragraph.Text, paragraph.FontSize, paragraph.Bold)) {
+                foreach (string line in paragraph.Cells != null ? new[] { "" } : Wrap(paragraph.Text, paragraph.FontSize, paragraph.Bold)) {
                     if (y + lineHeight > PageHeight - Margin && page.Items.Count > 0) {
                         page = pages.AddPage();
                         y = Margin;
                     }
-                    page.Items.Add(new PageItem { Text = line, Bounds = new RectangleF(Margin, y, ContentWidth, lineHeight), FontSize = paragraph.FontSize, Bold = paragraph.Bold, Role = paragraph.Role, Group = group });
+                    if (paragraph.Cells == null)
+                        page.Items.Add(new PageItem { Text = line, Bounds = new RectangleF(Margin, y, ContentWidth, lineHeight), FontSize = paragraph.FontSize, Bold = paragraph.Bold, Role = paragraph.Role, Group = group });
+                    float width = ContentWidth / Math.Max(1, paragraph.Cells?.Length ?? 1), padding = paragraph.FontSize * 0.3f;
+                    for (int c = 0; c < (paragraph.Cells?.Length ?? 0); c++)
+                        page.Items.Add(new PageItem {
+                            Text = paragraph.Cells[c], Bounds = new RectangleF(Margin + c * width + padding, y, width - 2 * padding, lineHeight), Bold = paragraph.Bold, Border = true, Role = "TD", Group = group,
+                            FontSize = Math.Min(paragraph.FontSize, paragraph.FontSize * (width - 2 * padding) / Math.Max(1, MeasureWidth(paragraph.Cells[c], paragraph.FontSize, paragraph.Bold)))
+                        });
                     y += lineHeight;
                 }
-                y += paragraph.FontSize * 0.5f;
+                y += paragraph.Cells != null ? 0 : paragraph.FontSize * 0.5f;
             }
             return pages;
         }
