@@ -40,6 +40,12 @@ namespace Tests {
                     Assert.Equal(name == "Country" || name == "Colour", items != null);
                     Assert.False(items?.Visible ?? false);
                 }
+                // The Value row of a radio group, combo box or list box drops down the field's choices.
+                foreach (string name in new[] { "Membership", "Country", "Colour" }) {
+                    Focus(module, name);
+                    GridItem value = fieldGrid.SelectedGridItem.Parent.GridItems["Value"];
+                    Assert.Contains(value.Value, value.PropertyDescriptor.Converter.GetStandardValues((ITypeDescriptorContext)value).Cast<object>());
+                }
                 Focus(module, "Name");
                 var field = (PdfTextFormFieldFacade)fieldGrid.SelectedObject;
                 var widget = (PdfWidgetFacade)widgetGrid.SelectedObject;

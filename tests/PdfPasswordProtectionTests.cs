@@ -1,5 +1,7 @@
 using System;
+using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.Docs.Demos;
@@ -43,6 +45,15 @@ namespace Tests {
             Assert.Equal(version, encryption.Elements.GetInteger("/V"));
             Assert.Equal(cipher, encryption.Elements.GetDictionary("/CF")?.Elements.GetDictionary("/StdCF")?.Elements.GetName("/CFM") ?? "");
             Assert.Equal(permissions, encryption.Elements.GetInteger("/P") & 0xF3C);
+        }
+
+        [Fact]
+        public void ProtectButtonShowsItsCaption() {
+            using (PdfPasswordProtection module = new PdfPasswordProtection())
+            using (Bitmap bitmap = new Bitmap(149, 20)) {
+                Field<Button>(module, "buttonProtect").DrawToBitmap(bitmap, new Rectangle(0, 0, 149, 20));
+                Assert.Contains(Enumerable.Range(0, 100).Select(i => bitmap.GetPixel(4 + i, 10)), pixel => pixel.GetBrightness() < 0.3);
+            }
         }
 
         [Fact]

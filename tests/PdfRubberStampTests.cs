@@ -19,7 +19,7 @@ namespace Tests {
         const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
         static MouseEventArgs Left(Point p) => new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0);
         /// <summary>Raises the viewer's OnMouseDown, OnMouseMove or OnMouseUp, as the pointer would.</summary>
-        static void Mouse(PdfViewer viewer, string method, Point p) => typeof(Control).GetMethod(method, Private).Invoke(viewer, new object[] { Left(p) });
+        static void Mouse(Control control, string method, Point p) => typeof(Control).GetMethod(method, Private).Invoke(control, new object[] { Left(p) });
         static Point ClientPoint(PdfViewer viewer, int page, double x, double y) => Point.Round(viewer.GetClientPoint(new PdfDocumentPosition(page, new PdfPoint(x, y))));
 
         /// <summary>The module shown in a form, so that the viewer lays out its pages and client points map to the screen.</summary>
@@ -40,14 +40,17 @@ namespace Tests {
         /// starts a drag there, whose loop runs until an Escape key press reaches it: posted here as the user's
         /// key would be, through the toolkit's own queue (nothing public posts a message). The press is made
         /// from a timer, as the toolkit's timers tick in the drag loop only when it runs inside a message loop.
+        /// Through the accordion, the press is the accordion's own, with the pointer resting on the element.
         /// </summary>
-        static string Arm(PdfRubberStampAnnotations module, AccordionControlElement element) {
+        static string Arm(PdfRubberStampAnnotations module, AccordionControlElement element, bool throughAccordion = false) {
             AccordionControl accordion = Field<AccordionControl>(module, "accordionControl");
             foreach (AccordionControlElement group in accordion.Elements)
                 group.Expanded = group.Elements.Contains(element) || group.Expanded;
             TreeNode node = Nodes(accordion.Nodes).First(n => n.Tag == element);
             node.EnsureVisible();
             Rectangle bounds = node.Bounds;
+            Point center = new Point(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2);
+            if (throughAccordion) MoveCursor(accordion.PointToScreen(center));
             Type msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
             MethodInfo post = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public, null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
             bool pressed = false;
@@ -60,7 +63,8 @@ namespace Tests {
                 press.Tick += (s, e) => {
                     press.Stop();
                     escape.Start();
-                    Call(module, "AccordionControlMouseDown", accordion, Left(new Point(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2)));
+                    if (throughAccordion) Mouse(accordion, "OnMouseDown", center);
+                    else Call(module, "AccordionControlMouseDown", accordion, Left(center));
                     pressed = true;
                 };
                 press.Start();
@@ -131,6 +135,13 @@ namespace Tests {
                 foreach (KeyValuePair<string, string> pair in icons) {
                     string field = pair.Key == "SignHeres" ? "accordionControlSignHereElements" : "accordionControl" + pair.Key + (pair.Key == "Standard" ? "Elements" : "Element");
                     Assert.Equal(pair.Value, Arm(module, Field<AccordionControlElement>(module, field)));
+                }
+                // A click on the Sign Here header arms its stamp and, as on any header, opens or folds its group.
+                AccordionControlElement signHeres = Field<AccordionControlElement>(module, "accordionControlSignHereElements");
+                for (int i = 0; i < 2; i++) {
+                    bool expanded = signHeres.Expanded;
+                    Assert.Equal("SHSignHere", Arm(module, signHeres, true));
+                    Assert.Equal(!expanded, signHeres.Expanded);
                 }
             }
         }

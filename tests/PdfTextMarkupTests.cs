@@ -70,9 +70,12 @@ namespace Tests {
                 Assert.Equal(PdfTextMarkupAnnotationType.StrikeOut, data.MarkupType);
 
                 data.Contents = "Checked";
+                data.Subject = "Spelling";
                 data.Color = new PdfRGBColor(0, 0, 1);
                 data.MarkupType = PdfTextMarkupAnnotationType.Underline;
                 Call(module, "OnCellValueChanged", null, null);
+                tree.Refresh();
+                Assert.Equal("Spelling", node.Text);
                 Assert.Equal(AnnotationType.Underline, SavedAnnotations(module, out string path).Single(a => a.Content == "Checked").Type);
                 PdfDocumentProcessor saved = new PdfDocumentProcessor();
                 saved.LoadDocument(path);

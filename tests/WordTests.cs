@@ -150,7 +150,7 @@ namespace Tests {
                 Field<ComboBoxEdit>(module, "cmbboxWatermarkText").SelectedItem = "DRAFT";
                 Field<CheckEdit>(module, "chckedtDiagonal").Checked = true;
                 Field<CheckEdit>(module, "chckedtSemitransparent").Checked = true;
-                Field<ComboBoxEdit>(module, "cmbboxFontSize").SelectedItem = 72;
+                Field<ComboBoxEdit>(module, "cmbboxFontSize").Text = "50";
                 Field<ColorEdit>(module, "clredtTextColor").EditValue = System.Drawing.Color.Red;
                 Call(module, "OnButtonSetTextWatermarkClick", null, EventArgs.Empty);
                 DialogDriver.Run(() => Call(module, "OnButtonExportToPdfClick", null, EventArgs.Empty), pdf);
@@ -158,7 +158,7 @@ namespace Tests {
                 Assert.Contains("Quarterly Sales Report", PdfText(pdf));
                 server.SaveDocument(docx, DocumentFormat.OpenXml);
                 string header = HeaderXml(docx);
-                foreach (string part in new[] { "string=\"DRAFT\"", "width:216pt;height:72pt;rotation:315", "fillcolor=\"#FF0000\"", "opacity=\".5\"", "font-size:72pt" })
+                foreach (string part in new[] { "string=\"DRAFT\"", "width:150pt;height:50pt;rotation:315", "fillcolor=\"#FF0000\"", "opacity=\".5\"", "font-size:50pt" })
                     Assert.Contains(part, header);
 
                 Field<CheckEdit>(module, "chckedtWashout").Checked = true;

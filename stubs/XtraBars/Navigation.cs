@@ -162,8 +162,13 @@ namespace DevExpress.XtraBars.Navigation {
             pressing = true;
             dragged = false;
             base.OnMouseDown(e);
-            // A drag started by a MouseDown handler ends with the button's release, which the tree never sees.
-            if (dragged) EndPress(e);
+            // A drag started by a MouseDown handler ends with the button's release, which the tree never sees (a quick
+            // click's release may end the drag before it raises QueryContinueDrag); released within the drag size of
+            // the press, it was a click.
+            if (!dragged && MouseButtons.HasFlag(MouseButtons.Left)) return;
+            EndPress(e);
+            Size drag = SystemInformation.DragSize;
+            if (new Rectangle(e.X - drag.Width / 2, e.Y - drag.Height / 2, drag.Width, drag.Height).Contains(PointToClient(MousePosition))) Clicked(e);
         }
         protected override void OnQueryContinueDrag(QueryContinueDragEventArgs e) {
             dragged = true;
@@ -172,6 +177,9 @@ namespace DevExpress.XtraBars.Navigation {
         protected override void OnMouseUp(MouseEventArgs e) {
             if (!pressing) { base.OnMouseUp(e); return; }
             EndPress(e);
+            Clicked(e);
+        }
+        void Clicked(MouseEventArgs e) {
             TreeNode node = GetNodeAt(e.Location);
             if (e.Button != MouseButtons.Left || node == null || node != pressedNode) return;
             AccordionControlElement element = (AccordionControlElement)node.Tag;

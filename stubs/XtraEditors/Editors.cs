@@ -96,7 +96,11 @@ namespace DevExpress.XtraEditors {
         public bool AllowResize { get; set; }
     }
     public partial class SimpleButton : Button {
-        public SimpleButton() { FlatStyle = FlatStyle.System; }
+        /// <summary>
+        /// The toolkit draws a caption 4 px inside the button's padding and leaves out one that does not fit, as in the
+        /// 20 px buttons the modules lay out; the padding gives that room back. The System style ignores padding.
+        /// </summary>
+        public SimpleButton() { Padding = new Padding(0, -3, 0, -3); }
     }
     public partial class LabelControl : Label {
         public LabelControl() { AutoSize = true; }
@@ -123,9 +127,13 @@ namespace DevExpress.XtraEditors {
         protected virtual void OnButtonClick(ButtonPressedEventArgs e) => ButtonClick?.Invoke(this, e);
     }
     public partial class ComboBoxEdit : ComboBox {
-        public ComboBoxEdit() { Properties = new RepositoryItemComboBox { OwnerEdit = this }; DropDownStyle = ComboBoxStyle.DropDownList; }
+        public ComboBoxEdit() { Properties = new RepositoryItemComboBox { OwnerEdit = this }; }
         public RepositoryItemComboBox Properties { get; }
-        public object EditValue { get => SelectedItem; set => SelectedItem = value; }
+        /// <summary>The chosen item, or else the typed text unless the text editor is disabled.</summary>
+        public object EditValue {
+            get => DropDownStyle == ComboBoxStyle.DropDownList || SelectedItem != null && GetItemText(SelectedItem) == Text ? SelectedItem : Text;
+            set => SelectedItem = value;
+        }
     }
     public partial class CheckEdit : CheckBox {
         /// <summary>Sized to its caption, which the toolkit's check box would otherwise wrap out of sight.</summary>

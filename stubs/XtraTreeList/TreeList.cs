@@ -95,10 +95,8 @@ namespace DevExpress.XtraTreeList {
             BeginUpdate();
             Nodes.Clear();
             List<TreeListNode> nodes = ((dataSource as IEnumerable)?.Cast<object>() ?? Enumerable.Empty<object>()).Select(row => new TreeListNode(row)).ToList();
-            TreeListColumn column = Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).FirstOrDefault() ?? Columns.FirstOrDefault();
             Dictionary<object, TreeListNode> byKey = new Dictionary<object, TreeListNode>();
             foreach (TreeListNode node in nodes) {
-                node.Text = Convert.ToString(column == null ? node.Row : node[column.FieldName]);
                 object key = KeyFieldName == null ? null : node[KeyFieldName];
                 if (key != null && !byKey.ContainsKey(key)) byKey[key] = node;
             }
@@ -107,9 +105,22 @@ namespace DevExpress.XtraTreeList {
                 if (parentKey != null && byKey.TryGetValue(parentKey, out TreeListNode parent) && parent != node) parent.Nodes.Add(node);
                 else Nodes.Add(node);
             }
+            ShowValues(Nodes);
             EndUpdate();
             SetFocused(null);
             if (Nodes.Count > 0) SelectedNode = Nodes[0];
+        }
+        void ShowValues(TreeNodeCollection nodes) {
+            TreeListColumn column = Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).FirstOrDefault() ?? Columns.FirstOrDefault();
+            foreach (TreeListNode node in nodes) {
+                node.Text = Convert.ToString(column == null ? node.Row : node[column.FieldName]);
+                ShowValues(node.Nodes);
+            }
+        }
+        /// <summary>A repaint shows the rows' current values.</summary>
+        protected override void OnPaintBackground(PaintEventArgs e) {
+            ShowValues(Nodes);
+            base.OnPaintBackground(e);
         }
         void SetFocused(TreeListNode node) {
             if (node == focusedNode) return;

@@ -202,21 +202,33 @@ namespace DevExpress.XtraVerticalGrid {
             readonly string path;
             readonly TypeConverter inner;
             internal RowConverter(PropertyGridControl grid, string path, TypeConverter inner) { this.grid = grid; this.path = path; this.inner = inner; }
-            public override bool GetPropertiesSupported(ITypeDescriptorContext context) => inner.GetPropertiesSupported(context);
+            static ITypeDescriptorContext Shown(ITypeDescriptorContext context) => context == null ? null : new ShownContext(context);
+            public override bool GetPropertiesSupported(ITypeDescriptorContext context) => inner.GetPropertiesSupported(Shown(context));
             public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes) {
-                PropertyDescriptorCollection properties = inner.GetProperties(context, value, attributes);
+                PropertyDescriptorCollection properties = inner.GetProperties(Shown(context), value, attributes);
                 return properties == null ? null : grid.GetRowDescriptors(value, properties, path);
             }
-            public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType) => inner.CanConvertFrom(context, sourceType);
-            public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType) => inner.CanConvertTo(context, destinationType);
-            public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value) => inner.ConvertFrom(context, culture, value);
-            public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType) => inner.ConvertTo(context, culture, value, destinationType);
-            public override bool GetCreateInstanceSupported(ITypeDescriptorContext context) => inner.GetCreateInstanceSupported(context);
-            public override object CreateInstance(ITypeDescriptorContext context, IDictionary propertyValues) => inner.CreateInstance(context, propertyValues);
-            public override bool GetStandardValuesSupported(ITypeDescriptorContext context) => inner.GetStandardValuesSupported(context);
-            public override bool GetStandardValuesExclusive(ITypeDescriptorContext context) => inner.GetStandardValuesExclusive(context);
-            public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context) => inner.GetStandardValues(context);
-            public override bool IsValid(ITypeDescriptorContext context, object value) => inner.IsValid(context, value);
+            public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType) => inner.CanConvertFrom(Shown(context), sourceType);
+            public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType) => inner.CanConvertTo(Shown(context), destinationType);
+            public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value) => inner.ConvertFrom(Shown(context), culture, value);
+            public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType) => inner.ConvertTo(Shown(context), culture, value, destinationType);
+            public override bool GetCreateInstanceSupported(ITypeDescriptorContext context) => inner.GetCreateInstanceSupported(Shown(context));
+            public override object CreateInstance(ITypeDescriptorContext context, IDictionary propertyValues) => inner.CreateInstance(Shown(context), propertyValues);
+            public override bool GetStandardValuesSupported(ITypeDescriptorContext context) => inner.GetStandardValuesSupported(Shown(context));
+            public override bool GetStandardValuesExclusive(ITypeDescriptorContext context) => inner.GetStandardValuesExclusive(Shown(context));
+            public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context) => inner.GetStandardValues(Shown(context));
+            public override bool IsValid(ITypeDescriptorContext context, object value) => inner.IsValid(Shown(context), value);
+        }
+        /// <summary>The grid's context with the shown object as its Instance, in place of the grid's wrapper of it.</summary>
+        sealed class ShownContext : ITypeDescriptorContext {
+            readonly ITypeDescriptorContext inner;
+            internal ShownContext(ITypeDescriptorContext inner) { this.inner = inner; }
+            public object Instance => Unwrap(inner.Instance);
+            public IContainer Container => inner.Container;
+            public PropertyDescriptor PropertyDescriptor => inner.PropertyDescriptor;
+            public object GetService(Type serviceType) => inner.GetService(serviceType);
+            public void OnComponentChanged() => inner.OnComponentChanged();
+            public bool OnComponentChanging() => inner.OnComponentChanging();
         }
     }
 }
