@@ -74,7 +74,7 @@ namespace Tests {
                 data.Color = new PdfRGBColor(0, 0, 1);
                 data.MarkupType = PdfTextMarkupAnnotationType.Underline;
                 Call(module, "OnCellValueChanged", null, null);
-                tree.Refresh();
+                Application.RaiseIdle(EventArgs.Empty);
                 Assert.Equal("Spelling", node.Text);
                 Assert.Equal(AnnotationType.Underline, SavedAnnotations(module, out string path).Single(a => a.Content == "Checked").Type);
                 PdfDocumentProcessor saved = new PdfDocumentProcessor();

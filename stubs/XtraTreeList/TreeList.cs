@@ -63,7 +63,7 @@ namespace DevExpress.XtraTreeList {
     public partial class TreeList : TreeView, ISupportInitialize {
         object dataSource;
         TreeListNode focusedNode;
-        public TreeList() { HideSelection = false; FullRowSelect = true; }
+        public TreeList() { HideSelection = false; FullRowSelect = true; Application.Idle += OnIdle; }
         public List<TreeListColumn> Columns { get; } = new List<TreeListColumn>();
         public string KeyFieldName { get; set; }
         public string ParentFieldName { get; set; }
@@ -113,14 +113,16 @@ namespace DevExpress.XtraTreeList {
         void ShowValues(TreeNodeCollection nodes) {
             TreeListColumn column = Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).FirstOrDefault() ?? Columns.FirstOrDefault();
             foreach (TreeListNode node in nodes) {
-                node.Text = Convert.ToString(column == null ? node.Row : node[column.FieldName]);
+                string text = Convert.ToString(column == null ? node.Row : node[column.FieldName]);
+                if (node.Text != text) node.Text = text;
                 ShowValues(node.Nodes);
             }
         }
-        /// <summary>A repaint shows the rows' current values.</summary>
-        protected override void OnPaintBackground(PaintEventArgs e) {
-            ShowValues(Nodes);
-            base.OnPaintBackground(e);
+        /// <summary>Whenever the program falls idle the nodes show their rows' current values, as a bound list does.</summary>
+        void OnIdle(object sender, EventArgs e) => ShowValues(Nodes);
+        protected override void Dispose(bool disposing) {
+            Application.Idle -= OnIdle;
+            base.Dispose(disposing);
         }
         void SetFocused(TreeListNode node) {
             if (node == focusedNode) return;
