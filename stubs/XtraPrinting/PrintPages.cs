@@ -86,12 +86,14 @@ namespace DevExpress.XtraPrinting {
                     }
                     if (paragraph.Cells == null)
                         page.Items.Add(new PageItem { Text = line, Bounds = new RectangleF(Margin, y, ContentWidth, lineHeight), FontSize = paragraph.FontSize, Bold = paragraph.Bold, Role = paragraph.Role, Group = group });
-                    float width = ContentWidth / Math.Max(1, paragraph.Cells?.Length ?? 1), padding = paragraph.FontSize * 0.3f;
-                    for (int c = 0; c < (paragraph.Cells?.Length ?? 0); c++)
-                        page.Items.Add(new PageItem {
-                            Text = paragraph.Cells[c], Bounds = new RectangleF(Margin + c * width + padding, y, width - 2 * padding, lineHeight), Bold = paragraph.Bold, Border = true, Role = "TD", Group = group,
-                            FontSize = Math.Min(paragraph.FontSize, paragraph.FontSize * (width - 2 * padding) / Math.Max(1, MeasureWidth(paragraph.Cells[c], paragraph.FontSize, paragraph.Bold)))
-                        });
+                    else {
+                        float width = ContentWidth / Math.Max(1, paragraph.Cells.Length), padding = paragraph.FontSize * 0.3f;
+                        for (int c = 0; c < paragraph.Cells.Length; c++)
+                            page.Items.Add(new PageItem {
+                                Text = paragraph.Cells[c], Bounds = new RectangleF(Margin + c * width + padding, y, width - 2 * padding, lineHeight), Bold = paragraph.Bold, Border = true, Role = "TD", Group = group,
+                                FontSize = Math.Min(paragraph.FontSize, paragraph.FontSize * (width - 2 * padding) / Math.Max(1, MeasureWidth(paragraph.Cells[c], paragraph.FontSize, paragraph.Bold)))
+                            });
+                    }
                     y += lineHeight;
                 }
                 y += paragraph.Cells != null ? 0 : paragraph.FontSize * 0.5f;
