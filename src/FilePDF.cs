@@ -24,7 +24,9 @@ namespace DevExpress.Docs.Demos {
 			if (Image == null) {
 				// PDF rectangles count Y upward from the page bottom, so Top is flipped against
 				// the crop box height; a 792-high page with Top 700 gives Y 92.
-				graphics.DrawString("No Image", new Font("Microsoft Sans Serif", 12), new SolidBrush(Color.Red),
+				using (Font font = new Font("Microsoft Sans Serif", 12))
+				using (SolidBrush brush = new SolidBrush(Color.Red))
+				graphics.DrawString("No Image", font, brush,
 					new RectangleF(Rectangle.Left, pageCropBox.Height - Rectangle.Top, Rectangle.InnerRectangle.Width, Rectangle.InnerRectangle.Height), new PdfStringFormat() {
 						Alignment = PdfStringAlignment.Center,
 						LineAlignment = PdfStringAlignment.Center

@@ -258,7 +258,7 @@ namespace DevExpress.Docs.Demos {
 			sidePanel.Text = "sidePanel1";
 
 			sidePanelLayout.AutoSize = true;
-			sidePanelLayout.Columns.AddRange(new TablePanelColumn[] { new TablePanelColumn(TablePanelEntityStyle.Absolute, 5F) });
+			sidePanelLayout.Columns.AddRange(new TablePanelColumn[] { new TablePanelColumn(TablePanelEntityStyle.Relative, 5F) });
 			sidePanelLayout.Controls.Add(openBtn);
 			sidePanelLayout.Controls.Add(saveAsBtn);
 			sidePanelLayout.Controls.Add(widgetPropertiesGroupControl);

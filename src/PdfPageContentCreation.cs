@@ -231,7 +231,7 @@ namespace DevExpress.Docs.Demos
         void PdfViewerDragOver(object sender, DragEventArgs e)
         {
             e.Effect = FormFieldType.IsValidType(e.Data.GetData(DataFormats.Text) as string) &&
-                pdfViewer.GetDocumentPosition(pdfViewer.PointToClient(new Point(e.X, e.Y)), false) == null ? DragDropEffects.None : DragDropEffects.All;
+                pdfViewer.GetDocumentPosition(pdfViewer.PointToClient(new Point(e.X, e.Y)), false) != null ? DragDropEffects.All : DragDropEffects.None;
         }
 
         void PdfViewerDragEnter(object sender, DragEventArgs e)
@@ -406,6 +406,7 @@ namespace DevExpress.Docs.Demos
                         string tempFileName = System.IO.Path.GetTempFileName();
                         
                         processor.SaveDocument(tempFileName);
+                        controller?.Dispose();
                         controller = new PageContentController(pdfViewer, tempFileName, editingTempFilePath);
                         controller.UpdateDocument();
                         // The previous selection belongs to the old controller's content, so it is
@@ -546,6 +547,7 @@ namespace DevExpress.Docs.Demos
                 string tempFileName = System.IO.Path.GetTempFileName();
 
                 processor.SaveDocument(tempFileName);
+                controller?.Dispose();
                 controller = new PageContentController(pdfViewer, tempFileName, editingTempFilePath);
                 controller.UpdateDocument();
                 SelectContent(null);

@@ -250,6 +250,8 @@ namespace DevExpress.Docs.Demos {
 						try {
 							string path = Path.GetTempFileName();
 							dp.SaveDocument(path);
+							pdfViewer.LoadDocument(path);
+							File.Delete(path);
 							SelectContent(null);
 							pdfViewer.ZoomMode = PdfZoomMode.FitToVisible;
 						}

@@ -105,9 +105,7 @@ namespace DevExpress.Docs.Demos {
             if (e.KeyCode == Keys.Return) {
                 // On Return, an existing file loads at once. Any other text opens the file dialog,
                 // using that text as its starting directory.
-                FileInfo currentFile = new FileInfo(edFilePath.Text);
-
-                if (currentFile.Exists) {
+                if (File.Exists(edFilePath.Text)) {
                     this.LoadDocument();
                     return;
                 }
@@ -140,6 +138,8 @@ namespace DevExpress.Docs.Demos {
             if (disposing && (components != null)) {
                 components.Dispose();
             }
+            if (disposing)
+                workbook?.Dispose();
             base.Dispose(disposing);
         }
 

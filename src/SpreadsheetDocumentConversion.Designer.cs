@@ -15,6 +15,8 @@ namespace DevExpress.Docs.Demos
             if (disposing && (components != null)) {
                 components.Dispose();
             }
+            if (disposing)
+                workbook?.Dispose();
             base.Dispose(disposing);
         }
 

@@ -134,8 +134,7 @@ namespace DevExpress.Docs.Demos {
         void edFilePath_KeyUp(object sender, KeyEventArgs e) {
             // Enter loads an existing path; otherwise the open dialog starts from the typed text.
             if (e.KeyCode == Keys.Enter) {
-                FileInfo fi = new FileInfo(this.edFilePath.Text);
-                if (fi.Exists)
+                if (File.Exists(this.edFilePath.Text))
                     LoadDocument();
                 else
                     ChooseFileToOpen(this.edFilePath.Text);

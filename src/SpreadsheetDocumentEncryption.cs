@@ -71,6 +71,8 @@ namespace DevExpress.Docs.Demos {
             if (disposing && (components != null)) {
                 components.Dispose();
             }
+            if (disposing)
+                workbook.Dispose();
             base.Dispose(disposing);
         }
 

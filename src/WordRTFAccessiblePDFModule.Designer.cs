@@ -6,6 +6,11 @@ namespace DevExpress.Docs.Demos {
             if (disposing && (components != null)) {
                 components.Dispose();
             }
+            if (disposing) {
+                documentServer?.Dispose();
+                link.Dispose();
+                printPreviewControl.PrintingSystem.Dispose();
+            }
             base.Dispose(disposing);
         }
 

@@ -105,8 +105,7 @@ namespace DevExpress.Docs.Demos {
         {
             if (e.KeyCode != Keys.Return)
                 return;
-            var filepath = new FileInfo(edtFilePath.Text);
-            if (filepath.Exists)
+            if (File.Exists(edtFilePath.Text))
             {
                 LoadDocument();
                 return;

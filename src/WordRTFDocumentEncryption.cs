@@ -99,6 +99,7 @@ namespace DevExpress.Docs.Demos {
                     documentServer.Dispose();
                 if (link != null)
                     link.Dispose();   
+                printPreviewControl.PrintingSystem.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -184,9 +184,14 @@ namespace DevExpress.Docs.Demos {
         /// Clean up any resources being used.
         /// </summary>
         protected override void Dispose(bool disposing) {
-            if (disposing)
+            if (disposing) {
                 if (components != null)
                     components.Dispose();
+                link.Dispose();
+                documentServer.Dispose();
+                printPreviewControl.PrintingSystem.Dispose();
+                image?.Dispose();
+            }
             base.Dispose(disposing);
         }
 

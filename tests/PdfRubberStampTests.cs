@@ -215,7 +215,9 @@ namespace Tests {
                 Assert.StartsWith("The file cannot be opened", Assert.Single(DialogDriver.Run(() => Call(module, "AccordionControlOpenElementClick", null, EventArgs.Empty), text)));
                 Assert.Equal(1, viewer.PageCount);
                 string other = DemoUtils.GetRelativePath("PasswordProtection.pdf");
+                string[] temp = Directory.GetFiles(Path.GetTempPath());
                 DialogDriver.Run(() => Call(module, "AccordionControlOpenElementClick", null, EventArgs.Empty), other);
+                Assert.Empty(Directory.GetFiles(Path.GetTempPath()).Except(temp));
                 using (UglyToad.PdfPig.PdfDocument document = UglyToad.PdfPig.PdfDocument.Open(other))
                     Assert.Equal(document.NumberOfPages, viewer.PageCount);
             }

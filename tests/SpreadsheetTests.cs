@@ -295,6 +295,8 @@ namespace Tests {
                     path.Text = Path.Combine(folder, "missing");
                     DialogDriver.Run(() => Call(module, "edFilePath_KeyUp", path, new KeyEventArgs(Keys.Enter)), DemoUtils.GetRelativePath("ProfitAndLoss.xlsx"));
                     Assert.Equal(DemoUtils.GetRelativePath("ProfitAndLoss.xlsx"), path.Text);
+                    path.Text = "";
+                    Assert.Empty(DialogDriver.Run(() => Call(module, "edFilePath_KeyUp", path, new KeyEventArgs(Keys.Enter))));
                 }
             }
             finally {
@@ -328,6 +330,9 @@ namespace Tests {
                     }
                 }
                 Assert.Equal(claims.Keys.OrderBy(k => k), Buttons(module).Select(b => b.Text).OrderBy(k => k));
+                ButtonEdit path = Field<ButtonEdit>(module, "edFilePath");
+                path.Text = "";
+                Assert.Empty(DialogDriver.Run(() => Call(module, "edFilePath_KeyUp", path, new KeyEventArgs(Keys.Return))));
             }
         }
     }

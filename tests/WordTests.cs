@@ -59,9 +59,11 @@ namespace Tests {
                 Assert.Contains(@"\pard\f0\fs22 Line one\par", File.ReadAllText(Path.Combine(folder, "Out.rtf")));
 
                 path.Text = odt;
-                var messages = DialogDriver.Run(() => Call(module, "edtFilePath_KeyUp", path, new KeyEventArgs(Keys.Return)));
+                var messages = DialogDriver.Run(() => typeof(Control).GetMethod("OnKeyUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(path, new object[] { new KeyEventArgs(Keys.Return) }));
                 Assert.Contains(messages, m => m.Contains("cannot be opened"));
                 Assert.Equal("", string.Concat(server.CreatePages().Pages.SelectMany(p => p.Items).Select(i => i.Text)));
+                path.Text = "";
+                Assert.Empty(DialogDriver.Run(() => Call(module, "edtFilePath_KeyUp", path, new KeyEventArgs(Keys.Return))));
             }
         }
         /// <summary>One file of each other format the open dialog offers, read by Enter in the path box: a heading, two paragraphs and a table.</summary>
