@@ -81,8 +81,8 @@ namespace DevExpress.Docs.Demos {
                 if (annotationData != null) {
                     // The parent row is a page item whose Id is its page number, so this value is
                     // the page number of the focused annotation.
-                    int pageIndex = (int)node.ParentNode["Id"];
-                    PdfDocumentPosition focusedAnnotationPosition = new PdfDocumentPosition(pageIndex, annotationData.Bounds.BottomRight);
+                    int pageNumber = (int)node.ParentNode["Id"];
+                    PdfDocumentPosition focusedAnnotationPosition = new PdfDocumentPosition(pageNumber, annotationData.Bounds.BottomRight);
                     pdfViewer.EnsureVisibility(focusedAnnotationPosition);
                     pdfViewer.Invalidate();
                 }
@@ -106,15 +106,15 @@ namespace DevExpress.Docs.Demos {
                 _cancelAnnotationsRetrieving = false;
                 // The loop checks the cancel flag on each page, so a cancel raised from the
                 // progress form stops retrieval after the current page.
-                for(int pageNumbeт = 1; pageNumbeт <= pageCount && !_cancelAnnotationsRetrieving; pageNumbeт++) {
-                    IList<PdfTextMarkupAnnotationData> list = _documentProcessor.GetMarkupAnnotationData(pageNumbeт).OfType<PdfTextMarkupAnnotationData>().ToList();
+                for(int pageNumber = 1; pageNumber <= pageCount && !_cancelAnnotationsRetrieving; pageNumber++) {
+                    IList<PdfTextMarkupAnnotationData> list = _documentProcessor.GetMarkupAnnotationData(pageNumber).OfType<PdfTextMarkupAnnotationData>().ToList();
                     if (list.Count > 0) {
-                        items.Add(new TreeListItem(pageNumbeт));
+                        items.Add(new TreeListItem(pageNumber));
                         foreach(PdfTextMarkupAnnotationData annotationData in list)
-                            items.Add(new TreeListItem(id++, pageNumbeт, annotationData));
+                            items.Add(new TreeListItem(id++, pageNumber, annotationData));
                     }
                     // Progress is the share of pages done: page 2 of 8 sends 25.
-                    splashScreenManager.SendCommand(WaitFormCommand.CmdId, Convert.ToInt32(100.0 * pageNumbeт / pageCount));
+                    splashScreenManager.SendCommand(WaitFormCommand.CmdId, Convert.ToInt32(100.0 * pageNumber / pageCount));
                     splashScreenManager.SendCommand(WaitFormCommand.CancelId, this);
                 }
 
@@ -205,12 +205,12 @@ namespace DevExpress.Docs.Demos {
             if (node != null) {
                 PdfTextMarkupAnnotationData annotationData = node[annotationDataPropertyName] as PdfTextMarkupAnnotationData;
                 if (annotationData != null) {
-                    int pageIndex = (int)node.ParentNode["Id"];
+                    int pageNumber = (int)node.ParentNode["Id"];
 
                     // The focused annotation's bounds are mapped to client coordinates and filled
                     // with a half-transparent highlight colour on each paint.
-                    PdfDocumentPosition position1 = new PdfDocumentPosition(pageIndex, annotationData.Bounds.TopLeft);
-                    PdfDocumentPosition position2 = new PdfDocumentPosition(pageIndex, annotationData.Bounds.BottomRight);
+                    PdfDocumentPosition position1 = new PdfDocumentPosition(pageNumber, annotationData.Bounds.TopLeft);
+                    PdfDocumentPosition position2 = new PdfDocumentPosition(pageNumber, annotationData.Bounds.BottomRight);
 
                     PointF point1 = pdfViewer.GetClientPoint(position1);
                     PointF point2 = pdfViewer.GetClientPoint(position2);
@@ -289,7 +289,7 @@ namespace DevExpress.Docs.Demos {
         /// row whose PageNumber links it to its page.
         /// </summary>
         class TreeListItem {
-            public int _id;
+            readonly int _id;
             readonly int _pageNumber;
             readonly PdfMarkupAnnotationData _annotationData;
 
