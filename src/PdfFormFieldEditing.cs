@@ -67,8 +67,7 @@ namespace DevExpress.Docs.Demos {
 
 		private void WidgetPropertyGridControl_CustomPropertyDescriptors(object sender, CustomPropertyDescriptorsEventArgs e) {
 			if (e.Source is PdfButtonWidgetIconOptions) {
-				PropertyDescriptorCollection properties = e.Properties;
-				ArrayList propertiesArray = new ArrayList(properties);
+				ArrayList propertiesArray = new ArrayList(e.Properties);
 				// The extra "Image" row is bound to the focused field cast as a button field. For
 				// any other field type, that cast yields null.
 				propertiesArray.Add(new UnboundRowPropertyDescriptor("Image", typeof(Image), selectedFormField as PdfButtonFormFieldFacade));
