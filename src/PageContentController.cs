@@ -69,22 +69,22 @@ namespace DevExpress.Docs.Demos {
         }
 
         /// <summary>Takes out every item added, leaving the document as it was opened.</summary>
-        public void RemoveExistingForm() {
+        public void RemoveAllContent() {
             items.Clear();
             UpdateDocument();
         }
 
         /// <summary>The topmost item at the client point, or null.</summary>
-        public PageContentData GetFormFieldFromPoint(Point point) => ItemsAt(point).FirstOrDefault();
+        public PageContentData GetContentFromPoint(Point point) => ItemsAt(point).FirstOrDefault();
 
         /// <summary>The item under the current one at the point, from the bottom one back to the top; the topmost when current is not there.</summary>
-        public PageContentData GetNextFormFieldFromPoint(Point point, PageContentData current) {
+        public PageContentData GetNextContentFromPoint(Point point, PageContentData current) {
             List<PageContentData> hits = ItemsAt(point).ToList();
             int index = current == null ? -1 : hits.IndexOf(current);
             return hits.Count == 0 ? null : hits[(index + 1) % hits.Count];
         }
 
-        public bool HasFormFieldAtPoint(Point point, PageContentData item) => item != null && ItemsAt(point).Contains(item);
+        public bool HasContentAtPoint(Point point, PageContentData item) => item != null && ItemsAt(point).Contains(item);
 
         /// <summary>Items whose rectangle holds the point, topmost first.</summary>
         IEnumerable<PageContentData> ItemsAt(Point point) {

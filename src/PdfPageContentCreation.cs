@@ -160,7 +160,7 @@ namespace DevExpress.Docs.Demos
             // clicks at one point can move the selection through overlapping content.
             if (e.Button == MouseButtons.Right)
             {
-                SelectContent(controller.GetNextFormFieldFromPoint(e.Location, selectedItem));
+                SelectContent(controller.GetNextContentFromPoint(e.Location, selectedItem));
             }
 
             // While a content type is armed, left clicks do not select or drag; the mouse-up
@@ -171,9 +171,9 @@ namespace DevExpress.Docs.Demos
                 // and does not land on content already taken as selected at that point.
                 if (dragManager == null || !dragManager.StartDrag(e.Location))
                 {
-                    if (!controller.HasFormFieldAtPoint(e.Location, selectedItem))
+                    if (!controller.HasContentAtPoint(e.Location, selectedItem))
                     {
-                        SelectContent(controller.GetFormFieldFromPoint(e.Location));
+                        SelectContent(controller.GetContentFromPoint(e.Location));
                     }
 
                     pdfViewer.Invalidate();
@@ -434,7 +434,7 @@ namespace DevExpress.Docs.Demos
 
         void AccordionControlRemoveElementClick(object sender, EventArgs e)
         {
-            controller.RemoveExistingForm();
+            controller.RemoveAllContent();
         }
 
         /// <summary>
